@@ -1,0 +1,5 @@
+public enum AdvertisingCategory {
+    商店广告,
+    战斗广告,
+    结算广告
+}

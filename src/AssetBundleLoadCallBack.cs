@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void AssetBundleLoadCallBack(LoadState state, AssetBundle bundlle);

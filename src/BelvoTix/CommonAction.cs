@@ -1,0 +1,4 @@
+namespace BelvoTix
+{
+	public delegate void ConfirmHandleDelegate();
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Blazing : Ability
+{
+    #region 方法
+
+    #endregion
+}

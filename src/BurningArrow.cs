@@ -1,0 +1,32 @@
+using System;
+using UnityEngine;
+
+public class BurningArrow : Ability
+{
+    #region 属性
+    private int count = 0;
+    #endregion
+    #region 方法
+    /// <summary>
+    /// 执行
+    /// </summary>
+    /// <param name="unit">受伤害目标</param>
+    public override void Executive(Unit unit)
+    {
+        PresetControl pc = PresetControl.pc;
+        if (pc == null)
+            return;
+        count += 1;
+        float Frequency = Convert.ToSingle(Params[0]);
+        if (count == Frequency)
+        {
+            count = 0;
+            ElementPreset ElementU = ReleaseUnit.GetComponent<ElementPreset>();
+            if (ElementU == null)
+                return;
+            pc.EstablishmudLand(unit.transform.position - ElementU.transform.position, ElementU);
+            ReleaseUnit.GetComponent<ElementPreset>().PlaySkillSoundEffect(AbilityCategory.SkillSoundCategory[0], AbilityCategory.SkillSoundCategoryEffect[0]);
+        }
+    }
+    #endregion
+}

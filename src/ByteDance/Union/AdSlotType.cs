@@ -1,0 +1,14 @@
+namespace ByteDance.Union
+{
+    public enum AdSlotType
+    {
+        Banner,
+        InteractionAd,
+        Splash,
+        CachedSplash,
+        Feed,
+        RewardVideo,
+        FullScreenVideo,
+        DrawFeed
+    }
+}

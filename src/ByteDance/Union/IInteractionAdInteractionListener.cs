@@ -1,0 +1,7 @@
+namespace ByteDance.Union {
+    public interface IInteractionAdInteractionListener {
+        void OnAdClicked();
+        void OnAdShow();
+        void OnAdDismiss();
+    }
+}

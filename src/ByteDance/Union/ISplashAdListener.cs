@@ -1,0 +1,6 @@
+namespace ByteDance.Union {
+    public interface ISplashAdListener {
+        void OnError(int code, string message);
+        void OnSplashAdLoad(BUSplashAd ad);
+    }
+}

@@ -1,0 +1,4 @@
+public enum CallCreateCategory {
+    元素创建,
+    精灵创建
+}

@@ -1,0 +1,4 @@
+public enum CampType {
+    玩家,
+    电脑
+}

@@ -1,0 +1,5 @@
+public enum CustomRoomEvent {
+    None,
+    Create,
+    Join
+}

@@ -1,0 +1,5 @@
+public enum DifficultyCategory {
+    普通,
+    困难,
+    简单
+}

@@ -1,0 +1,4 @@
+public enum DragCategory {
+    空中,
+    地面
+}

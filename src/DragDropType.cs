@@ -1,0 +1,5 @@
+public enum DragDropType {
+    地面,
+    待选,
+    空地
+}

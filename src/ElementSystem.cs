@@ -1,0 +1,8 @@
+public enum ElementSystem {
+    风,
+    火,
+    雷电,
+    金,
+    水,
+    土
+}

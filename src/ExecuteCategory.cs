@@ -1,0 +1,5 @@
+public enum ExecuteCategory {
+    单次,
+    周期,
+    子弹击中时执行
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine.UI;
+using UnityEngine;
+using System.Linq;
+
+public class ForTheFire : Ability
+{
+    //被动技能
+    public override void Executive()
+    {
+        PresetControl pc = PresetControl.pc;
+        ElementPreset elementPreset = ReleaseUnit.transform.GetComponent<ElementPreset>();
+        if (pc != null && pc.gc != null && elementPreset != null)
+        {
+            List<ElementPreset> ep = PresetControl.pc.gc.GetAround(elementPreset.battleGridPreset, ReleaseUnit.CampType, true);
+            if (ep != null && ep.Count > 0)
+            {
+                foreach (var option in ep)
+                {
+                    if (option.ElementSystem.Contains(1))
+                    {
+                        AddBuffs(option);
+                    }
+                }
+            }
+        }
+    }
+    private void AddBuffs(Unit unit)
+    {
+        float valueA = Convert.ToSingle(Params[1]);
+        AttackForceBuff a = new AttackForceBuff();
+        a.InitialValue();
+        a.buffCategory = BuffCategory.攻击力;
+        a.value = valueA;
+
+        a.ParentUnit = ReleaseUnit;
+        a.HurtUnit = unit;
+        a.Ability = this;
+        unit.addBuff(a);
+
+        PresetControl.pc.BuffEffectDisplay(a, unit);
+    }
+}

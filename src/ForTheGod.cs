@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine.UI;
+using UnityEngine;
+using System.Linq;
+
+public class ForTheGod : Ability
+{
+    //被动技能
+    public override void Executive()
+    {
+        PresetControl pc = PresetControl.pc;
+        ElementPreset elementPreset = ReleaseUnit.transform.GetComponent<ElementPreset>();
+        if (pc != null && pc.gc != null && elementPreset != null)
+        {
+            List<ElementPreset> ep = pc.gc.GetAround(elementPreset.battleGridPreset, ReleaseUnit.CampType, true);
+            if (ep != null && ep.Count > 0)
+            {
+                foreach (var option in ep)
+                {
+                    if (option.ElementSystem.Contains(3))
+                    {
+                        AddBuff(option);
+                    }
+                }
+            }
+        }
+    }
+    private void AddBuff(Unit unit)
+    {
+        float valueA = Convert.ToSingle(Params[1]);
+        AttackForceBuff a = new AttackForceBuff();
+        a.InitialValue();
+        a.buffCategory = BuffCategory.攻击力;
+        a.value = valueA;
+
+        a.ParentUnit = ReleaseUnit;
+        a.HurtUnit = unit;
+        a.Ability = this;
+        unit.addBuff(a);
+        PresetControl.pc.BuffEffectDisplay(a, unit);
+    }
+}

@@ -1,0 +1,5 @@
+public enum GameFormation {
+    方阵,
+    犄角阵,
+    山型阵
+}

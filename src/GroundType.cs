@@ -1,0 +1,4 @@
+public enum GroundType {
+    路径,
+    塔基
+}

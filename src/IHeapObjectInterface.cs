@@ -1,0 +1,5 @@
+public interface IHeapObjectInterface {
+    void OnInit();
+    void OnPop();
+    void OnPush();
+}

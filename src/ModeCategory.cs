@@ -1,0 +1,11 @@
+public enum ModeCategory {
+    None,
+    Melee,
+    Team,
+    OffLine,
+    Training,
+    Defense,
+    Custom,
+    Royale,
+    MatchCustom
+}

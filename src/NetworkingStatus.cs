@@ -1,0 +1,4 @@
+public enum NetworkingStatus {
+    未联网,
+    联网
+}

@@ -1,0 +1,4 @@
+public enum NumberCategory {
+    单人模式,
+    双人模式,
+}

@@ -1,0 +1,6 @@
+public enum PropType {
+    金币,
+    钻石,
+    奖章,
+    月卡
+}

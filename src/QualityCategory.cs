@@ -1,0 +1,4 @@
+public enum QualityCategory {
+    稀有 = 1,
+    传说
+}

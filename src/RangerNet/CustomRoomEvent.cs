@@ -1,0 +1,7 @@
+namespace RangerNet {
+    public enum CustomRoomEvent {
+        None,
+        Create,
+        Join
+    }
+}

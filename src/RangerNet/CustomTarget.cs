@@ -1,0 +1,6 @@
+namespace RangerNet {
+    public enum CustomTarget {
+        All,
+        Othter
+    }
+}

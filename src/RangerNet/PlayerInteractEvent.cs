@@ -1,0 +1,7 @@
+namespace RangerNet {
+    public enum PlayerInteractEvent {
+        MatchInvite,
+        SendMessage,
+        FriendMessageNotify
+    }
+}

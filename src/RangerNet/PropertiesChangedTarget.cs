@@ -1,0 +1,7 @@
+namespace RangerNet {
+    public enum PropertiesChangedTarget {
+        None,
+        Room,
+        Player
+    }
+}

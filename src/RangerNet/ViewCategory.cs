@@ -1,0 +1,7 @@
+namespace RangerNet {
+    public enum ViewCategory {
+        None,
+        Player,
+        Scene
+    }
+}

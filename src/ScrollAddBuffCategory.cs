@@ -1,0 +1,3 @@
+public enum ScrollAddBuffCategory {
+    紧急关停
+}

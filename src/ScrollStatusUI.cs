@@ -1,0 +1,5 @@
+public enum ScrollStatusUI {
+    选择 = 1,
+    拥有,
+    未拥有
+}

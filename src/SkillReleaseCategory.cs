@@ -1,0 +1,4 @@
+public enum SkillReleaseCategory {
+    单体,
+    光环
+}

@@ -1,0 +1,5 @@
+public enum TaskCategory {
+    未完成,
+    已完成,
+    已领取
+}

@@ -1,0 +1,5 @@
+namespace UiParticles {
+
+    public enum UiParticleRenderMode { Billboard, StreachedBillboard }
+
+}
