@@ -478,7 +478,7 @@ public class BasicsUnitController : MonoBehaviour
         ScrollAddBuffCategory scrollAddBuffCategory = (ScrollAddBuffCategory)param[0];
         switch (scrollAddBuffCategory)
         {
-            case ScrollAddBuffCategory.紧急避险:
+            case ScrollAddBuffCategory.紧急关停:
                 float time = (float)param[1];
                 EmergencyClose(time);
                 break;

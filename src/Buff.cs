@@ -115,37 +115,3 @@ public class Buff
 		refreshBuffTime = 0;
 	}
 }
-
-/// <summary>
-/// 执行类型
-/// </summary>
-public enum ExecuteCategory
-{ 
-	单次 = 1,
-	间隔 = 2,
-	移除 = 3
-}
-
-/// <summary>
-/// Buff种类
-/// </summary>
-public enum BuffCategory
-{ 
-	减速 = 1,
-	加速 = 2,
-	击晕 = 3,
-	易伤 = 4,
-	爆伤 = 5,
-	暴率 = 6,
-	攻击力 = 7,
-	敌攻击力 = 8,
-	攻击速度 = 9,
-	被动 = 10,
-	无视伤害 = 11,
-	伤害 = 12,
-	回避 = 13,
-	链接 = 14,
-	易伤元素 = 15,
-	布阵 = 16,
-	结束 = 17,
-}

@@ -46,7 +46,7 @@ public class ComputerController : BasicsUnitController
 
         #endregion
 
-        if (gameControl.cms != ComputerMonsterState.不召唤&&!voidLord&&GlobalManager.networkingStatus == NetworkingStatus.单机)//联机模式下不执行元素添加功能
+        if (gameControl.cms != CreateMonsterState.空闲状态&&!voidLord&&GlobalManager.networkingStatus == NetworkingStatus.未联网)//联机模式下不执行元素添加功能
         {
             if (callInterval < 15)
             {
@@ -172,7 +172,7 @@ public class ComputerController : BasicsUnitController
     /// </summary>
     public bool CallableType()
     {
-        if (GlobalManager.networkingStatus == NetworkingStatus.单机)
+        if (GlobalManager.networkingStatus == NetworkingStatus.未联网)
         {
             foreach (BattleGridPreset battle in battleGridPresets)
             {

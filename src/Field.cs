@@ -9,5 +9,6 @@ public class Field : MonoBehaviour
     public FieldType fieldType;
     public float oneTime = 1;
     public float speed = 1;
+    public Vector3 vector3;
     public virtual void InitDisplay() { }
 }

@@ -170,7 +170,7 @@ public class GameData
     {
         try
         {
-            return JsonMapper.ToJson(data, false);
+            return JsonMapper.ToJson(data);
         }
         catch (System.Exception)
         {

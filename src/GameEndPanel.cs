@@ -163,7 +163,7 @@ public class GameEndPanel : MonoBehaviour
             object data = GlobalManager.GetReplicaModeData(ModeDataCategory.排行标签);
             if (data != null && (string)data != "")
             {
-                ApiManager.Update((string)data, GameControl.wave, 2);
+                ApiManager.Update((string)data, GameControl.wave, 2, true);
             }
         }
         yield return null;

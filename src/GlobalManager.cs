@@ -451,7 +451,7 @@ public class GlobalManager
         ReplicaModeDatas.AdvertisingBonusPar = ModeAdvertisingBonus[(int)gameMode];
         ModeAdvertisingBonus[(int)gameMode] = 1;
         ReplicaModeDatas.IsContinuePar = icp;
-        if (gameMode == GameMode.普通 || gameMode == GameMode.协作)
+        if (gameMode == GameMode.竞技 || gameMode == GameMode.协作)
         {
             ReplicaModeDatas.numberCategory = NumberCategory.双人模式;
         }

@@ -20,7 +20,7 @@ public class KillerBonus : Ability
                     List<int> typeIndex = new List<int>();
                     for (int i = 0; i < monsters.Count; i++)
                     {
-                        if (monsters[i].UnitCategory == UnitCategory.怪物)
+                        if (monsters[i].UnitCategory < UnitCategory.包裹)
                         {
                             typeIndex.Add(i);
                         }
@@ -37,7 +37,7 @@ public class KillerBonus : Ability
 
                                 MonsterPreset target = monsters[typeIndex[t]];
                                 ElementPreset elementPreset = ReleaseUnit.transform.GetComponent<ElementPreset>();
-                                if (target != null && target.Life > 0 && elementPreset != null && target.UnitCategory == UnitCategory.怪物)
+                                if (target != null && target.Life > 0 && elementPreset != null && target.UnitCategory < UnitCategory.包裹)
                                 {
                                     //伤害
                                     target.physicsAttack((int)target.Life, ReleaseUnit);

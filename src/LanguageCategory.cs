@@ -1,4 +1,5 @@
 using BelvoTix;
+using System.ComponentModel;
 
 public enum LanguageCategory {
     [Description("English")]English = 0,

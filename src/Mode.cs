@@ -305,7 +305,7 @@ public class Mode : MonoBehaviour
             // called with each mode's fixed argument.
             GlobalManager.roomMode = RoomMode.匹配;
             GlobalManager.gameMode = gameMode;
-            GlobalManager.SaveReplicaModeData();
+            GlobalManager.SaveReplicaModeData(false);
             switch (gameMode)
             {
                 case GameMode.竞技:
@@ -320,7 +320,7 @@ public class Mode : MonoBehaviour
                     break;
             }
 
-            homePageUIController.matchWaitingPanel.OpenPanel();
+            homePageUIController.matchWaitingPanel.OpenPanel(true);
         }
         else
         {
@@ -338,7 +338,7 @@ public class Mode : MonoBehaviour
         // then enter the game through the combat panel's network controller.
         GlobalManager.roomMode = RoomMode.单人;
         GlobalManager.gameMode = gameMode;
-        GlobalManager.SaveReplicaModeData();
+        GlobalManager.SaveReplicaModeData(false);
         combatPanel.networkController.EnterGame();
     }
 

@@ -12,6 +12,9 @@ public class MonsterPreset : Unit {
 
     private float timeGatherin; //聚拢时间
     private bool isGathering;
+    private Vector3 pointStaGatherin; //聚拢起点
+    private Vector3 pointEndGatherin; //聚拢终点
+    public Vector3 initDeviation; //初始偏移
 
     public int step;
     public int monsterID;

@@ -247,7 +247,7 @@ public class NetWorkSend : MonoBehaviour
     {
         print("Send OpCustom Instantiate!");
         NetPacket newItem = NetPacket.Create(UserMessage.OpCustom);
-        newItem.Push((short)CustomTarget.NotMe);
+        newItem.Push((short)CustomTarget.Othter);
         newItem.Push((short)CustomEvent.Instantiate);
         string userID = RangerNetwork.userID;
         newItem.Push(userID, Encoding.Unicode);
@@ -266,7 +266,7 @@ public class NetWorkSend : MonoBehaviour
             return;
         print("创建元素!");
         NetPacket newItem = NetPacket.Create(UserMessage.OpCustom);
-        newItem.Push((short)CustomTarget.NotMe);
+        newItem.Push((short)CustomTarget.Othter);
         newItem.Push((short)CustomEvent.InstantiateElement);
         string userID = RangerNetwork.userID;
         newItem.Push(userID, Encoding.Unicode);
@@ -283,7 +283,7 @@ public class NetWorkSend : MonoBehaviour
             return;
         print("创建怪物!");
         NetPacket newItem = NetPacket.Create(UserMessage.OpCustom);
-        newItem.Push((short)CustomTarget.NotMe);
+        newItem.Push((short)CustomTarget.Othter);
         newItem.Push((short)CustomEvent.InstantiateMonster);
         string userID = RangerNetwork.userID;
         newItem.Push(userID, Encoding.Unicode);
@@ -305,7 +305,7 @@ public class NetWorkSend : MonoBehaviour
     {
         print("Send OpCustom Instantiate!");
         NetPacket newItem = NetPacket.Create(UserMessage.OpCustom);
-        newItem.Push((short)CustomTarget.NotMe);
+        newItem.Push((short)CustomTarget.Othter);
         newItem.Push((short)CustomEvent.Instantiate);
         string userID = RangerNetwork.userID;
         newItem.Push(userID, Encoding.Unicode);
@@ -413,7 +413,7 @@ public class NetWorkSend : MonoBehaviour
     {
         print("Send " + target.ToString() + " Properties change!");
         NetPacket newItem = NetPacket.Create(UserMessage.OpCustom);
-        newItem.Push((short)CustomTarget.NotMe);
+        newItem.Push((short)CustomTarget.Othter);
         newItem.Push((short)CustomEvent.PropertiesChange);
         newItem.Push((short)target);
         if (target == PropertiesChangedTarget.Room)
@@ -527,7 +527,7 @@ public class NetWorkSend : MonoBehaviour
         if (player == null)
             return;
         NetPacket newItem = NetPacket.Create(UserMessage.OpCustom);
-        newItem.Push((short)CustomTarget.NotMe);
+        newItem.Push((short)CustomTarget.Othter);
         newItem.Push((short)CustomEvent.CampChange);
         newItem.Push(player.ID, Encoding.Unicode);
         newItem.Push((short)player.Seat);
@@ -558,7 +558,7 @@ public class NetWorkSend : MonoBehaviour
         if (view != null)
         {
             NetPacket newItem = NetPacket.Create(UserMessage.OpCustom);
-            newItem.Push((short)CustomTarget.NotMe);
+            newItem.Push((short)CustomTarget.Othter);
             newItem.Push((short)CustomEvent.Destory);
             newItem.Push(view.UserID, Encoding.Unicode);
             newItem.Push(view.ID);
@@ -574,7 +574,7 @@ public class NetWorkSend : MonoBehaviour
         if (view != null)
         {
             NetPacket newItem = NetPacket.Create(UserMessage.OpCustom);
-            newItem.Push((short)CustomTarget.NotMe);
+            newItem.Push((short)CustomTarget.Othter);
             newItem.Push((short)CustomEvent.Destory);
             newItem.Push(view.UserID, Encoding.Unicode);
             newItem.Push(view.ID);
@@ -692,7 +692,7 @@ public class NetWorkSend : MonoBehaviour
         print("Joined room!");
         errorCode = br.ReadInt16();
         print("errocr code:" + errorCode);
-        if (errorCode == (short)ErrorCode.DONE)
+        if (errorCode == (short)ErrorCode.Succeeded)
         {
             int roomID = br.ReadInt32();
             string userID = br.ReadUnicodeString();
@@ -802,7 +802,7 @@ public class NetWorkSend : MonoBehaviour
     {
         print("On msg level room!");
         errorCode = br.ReadInt16();
-        if (errorCode == (short)ErrorCode.DONE)
+        if (errorCode == (short)ErrorCode.Succeeded)
         {
             string lastMstID = RangerNetwork.masterClientID;
             string exitPlayerID = br.ReadUnicodeString();
@@ -862,7 +862,7 @@ public class NetWorkSend : MonoBehaviour
     {
         print("On msg switch master!");
         errorCode = br.ReadInt16();
-        if (errorCode == (short)ErrorCode.DONE)
+        if (errorCode == (short)ErrorCode.Succeeded)
         {
             string masterClientID = br.ReadUnicodeString();
             string lastMasterClientID = RangerNetwork.masterClientID;
@@ -905,7 +905,7 @@ public class NetWorkSend : MonoBehaviour
     void OnMsgOpCustom(BinaryReader br)
     {
         errorCode = br.ReadInt16();
-        if (errorCode == (short)ErrorCode.DONE)
+        if (errorCode == (short)ErrorCode.Succeeded)
         {
             switch ((CustomEvent)br.ReadInt16())
             {
@@ -1058,7 +1058,7 @@ public class NetWorkSend : MonoBehaviour
     {
         print("on msg Serialize!");
         errorCode = br.ReadInt16();
-        if (errorCode == (short)ErrorCode.DONE)
+        if (errorCode == (short)ErrorCode.Succeeded)
         {
             string userID = br.ReadUnicodeString();
             int count = br.ReadInt16();
@@ -1107,7 +1107,7 @@ public class NetWorkSend : MonoBehaviour
     {
         print("msg game start ! ");
         errorCode = br.ReadInt16();
-        if (errorCode == (short)ErrorCode.DONE)
+        if (errorCode == (short)ErrorCode.Succeeded)
         {
             string ip = br.ReadASCIIString();
             ushort port = br.ReadUInt16();
@@ -1136,7 +1136,7 @@ public class NetWorkSend : MonoBehaviour
     {
         print("On msg ask friend list state");
         errorCode = br.ReadInt16();
-        if (errorCode == (short)ErrorCode.DONE)
+        if (errorCode == (short)ErrorCode.Succeeded)
         {
             short count = br.ReadInt16();
             for (int i = 0; i < count; i++)
@@ -1160,7 +1160,7 @@ public class NetWorkSend : MonoBehaviour
     {
         print("on msg player interact!");
         errorCode = br.ReadInt16();
-        if (errorCode == (short)ErrorCode.DONE)
+        if (errorCode == (short)ErrorCode.Succeeded)
         {
             switch ((PlayerInteractEvent)br.ReadInt16())
             {
@@ -1180,7 +1180,7 @@ public class NetWorkSend : MonoBehaviour
     {
         print("on msg team queue up!");
         errorCode = br.ReadInt16();
-        if (errorCode == (short)ErrorCode.DONE)
+        if (errorCode == (short)ErrorCode.Succeeded)
         {
             GlobalManager.loadScene("Loading");
         }

@@ -23,7 +23,7 @@ public class PlayerController : BasicsUnitController
     {
         if (GlobalManager.getUserData().IsSound == 1)
         {
-            AudioClip audioClip = AudioUIController.Instance.soundEffects[(int)SoundEffectCategory.Assemble];
+            AudioClip audioClip = AudioUIController.Instance.soundEffects[(int)SoundEffectType.合成];
             if (audioClip != null && audioSource != null)
             {
                 //在音效限制播放时长内，执行播放音效
@@ -71,7 +71,7 @@ public class PlayerController : BasicsUnitController
 
         AbilityCooling();
         //一段时间后或者玩家怪物种类不为0时刷怪
-        if (gameControl.cms != CreateMonstersState.none && !voidLord)
+        if (gameControl.cms != CreateMonsterState.空闲状态 && !voidLord)
         {
             if (callInterval < 15f)
             {

@@ -4,11 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum RankCategory
-{
-    Rank战力, 协作, 普通模式, 极限虚空, 新守护者的征召, 精灵学院的挑战, 秘境黄金坑, 秘境钻石坑, 奥里格の卷轴遗产, 奥里格の宝箱遗产, 来自虚空的折磨, 副本战力
-}
-
 public class RankingListPanel : MonoBehaviour
 {
     public delegate void AsyncEventHandler(int UserId, string GameId, string RankColumn, int RankCycle);
@@ -29,14 +24,14 @@ public class RankingListPanel : MonoBehaviour
     public void getRankList(int UserId, string GameId, string RankColumn, int RankCycle)
     {
         AsyncEventHandler nh = new AsyncEventHandler(updateData);
-        nh.BeginInvoke(UserId, GameId, RankColumn, RankCycle, null, null);
+        System.Threading.Tasks.Task.Run(() => nh(UserId, GameId, RankColumn, RankCycle));
     }
     //声明并实现异步回调函数
     void updateData(int UserId, string GameId, string RankColumn, int RankCycle)
     {
         try
         {
-            rlr = ApI.ApiManager.List(UserId, GameId, RankColumn, RankCycle, 2, 100);
+            rlr = ApiManager.List(UserId, GameId, RankColumn, RankCycle, 2, 100);
             isDoneLoadData = true;
         }
         catch (Exception)

@@ -189,7 +189,7 @@ public class ServerProxyManager : MonoBehaviour
     {
         // Finish returns the end of the packet data. The TCP path sends from pack.offset, while
         // the UDP path rewinds and writes the session id so the datagram starts at byte 0.
-        int num = pack.Finish();
+        int num = (int)pack.Finish();
         // forceUdp skips the activation check, which scouts need before activation completes;
         // mUdpSocket must already exist.
         if (forceUdp || (pack.udp && mUdpActivated && mUdpSocket != null))

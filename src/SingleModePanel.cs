@@ -27,7 +27,7 @@ public class SingleModePanel : MonoBehaviour
         var user = GlobalManager.getUserData();
         int wave = GameControl.wave;
         var ct = rModeData.GameModeDataPar.RewardCollectionCategory;
-        if (RewardCollectionCategory.每日通关 == ct)
+        if (RewardCollectionCategory.单次领取 == ct)
         {
             if (user != null)
             {

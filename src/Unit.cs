@@ -354,7 +354,7 @@ public class Unit : RangerMonoBehaviour
                 case CampType.电脑:
                     // Computer-camp bosses cast only in single-player mode; in any other mode
                     // nothing happens.
-                    if (GlobalManager.networkingStatus == NetworkingStatus.SinglePlayer)
+                    if (GlobalManager.networkingStatus == NetworkingStatus.未联网)
                     {
                         ReleaseID = GetHornReleaseID(GlobalManager.RivalGameFormation);
                         if (ReleaseID != null && ReleaseID.Length > 0 && ReleaseID.Contains(setp) && !MonsterAbility.ReleaseID.Contains(setp))

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 namespace Communication
 {
     public enum ErrorCategory

@@ -11,6 +11,7 @@ namespace RangerNet
 		public bool rotation;
 
 		private Vector3 playerPosition = Vector3.zero;
+		private Vector3 lastSendPosition = Vector3.zero;
 		private Quaternion playerRotation = Quaternion.identity;
 		
 		private int lerpPositonStep = 1;

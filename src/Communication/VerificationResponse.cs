@@ -1,0 +1,9 @@
+/*
+ * The answer to User/SendVerificationCode.
+ */
+namespace Communication
+{
+    public class VerificationResponse : ResponseBase
+    {
+    }
+}

@@ -1,0 +1,6 @@
+/*
+ * The state passed to the LoadCallBack and AssetBundleLoadCallBack delegates.
+ */
+public enum LoadState
+{
+}

@@ -1,0 +1,9 @@
+/*
+ * The answer to User/GetUserData.
+ */
+namespace RangerCommonAPI.Communication.Response
+{
+    public class GetUserDataResponse
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * The answer to Notice/List (ApiManager.BulletinBoard).
+ */
+namespace RangerCommonAPI.Communication.Response
+{
+    public class NoticeListResponse
+    {
+    }
+}

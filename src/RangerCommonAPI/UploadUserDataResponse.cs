@@ -1,0 +1,9 @@
+/*
+ * The answer to User/UploadUserData.
+ */
+namespace RangerCommonAPI.Communication.Response
+{
+    public class UploadUserDataResponse
+    {
+    }
+}
