@@ -9,7 +9,7 @@ public class GameData
     public const string ENCRYPTKEY = "CHANGEME";
 
     /// <summary>
-    /// 是否使用加密解密
+    /// 是否调试（调试时不加密解密）
     /// </summary>
     public static bool IS_DUG = false;
 
@@ -151,7 +151,7 @@ public class GameData
     {
         try
         {
-            return JsonMapper.ToObject<UserData>(EncryptUtils.symmetry_Decode(data, ENCRYPTKEY));
+            return JsonMapper.ToObject<UserData>(DecryptionUserData(data));
         }
         catch (System.Exception)
         {
@@ -209,18 +209,18 @@ public class GameData
 
     public static string EncryptionUserData(string usd)
     {
-        if (IS_DUG)
+        if (!IS_DUG)
         {
-            EncryptUtils.symmetry_Encode(usd, ENCRYPTKEY);
+            usd = EncryptUtils.symmetry_Encode(usd, ENCRYPTKEY);
         }
         return usd;
     }
 
     public static string DecryptionUserData(string usd)
     {
-        if (IS_DUG)
+        if (!IS_DUG)
         {
-            EncryptUtils.symmetry_Decode(usd, ENCRYPTKEY);
+            usd = EncryptUtils.symmetry_Decode(usd, ENCRYPTKEY);
         }
         return usd;
     }

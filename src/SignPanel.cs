@@ -111,8 +111,8 @@ public class SignPanel : MonoBehaviour
                 }
 
                 user.ID = result.UserId;
-                GlobalManager.saveUserData(user);
                 GlobalManager.SaveUserID(result.UserId);
+                GlobalManager.saveUserData(user);
                 GlobalManager.SaveUserName(user.PlayerName);
                 GlobalManager.SaveUserPawer(user.Rank);
                 GlobalManager.loadSceneLoading("HomePageScene");

@@ -28,6 +28,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static int nextOrder;
+        internal static int frameCount;
         static float fixedAccumulator;
         static bool cloning;
 
@@ -43,10 +44,11 @@ namespace UnityEngine
             return objects.Where(g => !g.destroyed).ToList();
         }
 
-        /// <summary>运行一帧</summary>
+        /// <summary>运行一帧；第一帧的 Time.time 为 0</summary>
         public static void Step()
         {
-            Time.Advance(frameTime);
+            Time.Advance(frameCount++ == 0 ? 0f : frameTime);
+            Time.deltaTime = frameTime * Time.timeScale;
             StartPass();
             fixedAccumulator += Time.deltaTime;
             float dt = Time.deltaTime;
@@ -342,6 +344,7 @@ namespace UnityEngine
             try
             {
                 copy = CloneTree(source, map);
+                copy.name = source.name + "(Clone)";
                 foreach (var pair in map.ToList())
                 {
                     if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
@@ -450,6 +453,7 @@ namespace UnityEngine
             destroyQueue.Clear();
             touching.Clear();
             fixedAccumulator = 0;
+            frameCount = 0;
             Time.Reset();
             SceneManager.Reset();
         }

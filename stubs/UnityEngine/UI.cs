@@ -107,8 +107,12 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() { return active; }
 
-        /// <summary>在本帧结束时载入</summary>
-        public static void LoadScene(string sceneName) { pending = sceneName; }
+        /// <summary>在本帧结束时载入；第一帧之前（启动时）立即载入</summary>
+        public static void LoadScene(string sceneName)
+        {
+            if (Engine.frameCount == 0) Load(sceneName);
+            else pending = sceneName;
+        }
 
         /// <summary>进度逐帧增长到 0.9；允许激活后载入</summary>
         public static AsyncOperation LoadSceneAsync(string sceneName)

@@ -1,0 +1,58 @@
+/*
+ * What each scene file of the game would hold (the host's part, not Unity's code): the objects
+ * kept across scenes, built once at start, and per scene its scripts under the canvas "UI", the
+ * prefabs that Resources.Load and Instantiate need, the sizes and values of the serialized fields.
+ */
+using System;
+using System.Linq;
+using BelvoTix;
+using UnityEngine;
+
+public static class Scenes
+{
+    /// <summary>第一个场景里那些跨场景保留的物体：音频、广告、网络、SoundSprite，只建一次</summary>
+    static void BuildPersistent(SceneBuilder b)
+    {
+        if (NetWorkSend.Instance) return;
+        Clips(b, "AudioUIController.soundMusics", typeof(BackgroundMusicCategory));
+        Clips(b, "AudioUIController.soundEffects", typeof(SoundEffectType));
+        Clips(b, "AudioUIController.skillSoundEffects", typeof(SkillSoundCategory));
+        Clips(b, "AudioUIController.monsterSoundEffects", typeof(MonsterSoundCategory));
+        b.own.Add("NetWorkSend.ForwardProxyBattle");
+        b.Add<AudioUIController>(b.Root("AudioUIController").transform);
+        b.Add<AdvertisementController>(b.Root("AdvertisementController").transform);
+        b.Add<NetWorkSend>(b.Root("NetWorkSend").transform);
+        b.Add<SoundSprite>(b.Root("SoundSprite").transform);
+    }
+
+    static void Clips(SceneBuilder b, string key, Type category)
+    {
+        string[] names = Enum.GetNames(category);
+        b.values[key] = c => names.Select(n => new AudioClip(n)).ToList();
+    }
+
+    /// <summary>场景载入时（sceneLoaded）建出该场景的物体</summary>
+    public static void Build(string scene)
+    {
+        SceneBuilder b = new SceneBuilder();
+        Transform ui = b.Root("UI").transform;
+        ui.gameObject.AddComponent<Canvas>();
+        b.tags["Tips"] = "Tips";
+        Resources.Register("Prefabs/Tips", b.Create(typeof(Tips), b.prefabRoot, "Tips", false).gameObject);
+        Resources.Register("Prefabs/ConfirmWindow", b.Create(typeof(ConfirmPanel), b.prefabRoot, "ConfirmWindow", false).gameObject);
+        switch (scene)
+        {
+            case "SignScene":
+                BuildPersistent(b);
+                b.Add<SignUIController>(ui);
+                break;
+            case "LoadingScene":
+                b.Add<AsyncLoadScene>(ui);
+                break;
+            case "HomePageScene":
+                b.Add<HomePageUIController>(ui);
+                break;
+        }
+        b.Finish();
+    }
+}

@@ -1,0 +1,95 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using GameServer;
+using UnityEngine;
+
+/// <summary>
+/// 一次"开机"：新的资料夹（一台设备）、清空的引擎与游戏静态数据，经启动程序载入 SignScene；
+/// 命令与玩家键入的相同。服务器替身在同一进程里运行，所有测试共用。
+/// </summary>
+public class GameSession
+{
+    public const int ApiPort = 5181;
+    public static readonly StringWriter ServerLog = new StringWriter();
+    static ApiServer server;
+    static Dictionary<FieldInfo, object> statics;
+
+    public static ApiServer Server
+    {
+        get
+        {
+            if (server == null)
+            {
+                server = new ApiServer(ApiPort, "1.0.0.004", null, TextWriter.Synchronized(ServerLog));
+                server.Start();
+            }
+            return server;
+        }
+    }
+
+    public readonly string Profile;
+
+    public GameSession(string profile = null, bool withServer = true, string api = null)
+    {
+        if (withServer) _ = Server;
+        Profile = profile ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Engine.Reset();
+        RestoreStatics();
+        Environment.SetEnvironmentVariable("GAME_API", api ?? (withServer ? Server.Prefix : "http://127.0.0.1:9/commonapi/api/"));
+        Environment.SetEnvironmentVariable("GAME_PROFILE", Profile);
+        Host.Boot();
+    }
+
+    public string Run(string command) { return Host.Execute(command); }
+
+    public string Show() { return Host.Execute("show"); }
+
+    public string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
+
+    public void Wait(float seconds) { Host.Execute("wait " + seconds); }
+
+    /// <summary>等到某个场景（至多 seconds 秒）</summary>
+    public void WaitFor(string scene, float seconds = 15)
+    {
+        for (float t = 0; t < seconds && Scene != scene; t += 0.5f) Wait(0.5f);
+        Xunit.Assert.Equal(scene, Scene);
+    }
+
+    public static string CodeFor(string phone)
+    {
+        MatchCollection m = Regex.Matches(ServerLog.ToString(), "verification code for " + phone + ": (\\d+)");
+        return m[m.Count - 1].Groups[1].Value;
+    }
+
+    /// <summary>把游戏程序集的静态字段还原成第一次启动前的值（一个新进程的样子）</summary>
+    static void RestoreStatics()
+    {
+        Assembly game = typeof(GlobalManager).Assembly;
+        if (statics == null)
+        {
+            statics = new Dictionary<FieldInfo, object>();
+            foreach (Type t in game.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+            {
+                try { System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle); } catch (TypeInitializationException) { continue; }
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsLiteral && !f.IsInitOnly) statics[f] = Copy(f.GetValue(null));
+                }
+            }
+        }
+        foreach (var pair in statics) pair.Key.SetValue(null, Copy(pair.Value));
+    }
+
+    static object Copy(object v)
+    {
+        if (v is Array a) return a.Clone();
+        if (v is IList list && v.GetType().IsGenericType) return Activator.CreateInstance(v.GetType(), list);
+        if (v is IDictionary d && v.GetType().IsGenericType) return Activator.CreateInstance(v.GetType(), d);
+        return v;
+    }
+}
