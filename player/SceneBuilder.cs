@@ -22,7 +22,7 @@ public class SceneBuilder
     public readonly HashSet<string> prefabs = new HashSet<string>();
     /// <summary>"Type.field" that gets its own new object even when the scene already holds one of that type</summary>
     public readonly HashSet<string> own = new HashSet<string>();
-    /// <summary>Type names whose objects start active / inactive against the default (panels start hidden)</summary>
+    /// <summary>Type names (or "Type.field") whose objects start active / inactive against the default (panels start hidden)</summary>
     public readonly HashSet<string> shown = new HashSet<string>(), hidden = new HashSet<string>();
     /// <summary>Type name → components its object carries besides it</summary>
     public readonly Dictionary<string, Type[]> companions = new Dictionary<string, Type[]>();
@@ -73,11 +73,11 @@ public class SceneBuilder
         return shared.TryGetValue(typeof(T), out Component c) ? (T)c : null;
     }
 
-    public Component Create(Type type, Transform parent, string name, bool register = true)
+    public Component Create(Type type, Transform parent, string name, bool register = true, string key = "")
     {
         GameObject go = NewObject(name, parent);
         bool game = type.Assembly != typeof(UnityEngine.Object).Assembly;
-        if (game && (type.Name.EndsWith("Panel") ? !shown.Contains(type.Name) : hidden.Contains(type.Name))) go.SetActive(false);
+        if (hidden.Contains(key) || (game && (type.Name.EndsWith("Panel") ? !shown.Contains(type.Name) && !shown.Contains(key) : hidden.Contains(type.Name)))) go.SetActive(false);
         if (tags.TryGetValue(type.Name, out string tag)) go.tag = tag;
         foreach (RequireComponent r in type.GetCustomAttributes<RequireComponent>(true)) go.AddComponent(r.m_Type0);
         if (companions.TryGetValue(type.Name, out Type[] more)) foreach (Type t in more) go.AddComponent(t);
@@ -129,13 +129,18 @@ public class SceneBuilder
         }
         bool prefab = prefabs.Contains(key);
         Transform parent = prefab ? prefabRoot : owner.transform;
-        if (ft == typeof(GameObject)) return NewObject(name, parent);
+        if (ft == typeof(GameObject))
+        {
+            GameObject go = NewObject(name, parent);
+            if (hidden.Contains(key)) go.SetActive(false);
+            return go;
+        }
         if (ft == typeof(Transform) || ft == typeof(RectTransform)) return NewObject(name, parent).transform;
         if (ft == typeof(Sprite)) return new Sprite(name);
         if (ft == typeof(AudioClip)) return new AudioClip(name);
         if (!typeof(Component).IsAssignableFrom(ft) || ft.IsAbstract) return null;
-        if (!prefab && !own.Contains(key) && shared.TryGetValue(ft, out Component existing)) return existing;
-        return Create(ft, parent, name, !prefab);
+        if (!prefab && !own.Contains(key) && !key.EndsWith("[]") && shared.TryGetValue(ft, out Component existing)) return existing;
+        return Create(ft, parent, name, !prefab, key);
     }
 
     /// <summary>按数据命名的空白图片数组</summary>

@@ -31,6 +31,23 @@ public static class Scenes
         b.values[key] = c => names.Select(n => new AudioClip(n)).ToList();
     }
 
+    /// <summary>主页：并排的各页、主页控制器与它的面板</summary>
+    static void HomePage(SceneBuilder b, Transform ui)
+    {
+        RectTransform pages = (RectTransform)SceneBuilder.NewObject("pages", ui).transform;
+        b.values["HomePageUIController.pages"] = c => pages;
+        b.values["HomePageUIController.story"] = SceneBuilder.Sprites(GameData.getAllData<StoryData>().Select(d => d.Icon));
+        b.values["NovicePanel.sprites"] = c => Enumerable.Range(1, 5).Select(i => new Sprite("novice" + i)).ToList();
+        b.sizes["SignInPanel.singns"] = Consts.SignRewardGold.Length;
+        b.hidden.Add("SignInPanel.button");
+        b.sizes["SettingsPanel.plones"] = b.sizes["SettingsPanel.buttons"] = 2;
+        b.values["GiftBag.codeString"] = c => "YSTD2021";
+        b.shown.Add("CombatPanel");
+        HomePageUIController home = b.Add<HomePageUIController>(ui);
+        home.combatPanel.transform.SetParent(pages, false);
+        b.Add<GiftBag>(home.settingsPanel.plones[1].transform);
+    }
+
     /// <summary>场景载入时（sceneLoaded）建出该场景的物体</summary>
     public static void Build(string scene)
     {
@@ -50,7 +67,7 @@ public static class Scenes
                 b.Add<AsyncLoadScene>(ui);
                 break;
             case "HomePageScene":
-                b.Add<HomePageUIController>(ui);
+                HomePage(b, ui);
                 break;
         }
         b.Finish();

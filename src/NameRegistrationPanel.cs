@@ -9,7 +9,6 @@ public class NameRegistrationPanel : MonoBehaviour
 
     public void RegisteredName()
     {
-        gameObject.SetActive(false);
         AudioUIController.Instance.PlaySoundEffect(SoundEffectType.button);
         if (string.IsNullOrEmpty(nameInput.text))
         {

@@ -139,9 +139,9 @@ public class SettingsPanel : MonoBehaviour
             }
             else
             {
+                user.IsMusic = 1;
                 AudioUIController.Instance.PlayMusic(BackgroundMusicCategory.开始界面, 0.7f);
                 musicImage.gameObject.SetActive(true);
-                user.IsMusic = 1;
             }
             GlobalManager.saveUserData(user);
         }

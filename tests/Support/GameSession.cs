@@ -47,6 +47,16 @@ public class GameSession
 
     public string Run(string command) { return Host.Execute(command); }
 
+    /// <summary>游客登录，等到主页开始运行</summary>
+    public GameSession Home()
+    {
+        Wait(1.1f);
+        Run("click SignPanel.VisitorLogin");
+        WaitFor("HomePageScene");
+        Wait(1.1f);
+        return this;
+    }
+
     public string Show() { return Host.Execute("show"); }
 
     public string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
