@@ -69,6 +69,9 @@ public static class Scenes
             case "HomePageScene":
                 HomePage(b, ui);
                 break;
+            case "GameScene":
+                GameScene.Build(b, ui);
+                break;
         }
         b.Finish();
     }
