@@ -62,10 +62,14 @@ public class SceneBuilder
         foreach (GameObject go in roots) go.SetActive(true);
     }
 
+    /// <summary>场景中该类脚本（已有则用已有的）</summary>
     public T Add<T>(Transform parent, string name = null) where T : Component
     {
-        return (T)Create(typeof(T), parent, name ?? typeof(T).Name);
+        return Get<T>() ?? (T)Create(typeof(T), parent, name ?? typeof(T).Name);
     }
+
+    /// <summary>场景中各类脚本的那一个</summary>
+    public IEnumerable<Component> Shared { get { return shared.Values; } }
 
     /// <summary>物体上的第一个或场景中已有的该类脚本</summary>
     public T Get<T>() where T : Component

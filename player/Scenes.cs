@@ -31,21 +31,65 @@ public static class Scenes
         b.values[key] = c => names.Select(n => new AudioClip(n)).ToList();
     }
 
-    /// <summary>主页：并排的各页、主页控制器与它的面板</summary>
+    /// <summary>主页：并排的各页（战斗、精灵、卷轴、阵型、商城）、主页控制器与它的面板</summary>
     static void HomePage(SceneBuilder b, Transform ui)
     {
         RectTransform pages = (RectTransform)SceneBuilder.NewObject("pages", ui).transform;
         b.values["HomePageUIController.pages"] = c => pages;
         b.values["HomePageUIController.story"] = SceneBuilder.Sprites(GameData.getAllData<StoryData>().Select(d => d.Icon));
+        b.values["HomePageUIController.spriteElement"] = SceneBuilder.Sprites(GameData.getAllData<ElementData>().Select(d => d.Icon)
+            .Concat(GameData.getAllData<ElvesData>().Select(d => d.Icon)).Distinct());
+        b.values["HomePageUIController.elementWholeBody"] = SceneBuilder.Sprites(GameData.getAllData<ElvesData>().Select(d => d.Icon));
+        b.values["HomePageUIController.levelElement"] = SceneBuilder.Sprites(GameData.getAllData<ElementData>().Select(d => d.Level.ToString()).Distinct());
+        b.values["HomePageUIController.scrollAbilityIcons"] = b.values["HomePageUIController.scrollNotIcons"] = SceneBuilder.Sprites(GameData.getAllData<ScrollData>().Select(d => d.Icon));
+        b.values["HomePageUIController.treasureBox"] = SceneBuilder.Sprites(GameData.getAllData<ShopData>().Select(d => d.Icon));
         b.values["NovicePanel.sprites"] = c => Enumerable.Range(1, 5).Select(i => new Sprite("novice" + i)).ToList();
         b.sizes["SignInPanel.singns"] = Consts.SignRewardGold.Length;
         b.hidden.Add("SignInPanel.button");
         b.sizes["SettingsPanel.plones"] = b.sizes["SettingsPanel.buttons"] = 2;
         b.values["GiftBag.codeString"] = c => "YSTD2021";
-        b.shown.Add("CombatPanel");
+        b.shown.UnionWith(new[] { "CombatPanel", "SpritePanel", "ScrollPanel", "FormationPanel" });
+        //商城
+        int rows = GameData.getAllData<ShopData>().Count;
+        foreach (string f in new[] { "txtTitles", "txtPrices", "iconPrices", "icons" }) b.sizes["ShopPreset." + f] = rows;
+        b.sizes["ShopPreset.iconDiscount"] = b.sizes["ShopPreset.txtDiscount"] = 3;
+        b.sizes["ShopPreset.advertisingProducts"] = Enum.GetValues(typeof(CommodityCategory)).Length;
+        b.values["ShopPreset.iconsFixed"] = b.values["ShopPop.icons"] = SceneBuilder.Sprites(Enum.GetNames(typeof(CurrencyType)));
+        b.hidden.UnionWith(new[] { "ShopPop", "ShopPop.exchangePop", "ShopPop.treasureBoxPop", "AdvertisingProducts.loginMask" });
+        b.prefabs.UnionWith(new[] { "TreasureBoxPanel.treasureBoxReward", "TreasureBoxReward.shopRewardItem" });
+        //精灵
+        b.prefabs.Add("SpritePanel.wizardSelectionPreset");
+        foreach (string f in new[] { "elementIcons", "elementLevels", "spiritIcons", "spiritLevels", "spriteNames", "spriteProgress", "sliderProgressDisplays", "spriteMasks", "spriteItemUIs" }) b.sizes["WizardSelectionPreset." + f] = 3;
+        b.values["SpriteItemUI.wizardSelectionPreset"] = c => null;
+        b.sizes["ElementDetailsPanel.collocationIDs"] = GameData.getAllData<ElvesData>().Max(d => d.CollocationIDs.Length);
+        b.sizes["ElementDetailsPanel.buttons"] = 3;
+        //卷轴、阵型
+        b.prefabs.Add("ScrollPanel.secretScrollPreset");
+        b.sizes["ScrollPanel.secretScrollPresets"] = 5;
+        b.prefabs.Add("FormationPanel.floorGridPreset");
         HomePageUIController home = b.Add<HomePageUIController>(ui);
-        home.combatPanel.transform.SetParent(pages, false);
+        foreach (MonoBehaviour page in new MonoBehaviour[] { home.combatPanel, home.spritePanel, home.scrollPanel, b.Add<FormationPanel>(pages), b.Add<ShopPreset>(pages) })
+        {
+            page.transform.SetParent(pages, false);
+        }
+        //弹出的面板都直接放在画布下
+        foreach (Component panel in b.Shared.Where(c => c.GetType().Name.EndsWith("Panel") && c.transform.parent != pages).ToList())
+        {
+            panel.transform.SetParent(ui, false);
+        }
         b.Add<GiftBag>(home.settingsPanel.plones[1].transform);
+        for (int i = 0; i < home.scrollPanel.secretScrollPresets.Count; i++)
+        {
+            home.scrollPanel.secretScrollPresets[i].grooveID = i;
+            home.scrollPanel.secretScrollPresets[i].isScrollSlot = true;
+        }
+        AdvertisingProducts[] ads = b.Get<ShopPreset>().advertisingProducts;
+        for (int i = 0; i < ads.Length; i++)
+        {
+            ads[i].commodityCategory = (CommodityCategory)i;
+            ads[i].awardsNumber = i == 0 ? 500 : 20;
+            ads[i].coolingTime = 600;
+        }
     }
 
     /// <summary>场景载入时（sceneLoaded）建出该场景的物体</summary>

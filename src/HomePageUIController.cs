@@ -68,6 +68,7 @@ public class HomePageUIController : MonoBehaviour
         GlobalManager.PlayerGameFormation = ud.CurrentGameFormation;
         GlobalManager.MagicTowerChoiceIds = ud.MagicTowerChoiceIds;
         PlayerInformationDisplay();
+        spritePanel.RefreshStatus();
         AudioUIController.Instance.PlayMusic(BackgroundMusicCategory.开始界面);
         if (ud.Novice == 1)
         {

@@ -48,6 +48,7 @@ public class ScrollPanel : MonoBehaviour
                 ssp.nameText.gameObject.SetActive(false);
                 ssp.removeBtn.gameObject.SetActive(false);
                 ssp.addBtn.gameObject.SetActive(false);
+                ssp.scrollID = 0;
                 //id.EquiScrollState 0 未解锁 1 解锁
                 if (id.EquiScrollState[i] == 1)
                 {

@@ -73,7 +73,7 @@ public class SecretScrollPreset : MonoBehaviour
         UserData userData = GlobalManager.getUserData();
         if (userData != null)
         {
-            if (userData.PlayerGold > 5000)
+            if (userData.PlayerGold >= 5000)
             {
                 GlobalManager.ConsumeGoldCoinDisPlay(5000);
                 userData.EquiScrollState[grooveID] = 1;
