@@ -31,7 +31,7 @@ public static class Scenes
         b.values[key] = c => names.Select(n => new AudioClip(n)).ToList();
     }
 
-    /// <summary>主页：并排的各页（战斗、精灵、卷轴、阵型、商城）、主页控制器与它的面板</summary>
+    /// <summary>主页：并排的各页（战斗、精灵、卷轴、阵型、商城、社交）、主页控制器与它的面板</summary>
     static void HomePage(SceneBuilder b, Transform ui)
     {
         RectTransform pages = (RectTransform)SceneBuilder.NewObject("pages", ui).transform;
@@ -67,8 +67,22 @@ public static class Scenes
         b.prefabs.Add("ScrollPanel.secretScrollPreset");
         b.sizes["ScrollPanel.secretScrollPresets"] = 5;
         b.prefabs.Add("FormationPanel.floorGridPreset");
+        //模式卡、每日任务、奖励列表
+        b.sizes["CombatPanel.modes"] = GameData.getAllData<GameModeData>().Count;
+        b.sizes["Mode.rewards"] = b.sizes["RewardPresupposition.rewards"] = b.sizes["RewardPresupposition.rewardTexts"] = (int)RewardType.End;
+        b.sizes["Mode.describes"] = GameData.getAllData<GameModeData>().Max(d => d.Description.Length);
+        b.sizes["Mode.buttons"] = Enum.GetValues(typeof(StartCategory)).Length;
+        b.prefabs.UnionWith(new[] { "CombatRewardPanel.combatReward", "RewardListPanel.rewardPresupposition" });
+        //社交：排行榜、邀请
+        b.shown.Add("SocialPanel");
+        b.prefabs.Add("RankingListPanel.rankingPreset");
+        b.sizes["RankingListPanel.rankBtnMasks"] = Enum.GetValues(typeof(RankCategory)).Length;
         HomePageUIController home = b.Add<HomePageUIController>(ui);
-        foreach (MonoBehaviour page in new MonoBehaviour[] { home.combatPanel, home.spritePanel, home.scrollPanel, b.Add<FormationPanel>(pages), b.Add<ShopPreset>(pages) })
+        for (int i = 0; i < home.combatPanel.modes.Count; i++)
+        {
+            home.combatPanel.modes[i].gameMode = (GameMode)i;
+        }
+        foreach (MonoBehaviour page in new MonoBehaviour[] { home.combatPanel, home.spritePanel, home.scrollPanel, b.Add<FormationPanel>(pages), b.Add<ShopPreset>(pages), b.Add<SocialPanel>(pages) })
         {
             page.transform.SetParent(pages, false);
         }

@@ -69,6 +69,7 @@ public class HomePageUIController : MonoBehaviour
         GlobalManager.MagicTowerChoiceIds = ud.MagicTowerChoiceIds;
         PlayerInformationDisplay();
         spritePanel.RefreshStatus();
+        combatPanel.RefreshInterface();
         AudioUIController.Instance.PlayMusic(BackgroundMusicCategory.开始界面);
         if (ud.Novice == 1)
         {

@@ -109,13 +109,13 @@ public class SocialPanel : MonoBehaviour
                 }
                 else
                 {
+                    GlobalManager.GetGoldCoinDisPlay(r.InvitationCount * 2000, false);
                     if (r.GemCount != 0)
                     {
-                        GlobalManager.GetGoldCoinDisPlay(r.InvitationCount * 2000, false);
                         GlobalManager.DiamondsUsageRecordData(CurrencyRecordType.获得_邀请, r.GemCount, false);
-                        GlobalManager.UserSaveData();
-                        homePageUIController.PlayerInformationDisplay();
                     }
+                    GlobalManager.UserSaveData();
+                    homePageUIController.PlayerInformationDisplay();
                     TipsUtils.DisplayTips("领取成功！", 1f);
                 }
             }
