@@ -1,9 +1,9 @@
 /*
  * Stand-in for the game's servers, not the real servers: reads the settings from the
- * environment, starts the HTTP account/rank API (ApiServer) and, later, the TCP room/match
- * server, then runs until killed or until its stdin closes.
+ * environment, starts the HTTP account/rank API (ApiServer) and the TCP room/match server
+ * (RoomServer), then runs until killed or until its stdin closes.
  *   GAME_SERVER_HTTP_PORT  HTTP port (default 5080)
- *   GAME_SERVER_TCP_PORT   TCP room/match port (default 30001; not served yet)
+ *   GAME_SERVER_TCP_PORT   TCP room/match port (default 30001, the port the client dials)
  *   GAME_SERVER_VERSION    GameVersion answered by Game/GameParameter (default 1.0.0.004)
  *   GAME_SERVER_DATA       JSON file keeping accounts, saves, names, invitations and ranks
  *                          (default: memory only)
@@ -27,13 +27,15 @@ namespace GameServer
             api.Start();
             Console.WriteLine($"HTTP API listening on {api.Prefix} (GameVersion {version}, data {dataFile ?? "in memory"})");
 
-            // TCP room/match server on tcpPort: not written yet; it will be started here.
-            Console.WriteLine($"TCP room/match server on 127.0.0.1:{tcpPort}: not served yet");
+            var rooms = new RoomServer(tcpPort, Console.Out);
+            rooms.Start();
+            Console.WriteLine($"TCP room/match server listening on 127.0.0.1:{rooms.Port}");
 
             // Runs until killed; a stdin that is a pipe or terminal also stops it when closed.
             if (new FileInfo("/proc/self/fd/0").LinkTarget == "/dev/null")
                 Thread.Sleep(Timeout.Infinite);
             Console.In.ReadToEnd();
+            rooms.Stop();
             api.Stop();
         }
 
