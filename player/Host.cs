@@ -144,6 +144,7 @@ public static class Host
         if (go == null) return "no active object " + target;
         if (!pointers.TryGetValue(kind, out var send)) return "unknown pointer " + kind;
         Input.mousePosition = go.transform.position;
-        return send(go, new PointerEventData { pointerEnter = go, selectedObject = go }) == null ? "no handler on " + target : "";
+        //格子、图标都不是可选中的控件，事件系统里没有选中的物体
+        return send(go, new PointerEventData { pointerEnter = go }) == null ? "no handler on " + target : "";
     }
 }

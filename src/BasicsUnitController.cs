@@ -326,6 +326,10 @@ public class BasicsUnitController : MonoBehaviour
 
             
         }
+        else if (GlobalManager.networkingStatus == NetworkingStatus.未联网)
+        {
+            AddMonsterBase(unitCategory, id, BossID, unitCategory == UnitCategory.首领 ? GetCurentMonsterHp() : 0, isCall);
+        }
     }
 
     public MonsterPreset AddMonsterBase(UnitCategory unitCategory, int id, int BossID = 0, int BossAddHp = 0, bool isCall = false)

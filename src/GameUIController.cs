@@ -31,10 +31,17 @@ public class GameUIController : MonoBehaviour
     public Sprite NoUnlockScroll;
     public Sprite unlockScroll;
 
+    /// <summary>
+    /// 一条提示飘完后，播下一条缓存的提示
+    /// </summary>
     public void CachePlayback()
     {
+        TipsUtils.CachePlayback();
     }
 
+    /// <summary>
+    /// 进场前缓存的全局同步：GlobRpcData 还没有内容，没有可执行的
+    /// </summary>
     public void ExecutionGlobRpcData(GlobRpcData data)
     {
     }

@@ -334,10 +334,12 @@ public class Mode : MonoBehaviour
     //开新本
     private void StartGame()
     {
-        // StartGame and ContinueGame differ only in the flag passed to SaveReplicaModeData; both
-        // then enter the game through the combat panel's network controller.
+        // StartGame clears the mode's saved progress first; apart from that it differs from
+        // ContinueGame only in the flag passed to SaveReplicaModeData. Both then enter the game
+        // through the combat panel's network controller.
         GlobalManager.roomMode = RoomMode.单人;
         GlobalManager.gameMode = gameMode;
+        GlobalManager.getUserData().recordDatas.RemoveAll(a => a.replicaMode == gameMode);
         GlobalManager.SaveReplicaModeData(false);
         combatPanel.networkController.EnterGame();
     }
