@@ -41,6 +41,9 @@ public static class GameScene
         };
         b.prefabs.UnionWith(new[] { "GameControl.elementPreset", "GameControl.monster", "ElementPreset.bulletPreset", "PlayerPanel.electedPreset",
             "PlayerPanel.formulaPrest", "GameEndPanel.secondDamagePreset", "EatChickenPanel.meleeIconPreset" });
+        //大乱斗的头像栏：出局标记起初不显示
+        b.shown.Add("EatChickenPanel");
+        b.hidden.Add("MeleeIconPreset.fail");
         b.prefabs.UnionWith(new[] { "critDisplay", "mistPreset", "boulderPreset", "bunkerPreset", "packingPrest", "qiBallPrest", "killerBonusPreset",
             "fireBallPreset", "buffDisplayPreset", "mudLand", "magicArrow", "lawWall", "vortex", "smallSatellite", "portal", "cavalry" }.Select(f => "PresetControl." + f));
         //双方：格子、血量、技能冷却

@@ -89,10 +89,17 @@ public static class Host
         return false;
     }
 
+    /// <summary>按钮也能打开未激活的面板：没有激活的就找场景里未激活的那个</summary>
+    static MonoBehaviour FindForButton(string spec)
+    {
+        return Find(spec) ?? Resources.FindObjectsOfTypeAll<MonoBehaviour>()
+            .Where(m => IsType(m.GetType(), spec) && m.transform.root.name != "Prefabs").FirstOrDefault();
+    }
+
     static string Click(string target, string[] args)
     {
         int dot = target.LastIndexOf('.');
-        MonoBehaviour mb = Find(target.Substring(0, dot));
+        MonoBehaviour mb = FindForButton(target.Substring(0, dot));
         if (mb == null) return "no active " + target.Substring(0, dot);
         string name = target.Substring(dot + 1);
         MethodInfo m = mb.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)

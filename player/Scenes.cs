@@ -19,6 +19,7 @@ public static class Scenes
         Clips(b, "AudioUIController.skillSoundEffects", typeof(SkillSoundCategory));
         Clips(b, "AudioUIController.monsterSoundEffects", typeof(MonsterSoundCategory));
         b.own.Add("NetWorkSend.ForwardProxyBattle");
+        b.companions["NetWorkSend"] = new[] { typeof(NetworkController) };
         b.Add<AudioUIController>(b.Root("AudioUIController").transform);
         b.Add<AdvertisementController>(b.Root("AdvertisementController").transform);
         b.Add<NetWorkSend>(b.Root("NetWorkSend").transform);
@@ -77,6 +78,7 @@ public static class Scenes
         b.shown.Add("SocialPanel");
         b.prefabs.Add("RankingListPanel.rankingPreset");
         b.sizes["RankingListPanel.rankBtnMasks"] = Enum.GetValues(typeof(RankCategory)).Length;
+        b.sizes["SelfBuiltRoomPanel.rooms"] = 4;
         HomePageUIController home = b.Add<HomePageUIController>(ui);
         for (int i = 0; i < home.combatPanel.modes.Count; i++)
         {
@@ -113,6 +115,8 @@ public static class Scenes
         Transform ui = b.Root("UI").transform;
         ui.gameObject.AddComponent<Canvas>();
         b.tags["Tips"] = "Tips";
+        //网络控制器在跨场景保留的 NetWorkSend 物体上
+        b.values["CombatPanel.networkController"] = b.values["PresetControl.nc"] = c => NetworkController.networkController;
         Resources.Register("Prefabs/Tips", b.Create(typeof(Tips), b.prefabRoot, "Tips", false).gameObject);
         Resources.Register("Prefabs/ConfirmWindow", b.Create(typeof(ConfirmPanel), b.prefabRoot, "ConfirmWindow", false).gameObject);
         switch (scene)

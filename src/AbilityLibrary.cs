@@ -169,7 +169,7 @@ public class VoidMarauder : MonsterAbility {
 				monster.Life = monster.LifeBase;//上限设置
 			}
 		}
-		if (GlobalManager.networkingStatus == NetworkingStatus.联网) {
+		if (GlobalManager.networkingStatus == NetworkingStatus.联网 && ReleaseUnit.CampType == CampType.玩家) {
 			RangerNetwork.SendGlobalRPC("VoidMarauder", CustomTarget.Othter, 0);
 		}
 	}

@@ -470,8 +470,8 @@ public class GameControl : MonoBehaviour
 
     public bool NoticeOrNot()
     {
-        //战斗结束后（观战）不再发送
-        return GlobalManager.BattleResult;
+        //联网对战中才发送（结算面板离开房间前还要发出大乱斗的失败）
+        return GlobalManager.networkingStatus == NetworkingStatus.联网;
     }
 
     public bool PlaySound()

@@ -81,6 +81,10 @@ public class GameEndPanel : MonoBehaviour
     {
         adsBtn.gameObject.SetActive(AdvertisementController.ADC.cacheSuccess);
         TurnElementSound();
+        if (GlobalManager.gameMode == GameMode.大乱斗 && RangerNetwork.player != null)
+        {
+            RangerNetwork.SendGlobalRPC("FailSend", CustomTarget.Othter, RangerNetwork.player.ID);
+        }
         if (RangerNetwork.room != null)
         {
             RangerNet.RangerNetwork.LeaveRoom();
@@ -109,11 +113,6 @@ public class GameEndPanel : MonoBehaviour
             SecondDamageRanking(gc.playerController, sdps, true);
             StartCoroutine("UploadCE");
             StartCoroutine("UploadWave");
-
-            if (GlobalManager.gameMode == GameMode.大乱斗 && RangerNetwork.player != null)
-            {
-                RangerNetwork.SendGlobalRPC("FailSend", CustomTarget.Othter, RangerNetwork.player.ID);
-            }
         }
     }
 

@@ -261,6 +261,7 @@ namespace RangerNet
             {
                 RPCHandle(rpcModel);
             }
+            ClearCache();
         }
 
         public static void ClearCache() {

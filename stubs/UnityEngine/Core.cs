@@ -161,6 +161,12 @@ namespace UnityEngine
             return o as T ?? (o as GameObject)?.GetComponent<T>();
         }
 
+        /// <summary>所有活着的该类对象，未激活的也在内</summary>
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
+        {
+            return Engine.LiveObjects().SelectMany(g => g.components).OfType<T>().Where(c => !c.destroyed).ToArray();
+        }
+
         public static T[] LoadAll<T>(string path) where T : Object
         {
             return assets.Where(p => p.Key.StartsWith(path + "/") && p.Value)

@@ -17,6 +17,21 @@ public class GameSession
     public const int ApiPort = 5181;
     public static readonly StringWriter ServerLog = new StringWriter();
     static ApiServer server;
+    static RoomServer rooms;
+
+    /// <summary>房间与匹配服务器（客户端的端口固定为 30001）</summary>
+    public static RoomServer Rooms
+    {
+        get
+        {
+            if (rooms == null)
+            {
+                rooms = new RoomServer(30001, TextWriter.Synchronized(ServerLog));
+                rooms.Start();
+            }
+            return rooms;
+        }
+    }
     static Dictionary<FieldInfo, object> statics;
 
     public static ApiServer Server
@@ -46,6 +61,24 @@ public class GameSession
     }
 
     public string Run(string command) { return Host.Execute(command); }
+
+    /// <summary>两台设备一起运行（真实时间里交换网络消息）</summary>
+    public void Together(RemotePlayer other, float seconds)
+    {
+        for (float t = 0; t < seconds; t += 0.25f)
+        {
+            Wait(0.25f);
+            other?.Run("wait 0.25");
+            System.Threading.Thread.Sleep(40);
+        }
+    }
+
+    /// <summary>一起运行，直到条件成立（至多约 seconds 秒的游戏时间）</summary>
+    public void Until(System.Func<bool> done, RemotePlayer other = null, float seconds = 30)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.25f) Together(other, 0.25f);
+        Xunit.Assert.True(done(), ServerLog.ToString().Substring(System.Math.Max(0, ServerLog.ToString().Length - 600)));
+    }
 
     /// <summary>游客登录，等到主页开始运行</summary>
     public GameSession Home()
