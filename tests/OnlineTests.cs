@@ -141,4 +141,19 @@ public class OnlineTests
             Assert.NotEqual(gc.gameEndPanel.FailureBanner, gc.gameEndPanel.banner.sprite);
         }
     }
+
+    [Fact]
+    public void BattleRoyaleShowsEveryPlayerAndMarksTheOneWhoIsOut()
+    {
+        GameSession game = Local("甲");
+        using (RemotePlayer other = Battle(game, "2", "3"))
+        {
+            EatChickenPanel standings = PresetControl.pc.gc.gameUIController.eatChickenPanel;
+            Assert.Equal(2, standings.remainingNumber);
+            Assert.Contains("gemName: 乙", game.Show());
+            other.Run("click SurrenderPanel.DetermineSurrender");
+            game.Until(() => standings.remainingNumber == 1, other);
+            Assert.True(standings.meleeIconPresets.Single(m => m.gemName.text == "乙").fail.gameObject.activeSelf);
+        }
+    }
 }
