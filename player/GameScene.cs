@@ -100,9 +100,9 @@ public static class GameScene
             collider.radius = Consts.GRID_DISTANCE / 2f;
             collider.isTrigger = true;
         }
-        //首领施法、同命与子弹的特效
-        Effects(b, "MonsterSkillEffect", GameData.getAllData<MonsterAbilityData>().Select(d => d.Icon));
-        Effects(b, "ElementSkillEffect", new[] { "012" });
+        //首领施法与同命、技能、子弹的特效
+        Effects(b, "MonsterSkillEffect", GameData.getAllData<MonsterAbilityData>().Select(d => d.Icon).Append("012"));
+        Effects(b, "ElementSkillEffect", GameData.getAllData<AbilityCategoryData>().Where(d => d.EffectAnimation != null).SelectMany(d => d.EffectAnimation).Distinct());
         Effects(b, "BulletEffect", new[] { "005" });
     }
 

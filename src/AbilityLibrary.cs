@@ -423,7 +423,7 @@ public class FloodMonster : ScrollAbility  {
 		if (pc != null) {
 			if (ReleaseUnit.CampType == CampType.玩家) {
 				float value = Convert.ToSingle(Params[0]);
-				pc.gc.GetUnitController(ReleaseUnit.CampType).FloodMonster((int)value);
+				pc.gc.computerController.FloodMonster((int)value);
 				RangerNetwork.SendGlobalRPC("SendScrollDeBuff", CustomTarget.Othter, ScrollDeBuffCategory.洪水猛兽, value);
 			}
 			ReleaseType = true;
@@ -577,7 +577,7 @@ public class PowerfulEnemy : ScrollAbility  {
 			if (ReleaseUnit.CampType == CampType.玩家) {
 				float value1 = Convert.ToSingle(Params[0]);
 				float value2 = Convert.ToSingle(Params[1]);
-				pc.gc.GetUnitController(ReleaseUnit.CampType).PowerfulEnemy(value1, value2);
+				pc.gc.computerController.PowerfulEnemy(value1, value2);
 				RangerNetwork.SendGlobalRPC("SendScrollDeBuff", CustomTarget.Othter, ScrollDeBuffCategory.强敌来袭, value1, value2);
 			}
 			ReleaseType = true;

@@ -508,8 +508,6 @@ public class ComputerController : BasicsUnitController
     {
         freeDegrade = true;
         freeDegradeTime = Time.time + time;
-        gameUIController.playerPanel.degradeCD = 0;
-        gameUIController.playerPanel.degradeCDIcon.fillAmount = 0;
     }
 
 

@@ -42,7 +42,7 @@ public class EarthToGold : Ability
             ElementPreset element = ReleaseUnit.GetComponent<ElementPreset>();
             if (element != null && Satisfied(ep))
             {
-                if(GameData.getAllData<ElementData>().Find(s => s.Level == ep.Level && s.Element == (int)ElementSystem.土 && Array.Exists(s.ElementSystem, a => a == 3)) != null)
+                if(GameData.getAllData<ElementData>().Find(s => s.Level == ep.Level && s.Element == 0 && Array.Exists(s.ElementSystem, a => a == 3)) != null)
                     element.StatusDisplay(ElementStatus.互动);
             }
         }
@@ -63,7 +63,7 @@ public class EarthToGold : Ability
             {
                 if (Satisfied(elem))
                 {
-                    ElementData element = GameData.getAllData<ElementData>().Find(s => s.Level == elem.Level && s.Element == (int)ElementSystem.土 && Array.Exists(s.ElementSystem, a => a == 3));
+                    ElementData element = GameData.getAllData<ElementData>().Find(s => s.Level == elem.Level && s.Element == 0 && Array.Exists(s.ElementSystem, a => a == 3));
                     if (element != null)
                     {
                         elem.DestroyElement();

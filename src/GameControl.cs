@@ -5,7 +5,8 @@
  * Awake lays out each camp's board and route for its formation (Consts layouts; co-op shares one
  * 7×7 board). The battle begins on the first frame the start panel is closed: a solo game goes off
  * line, saved progress is restored, then each wave is read from MonsterData (ID = wave) and its
- * monsters are spawned on both camps; a boss wave waits until the player's boss has gone.
+ * monsters are spawned on both camps; a boss wave waits until the player's boss has gone. In a solo
+ * game the computer carries the player's scrolls and uses each one as soon as it is ready.
  * GameFailure ends the battle through GameEndPanel.Display.
  */
 using System.Collections.Generic;
@@ -126,6 +127,10 @@ public class GameControl : MonoBehaviour
 
     private void Update()
     {
+        if (isBegin && GlobalManager.BattleResult && GlobalManager.roomMode == RoomMode.单人)
+        {
+            ComputerScroll();
+        }
         switch (cms)
         {
             case CreateMonsterState.空闲状态:
@@ -195,7 +200,9 @@ public class GameControl : MonoBehaviour
         }
         UserData userData = GlobalManager.getUserData();
         gameUIController.playerPanel.ScrollStateDisplay(userData.EquiScrollState, userData.EquiScrollID, userData.EquiScrollNumber);
-        gameUIController.computerPanel.ScrollStateDisplay(new int[5], new int[5], new int[5]);
+        //单人：电脑带着和玩家一样的卷轴
+        bool solo = GlobalManager.roomMode == RoomMode.单人;
+        gameUIController.computerPanel.ScrollStateDisplay(solo ? userData.EquiScrollState : new int[5], solo ? userData.EquiScrollID : new int[5], solo ? userData.EquiScrollNumber : new int[5]);
         gameUIController.computerPanel.OpenPanel();
         wave = 0;
         callLevel = Consts.INITIAL_CALL_LEVEL;
@@ -219,6 +226,26 @@ public class GameControl : MonoBehaviour
         GlobalManager.OpeningTime = System.DateTime.Now.ToString("HH:mm");
         startTime = Time.time;
         cms = CreateMonsterState.获取数据;
+    }
+
+    /// <summary>
+    /// 单人的电脑：冷却好的卷轴就用；超载像对手那样先吞掉一个元素、带上它的等级，卓越元素带上随机的元素系
+    /// </summary>
+    private void ComputerScroll()
+    {
+        foreach (ScrollPreset sp in gameUIController.computerPanel.playerScrollPresets)
+        {
+            ElementPreset element = computerController.elementPresets.Find(a => a.UnitCategory == UnitCategory.元素);
+            if (sp.isUse && sp.scrollCD <= 0 && sp.scrollNumber > 0 && (sp.scrollID != Consts.MirrorScrollIDS[0] || element != null))
+            {
+                object value = sp.scrollID == Consts.MirrorScrollIDS[0] ? element.Level : Random.Range(0, 6);
+                if (sp.scrollID == Consts.MirrorScrollIDS[0])
+                {
+                    element.DestroyElement();
+                }
+                gameUIController.computerPanel.ExecutionScroll(new object[] { sp.scrollID, value });
+            }
+        }
     }
 
     /// <summary>

@@ -35,7 +35,7 @@ public partial class MagicArrow : Field
 
     private void Update()
     {
-        transform.Translate(vector3 * Time.deltaTime * speed);
+        transform.position += vector3 * Time.deltaTime * speed;
         CheckPerSecond();
         oneTime += Time.deltaTime;
         if (oneTime > time)

@@ -49,6 +49,7 @@ public class MandatoryStopPanel : MonoBehaviour
                 {
                     gameControl.GameFailure(true);
                 }
+                isTrue = false;
             }
         }
     }

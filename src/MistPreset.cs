@@ -68,7 +68,7 @@ public partial class MistPreset : MonoBehaviour
                             buff.ParentUnit = element;
                             buff.HurtUnit = monster;
                             buff.Ability = ab;
-                            element.addBuff(buff);
+                            monster.addBuff(buff);
                         }
                     }
                 }

@@ -118,7 +118,7 @@ public class MudLand : Field
                 db.EndTime = Time.time + 2;
                 db.ParentUnit = element;//生产者
                 db.HurtUnit = unit;//伤害者
-                db.Ability = abilityB;
+                db.Ability = abilityA;
                 unit.addBuff(db);
             }
             if (valueB != 0)

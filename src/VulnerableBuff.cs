@@ -9,7 +9,7 @@ public class VulnerableBuff : Buff
     }
     public override void removeFrom(Unit unit)
     {
-        unit.AddInjury -= unit.BuffAddInjury;
+        unit.AddInjury -= value;
         unit.BuffAddInjury = 0;
     }
 }

@@ -639,7 +639,6 @@ namespace PGDefense
         {
             if (rangerView.isMine)
             {
-                RemoveDestroy();
                 GetInheritanceDatas();
                 DestroyElementRPC();
                 rangerView.RPC("DestroyElementRPC", CustomTarget.Othter);

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using PGDefense;
 using UnityEngine;
 
 /// <summary>
@@ -53,5 +55,62 @@ public static class Battle
         Save.scrollDatas.Find(s => s.ScrollID == scrollID).ScrollNumber = number;
         Save.EquiScrollID[0] = scrollID;
         Save.EquiScrollNumber[0] = number;
+    }
+
+    /// <summary>所有精灵升到5级：魔塔带上第二个技能</summary>
+    public static void Unlock()
+    {
+        foreach (SpiritBonus spirit in Save.SpiritBonusSet) spirit.Level = 5;
+    }
+
+    /// <summary>在玩家一方第 index 个格子上放一个元素或魔塔</summary>
+    public static ElementPreset Put(int index, int elementID)
+    {
+        Gc.Create(index + 1, elementID, CampType.玩家);
+        return Grid(index).elementPreset;
+    }
+
+    /// <summary>玩家一方路上的怪物</summary>
+    public static List<MonsterPreset> Monsters { get { return Gc.GetMonsterCollection(CampType.玩家); } }
+
+    /// <summary>一方出一只首领（第5波，BossData 的 bossID），放到路径第 step 步</summary>
+    public static MonsterPreset Boss(int bossID, int step, CampType camp = CampType.玩家)
+    {
+        Gc.GetUnitController(camp).AddMonster(UnitCategory.首领, 5, bossID);
+        MonsterPreset boss = Gc.GetMonsterCollection(camp).Last();
+        boss.step = step;
+        boss.ChangeCoordinatePosition(step);
+        return boss;
+    }
+
+    /// <summary>打不死的怪物（生命 life），放到路径第 step 步</summary>
+    public static MonsterPreset Tough(UnitCategory category, int step, long life = 100000)
+    {
+        MonsterPreset monster = Monster(category, step);
+        monster.LifeBase = monster.Life = life;
+        return monster;
+    }
+
+    /// <summary>卖掉玩家一方的元素、清走路上的怪物，下一组从空场开始</summary>
+    public static void Clear(GameSession game)
+    {
+        foreach (ElementPreset element in Gc.playerController.elementPresets.ToList()) element.DestroyElement();
+        foreach (MonsterPreset monster in Monsters)
+        {
+            Gc.RemoveMonster(monster);
+            UnityEngine.Object.Destroy(monster.gameObject);
+        }
+        game.Wait(0.1f);
+    }
+
+    /// <summary>跑游戏时间直到 done 成立（至多 seconds 秒）</summary>
+    public static bool Until(GameSession game, System.Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds; t += 0.1f)
+        {
+            if (done()) return true;
+            game.Wait(0.1f);
+        }
+        return done();
     }
 }
