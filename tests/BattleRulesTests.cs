@@ -407,6 +407,7 @@ public class BattleRulesTests
         game.Wait(8);
         Assert.True(Battle.Until(game, () => player.heartGuarderHp == 0, 5));
         Assert.Equal(3, player.gameBasicHp);
+        player.bloodLoss = false;
 
         //换一组（开战时那样排上卷轴栏）：恶魔转移把打死的怪物送给对手；超载吞掉一个元素，全体按它的等级加攻击；卓越元素加一系；自由降解；和平使者拖慢对手的卷轴
         Scrolls(1, 3, 6, 7, 8, 21);
