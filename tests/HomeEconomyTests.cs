@@ -8,20 +8,10 @@ public class HomeEconomyTests
 {
     static UserData Save { get { return GlobalManager.getUserData(); } }
 
-    /// <summary>看完故事、关掉签到的新玩家</summary>
-    static GameSession Player()
-    {
-        GameSession game = new GameSession().Home();
-        for (int i = 0; i < 4; i++) game.Run("click StoryPanel.Click");
-        game.Run("click SignInPanel.ClosePanel");
-        game.Wait(1.1f);
-        return game;
-    }
-
     [Fact]
     public void TheShopExchangesCurrenciesAndSellsTheMedalAndMonthlyCard()
     {
-        GameSession game = Player();
+        GameSession game = GameSession.Player();
         Assert.Contains("ShopPreset/txtTitles0: 一袋金币", game.Show());
         game.Run("click ShopPreset.ExchangeGoldCoins 1");
         Assert.Contains("钻石数量不足", game.Show());
@@ -45,7 +35,7 @@ public class HomeEconomyTests
     [Fact]
     public void TreasureBoxesChargeOnceAndAddWhatTheyDraw()
     {
-        GameSession game = Player();
+        GameSession game = GameSession.Player();
         game.Run("click ShopPreset.BuyTreasureBox 4");
         game.Run("click ShopPop.BuyTreasureBoxSuccess 1");
         Assert.Contains("金币数量不足", game.Show());
@@ -69,7 +59,7 @@ public class HomeEconomyTests
     [Fact]
     public void ARewardedAdPaysAndStartsItsCoolDown()
     {
-        GameSession game = Player();
+        GameSession game = GameSession.Player();
         game.Run("click AdvertisingProducts.ClickAdvertisement");
         Assert.Contains("发放广告奖励", game.Show());
         Assert.Equal(500, Save.PlayerGold);
@@ -86,7 +76,7 @@ public class HomeEconomyTests
     [Fact]
     public void SpiritsUpgradeWithCardsAndGoldAndGoToWar()
     {
-        GameSession game = Player();
+        GameSession game = GameSession.Player();
         game.Run("click SpriteItemUI.ClickButton");
         Assert.Contains("elementDetailsPanel/title: " + GameData.getSingleData<ElvesData>(1).Title, game.Show());
         game.Run("click ElementDetailsPanel.StarDisplay 1");
@@ -121,7 +111,7 @@ public class HomeEconomyTests
     [Fact]
     public void ScrollsAreBoughtForDiamondsAndFillTheUnlockedSlots()
     {
-        GameSession game = Player();
+        GameSession game = GameSession.Player();
         game.Run("click SecretScrollPreset#1.OpenPanel");
         game.Run("click PromptPanel.Click");
         Assert.Contains("金币不足！", game.Show());
@@ -155,7 +145,7 @@ public class HomeEconomyTests
     [Fact]
     public void FormationsUnlockAreUsedAndTheirCellsUpgrade()
     {
-        GameSession game = Player();
+        GameSession game = GameSession.Player();
         game.Run("click FormationPanel.UnlockFormation 1");
         game.Run("click PromptPanel.Click");
         Assert.Contains("金币不足！", game.Show());

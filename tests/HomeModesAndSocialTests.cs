@@ -9,19 +9,10 @@ public class HomeModesAndSocialTests
 {
     static UserData Save { get { return GlobalManager.getUserData(); } }
 
-    static GameSession Player()
-    {
-        GameSession game = new GameSession().Home();
-        for (int i = 0; i < 4; i++) game.Run("click StoryPanel.Click");
-        game.Run("click SignInPanel.ClosePanel");
-        game.Wait(1.1f);
-        return game;
-    }
-
     [Fact]
     public void ModeCardsShowLocksSavedProgressAndTheAdBonus()
     {
-        GameSession game = Player();
+        GameSession game = GameSession.Player();
         Mode normal = (Mode)Host.Find("Mode#4"), locked = (Mode)Host.Find("Mode#5");
         Assert.Equal(GameMode.普通模式, normal.gameMode);
         Assert.False(normal.maskImage.gameObject.activeSelf);
@@ -44,7 +35,7 @@ public class HomeModesAndSocialTests
     [Fact]
     public void TheRewardListMarksWavesPassedToday()
     {
-        GameSession game = Player();
+        GameSession game = GameSession.Player();
         Save.GetCombatRecordData(GameMode.普通模式).DailyHighestWave = 15;
         game.Run("click Mode#4.ShowRewards");
         string[] titles = ((RewardListPanel)Host.Find("RewardListPanel")).rps.Select(r => r.title.text).ToArray();
@@ -54,7 +45,7 @@ public class HomeModesAndSocialTests
     [Fact]
     public void DailyTasksPayWhenDoneAndSendNonMembersToTheShop()
     {
-        GameSession game = Player();
+        GameSession game = GameSession.Player();
         GlobalManager.GetGoldCoinDisPlay(1000, false);
         game.Run("click CombatPanel.ReceiveReward");
         CombatReward gold = UnityEngine.Object.FindObjectsOfType<CombatReward>().First(c => c.battleRewardData.ID == 9);
@@ -74,9 +65,9 @@ public class HomeModesAndSocialTests
     [Fact]
     public void TheLeaderboardListsTheTopAndThePlayersShare()
     {
-        Player();
+        GameSession.Player();
         ApiManager.Update("FightingStrength", 300000, 2, true);
-        GameSession game = Player();
+        GameSession game = GameSession.Player();
         ApiManager.Update("FightingStrength", 100, 2, true);
         game.Run("click SocialPanel.RankingList");
         RankingListPanel panel = (RankingListPanel)Host.Find("RankingListPanel");
@@ -99,7 +90,7 @@ public class HomeModesAndSocialTests
     [Fact]
     public void AnInvitationPaysTheInviteeAndThenTheInviter()
     {
-        GameSession inviter = Player();
+        GameSession inviter = GameSession.Player();
         int inviterId = GlobalManager.GetBriefUser().UserID;
         Assert.Contains("MyID: 我的ID:" + inviterId, inviter.Show());
         inviter.Run("click SocialPanel.InviteFriends");
@@ -108,7 +99,7 @@ public class HomeModesAndSocialTests
         inviter.Run("click SocialPanel.DrawReward");
         Assert.Contains("无奖励领取！", inviter.Show());
 
-        GameSession invitee = Player();
+        GameSession invitee = GameSession.Player();
         invitee.Run("click SocialPanel.ConfirmBind");
         Assert.Contains("ID不能为空！", invitee.Show());
         invitee.Run("type SocialPanel.inputFieldID " + inviterId);

@@ -10,14 +10,6 @@ public class HomePageTests
 {
     static UserData Save { get { return GlobalManager.getUserData(); } }
 
-    /// <summary>新玩家先看完故事（四页）</summary>
-    static GameSession AfterStory()
-    {
-        GameSession game = new GameSession().Home();
-        for (int i = 0; i < 4; i++) game.Run("click StoryPanel.Click");
-        return game;
-    }
-
     [Fact]
     public void ANewPlayerNamesHimselfAndTheNameIsKept()
     {
@@ -59,7 +51,7 @@ public class HomePageTests
     [Fact]
     public void DailySignInPaysOncePerDay()
     {
-        GameSession game = AfterStory();
+        GameSession game = GameSession.AfterStory();
         game.Wait(2);
         game.Run("click SignInPanel.Click");
         Assert.Equal(Consts.SignRewardGold[0], Save.PlayerGold);
@@ -90,7 +82,7 @@ public class HomePageTests
     [Fact]
     public void TheTutorialPagesThroughFivePagesAndCloses()
     {
-        GameSession game = AfterStory();
+        GameSession game = GameSession.AfterStory();
         game.Run("click SignInPanel.ClosePanel");
         game.Run("click CombatPanel.SetUp");
         game.Run("click SettingsPanel.NoviceCouresPlay");
@@ -107,7 +99,7 @@ public class HomePageTests
     [Fact]
     public void SettingsTogglesAreSavedAndTheMusicStopsAndStarts()
     {
-        GameSession game = AfterStory();
+        GameSession game = GameSession.AfterStory();
         game.Run("click SignInPanel.ClosePanel");
         AudioSource music = AudioUIController.Instance.audioMU;
         Assert.True(music.isPlaying);
@@ -137,7 +129,7 @@ public class HomePageTests
     [Fact]
     public void LogOutReturnsToTheSignSceneWithNoSavedAccount()
     {
-        GameSession game = AfterStory();
+        GameSession game = GameSession.AfterStory();
         game.Run("click SignInPanel.ClosePanel");
         game.Run("click CombatPanel.SetUp");
         game.Run("click SettingsPanel.LogOut");
@@ -150,7 +142,7 @@ public class HomePageTests
     [Fact]
     public void TheGiftCodeIsCopiedToTheClipboard()
     {
-        GameSession game = AfterStory();
+        GameSession game = GameSession.AfterStory();
         game.Run("click SignInPanel.ClosePanel");
         game.Run("click CombatPanel.SetUp");
         game.Run("click SettingsPanel.SwitchInterface 1");

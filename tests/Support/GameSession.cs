@@ -80,6 +80,23 @@ public class GameSession
         Xunit.Assert.True(done(), ServerLog.ToString().Substring(System.Math.Max(0, ServerLog.ToString().Length - 600)));
     }
 
+    /// <summary>看完故事（四页）的新玩家</summary>
+    public static GameSession AfterStory()
+    {
+        GameSession game = new GameSession().Home();
+        for (int i = 0; i < 4; i++) game.Run("click StoryPanel.Click");
+        return game;
+    }
+
+    /// <summary>看完故事、关掉签到的新玩家</summary>
+    public static GameSession Player()
+    {
+        GameSession game = AfterStory();
+        game.Run("click SignInPanel.ClosePanel");
+        game.Wait(1.1f);
+        return game;
+    }
+
     /// <summary>游客登录，等到主页开始运行</summary>
     public GameSession Home()
     {
