@@ -105,6 +105,18 @@ public class NetworkController : MonoBehaviour
     }
 
     /// <summary>
+    /// 打开着的房间面板（没打开就是null）
+    /// </summary>
+    static SelfBuiltRoomPanel OpenRoomPanel
+    {
+        get
+        {
+            SelfBuiltRoomPanel panel = RoomPanel;
+            return panel != null && panel.isActiveAndEnabled ? panel : null;
+        }
+    }
+
+    /// <summary>
     /// 进入自建房间：打开房间面板，列出房间里的玩家
     /// </summary>
     void OnJoinCustomRoom()
@@ -143,8 +155,8 @@ public class NetworkController : MonoBehaviour
     /// </summary>
     void OnLevelRoom(string userID)
     {
-        SelfBuiltRoomPanel panel = RoomPanel;
-        if (panel != null && panel.isActiveAndEnabled)
+        SelfBuiltRoomPanel panel = OpenRoomPanel;
+        if (panel != null)
         {
             panel.RemoveUser(userID);
         }
@@ -152,8 +164,8 @@ public class NetworkController : MonoBehaviour
 
     void OnMasterSwitch()
     {
-        SelfBuiltRoomPanel panel = RoomPanel;
-        if (panel != null && panel.isActiveAndEnabled)
+        SelfBuiltRoomPanel panel = OpenRoomPanel;
+        if (panel != null)
         {
             panel.RefreshRoom();
         }
@@ -164,9 +176,9 @@ public class NetworkController : MonoBehaviour
     /// </summary>
     void OnCampChanged(string userID)
     {
-        SelfBuiltRoomPanel panel = RoomPanel;
+        SelfBuiltRoomPanel panel = OpenRoomPanel;
         RangerPlayer player = RangerHandle.GetPlayer(userID);
-        if (panel != null && panel.isActiveAndEnabled && player != null)
+        if (panel != null && player != null)
         {
             panel.NewUser(player);
         }
@@ -177,9 +189,9 @@ public class NetworkController : MonoBehaviour
     /// </summary>
     void OnPropertiesChange(PropertiesChangedTarget target)
     {
-        SelfBuiltRoomPanel panel = RoomPanel;
+        SelfBuiltRoomPanel panel = OpenRoomPanel;
         object mode = RangerNetwork.room != null ? RangerNetwork.room.CustomProperties[GlobalManager.ROOM_CUSTOM_MODE] : null;
-        if (panel != null && panel.isActiveAndEnabled && mode != null && !RangerNetwork.IsMasterClient)
+        if (panel != null && mode != null && !RangerNetwork.IsMasterClient)
         {
             panel.PanelRefresh((GameMode)mode);
             panel.RefreshRoom();
@@ -188,9 +200,9 @@ public class NetworkController : MonoBehaviour
 
     void OnPlayerPropertiesChange(string userID)
     {
-        SelfBuiltRoomPanel panel = RoomPanel;
+        SelfBuiltRoomPanel panel = OpenRoomPanel;
         RangerPlayer player = RangerHandle.GetPlayer(userID);
-        if (panel != null && panel.isActiveAndEnabled && player != null)
+        if (panel != null && player != null)
         {
             panel.RefreshCombatPower(player);
         }
