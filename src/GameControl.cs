@@ -73,7 +73,18 @@ public class GameControl : MonoBehaviour
             return;
         }
         Board(playerController, GlobalManager.PlayerGameFormation, -1);
-        Board(computerController, GlobalManager.RivalGameFormation, 1);
+        RivalBoard();
+    }
+
+    /// <summary>
+    /// 按对手的阵型摆电脑一方的格子（联网时对方的阵法同步过来后重摆）
+    /// </summary>
+    public void RivalBoard()
+    {
+        if (GlobalManager.gameMode != GameMode.协作)
+        {
+            Board(computerController, GlobalManager.RivalGameFormation, 1);
+        }
     }
 
     /// <summary>
@@ -181,7 +192,19 @@ public class GameControl : MonoBehaviour
     private void BeginBattle()
     {
         isBegin = true;
-        if (GlobalManager.roomMode == RoomMode.单人)
+        bool solo = GlobalManager.roomMode == RoomMode.单人;
+        UserData userData = GlobalManager.getUserData();
+        gameUIController.playerPanel.ScrollStateDisplay(userData.EquiScrollState, userData.EquiScrollID, userData.EquiScrollNumber);
+        //单人：电脑带着和玩家一样的卷轴；联网：对方的卷轴栏和加成进场时同步过来
+        gameUIController.computerPanel.ScrollStateDisplay(solo ? userData.EquiScrollState : new int[5], solo ? userData.EquiScrollID : new int[5], solo ? userData.EquiScrollNumber : new int[5]);
+        gameUIController.computerPanel.OpenPanel();
+        GlobalManager.SpiritBonusSet = new List<SpiritBonus>();
+        GlobalManager.GroundBonusSet = new List<GroundBonus>();
+        if (GlobalManager.gameMode == GameMode.大乱斗)
+        {
+            gameUIController.eatChickenPanel.CreateAvatar();
+        }
+        if (solo)
         {
             RangerNetwork.userID = GlobalManager.GetBriefUser().UserID.ToString();
             RangerNetwork.playerName = GlobalManager.GetBriefUser().UserName;
@@ -194,16 +217,6 @@ public class GameControl : MonoBehaviour
             GlobalManager.networkingStatus = NetworkingStatus.联网;
             RangerNetwork.JoinBattleScene();
         }
-        if (GlobalManager.gameMode == GameMode.大乱斗)
-        {
-            gameUIController.eatChickenPanel.CreateAvatar();
-        }
-        UserData userData = GlobalManager.getUserData();
-        gameUIController.playerPanel.ScrollStateDisplay(userData.EquiScrollState, userData.EquiScrollID, userData.EquiScrollNumber);
-        //单人：电脑带着和玩家一样的卷轴
-        bool solo = GlobalManager.roomMode == RoomMode.单人;
-        gameUIController.computerPanel.ScrollStateDisplay(solo ? userData.EquiScrollState : new int[5], solo ? userData.EquiScrollID : new int[5], solo ? userData.EquiScrollNumber : new int[5]);
-        gameUIController.computerPanel.OpenPanel();
         wave = 0;
         callLevel = Consts.INITIAL_CALL_LEVEL;
         RecordData record = GlobalManager.ReplicaModeDataPar.RecordDataPar;

@@ -3,6 +3,7 @@
  * are put under, and the icon sprites. The battle scripts reach it through PresetControl.pc.guic
  * or their gameUIController fields.
  */
+using System.Collections.Generic;
 using UnityEngine;
 
 public class GameUIController : MonoBehaviour
@@ -40,9 +41,23 @@ public class GameUIController : MonoBehaviour
     }
 
     /// <summary>
-    /// 进场前缓存的全局同步：GlobRpcData 还没有内容，没有可执行的
+    /// 对方同步来的数据：阵法（重摆电脑一方的格子）、卷轴栏、精灵与地块加成
     /// </summary>
     public void ExecutionGlobRpcData(GlobRpcData data)
     {
+        switch (data.Type)
+        {
+            case GlobRpcType.同步阵法:
+                GlobalManager.RivalGameFormation = (GameFormation)data.Params[0];
+                gameControl.RivalBoard();
+                break;
+            case GlobRpcType.同步卷轴:
+                computerPanel.ScrollStateDisplay((int[])data.Params[0], (int[])data.Params[1], (int[])data.Params[2]);
+                break;
+            case GlobRpcType.同步加成:
+                GlobalManager.SpiritBonusSet = (List<SpiritBonus>)data.Params[0];
+                GlobalManager.GroundBonusSet = (List<GroundBonus>)data.Params[1];
+                break;
+        }
     }
 }

@@ -7,7 +7,8 @@
  * its shared instance. EnterGame loads GameScene through LoadingScene; GameControl takes the
  * battle on from the globals that Mode (or the match) set. In the battle it receives the other
  * players' global RPCs (expressions, scrolls, exchanges, boss skills, battle-royale failures) and
- * applies them to the battle through PresetControl.pc, the opponent being the 电脑 side.
+ * applies them to the battle through PresetControl.pc, the opponent being the 电脑 side. Entering
+ * an online battle it sends its formation, scroll bar and bonuses to the others (SyncGlobRpcData).
  */
 using System.Linq;
 using RangerNet;
@@ -70,7 +71,35 @@ public class NetworkController : MonoBehaviour
         {
             GlobalManager.SaveReplicaModeData(false);
         }
+        if (GlobalManager.roomMode != RoomMode.单人)
+        {
+            //把自己的阵法、卷轴栏和加成告诉对方
+            UserData ud = GlobalManager.getUserData();
+            SendGlobRpcData(GlobRpcType.同步阵法, GlobalManager.PlayerGameFormation);
+            SendGlobRpcData(GlobRpcType.同步卷轴, ud.EquiScrollState, ud.EquiScrollID, ud.EquiScrollNumber);
+            SendGlobRpcData(GlobRpcType.同步加成, ud.SpiritBonusSet, ud.GetGroundBonusSet());
+        }
         GlobalManager.loadSceneLoading("GameScene");
+    }
+
+    private static void SendGlobRpcData(GlobRpcType type, params object[] param)
+    {
+        RangerNetwork.SendGlobalRoomRPC("SyncGlobRpcData", CustomTarget.Othter, new GlobRpcData { Type = type, Params = param });
+    }
+
+    /// <summary>
+    /// 对方的阵法、卷轴栏或加成：进了战斗场景就执行，否则等进场时执行
+    /// </summary>
+    void SyncGlobRpcData(object[] args)
+    {
+        if (RangerHandle.isInBattleScene)
+        {
+            PresetControl.pc.guic.ExecutionGlobRpcData((GlobRpcData)args[0]);
+        }
+        else
+        {
+            RangerHandle.globRpcDatas.Add((GlobRpcData)args[0]);
+        }
     }
 
     /// <summary>

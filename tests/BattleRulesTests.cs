@@ -195,7 +195,7 @@ public class BattleRulesTests
                 m.ChangeCoordinatePosition(2);
             }
             return done(tower, target, bystander, hits);
-        }, 60);
+        }, 180); //几率触发的（如锋锐两成）要打够几十下
         return (tower, target, bystander, hits);
     }
 

@@ -13,7 +13,7 @@ public class OnlineTests
         RemotePlayer other = new RemotePlayer();
         other.Run("wait 1.1");
         other.Run("click SignPanel.VisitorLogin");
-        for (int i = 0; i < 40 && !other.Run("show").Contains("HomePageScene"); i++)
+        for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < 30 && !other.Run("show").Contains("HomePageScene");)
         {
             other.Run("wait 0.5");
             System.Threading.Thread.Sleep(50);
@@ -121,13 +121,18 @@ public class OnlineTests
     }
 
     [Fact]
-    public void TheOpponentsElementsExpressionsAndSurrenderReachTheOtherScreen()
+    public void TheOpponentsSetUpElementsExpressionsAndSurrenderReachTheOtherScreen()
     {
         GameSession game = Local("甲");
         using (RemotePlayer other = Battle(game))
         {
             GameControl gc = PresetControl.pc.gc;
             Assert.Contains("computerPanel/title: 乙", game.Show());
+            //对方（新玩家）的方阵、第一格已解锁的卷轴栏和地块加成
+            Assert.Equal(GameFormation.方阵, GlobalManager.RivalGameFormation);
+            Assert.Equal(gc.computerController.battleGridPresets[Consts.Matrixs[0]].transform, gc.computerController.route[0]);
+            Assert.Equal(1, gc.gameUIController.computerPanel.playerScrollPresets[0].scrollState);
+            Assert.Equal(28, GlobalManager.GroundBonusSet.Count);
             other.Run("pointer click callableBtn");
             other.Run("pointer click playerPanel/content/electedPreset(Clone)");
             game.Until(() => gc.computerController.elementPresets.Count == 1, other);

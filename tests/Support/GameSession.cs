@@ -73,10 +73,10 @@ public class GameSession
         }
     }
 
-    /// <summary>一起运行，直到条件成立（至多约 seconds 秒的游戏时间）</summary>
+    /// <summary>一起运行，直到条件成立（至多 seconds 秒的真实时间：网络与另一个进程按真实时间走）</summary>
     public void Until(System.Func<bool> done, RemotePlayer other = null, float seconds = 30)
     {
-        for (float t = 0; t < seconds && !done(); t += 0.25f) Together(other, 0.25f);
+        for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < seconds && !done();) Together(other, 0.25f);
         Xunit.Assert.True(done(), ServerLog.ToString().Substring(System.Math.Max(0, ServerLog.ToString().Length - 600)));
     }
 
@@ -147,9 +147,11 @@ public class GameSession
 
     static object Copy(object v)
     {
-        if (v is Array a) return a.Clone();
+        //缓冲区（byte[]）不换：静态的流（NetPacket）可能包着它
+        if (v is Array a && !(v is byte[])) return a.Clone();
         if (v is IList list && v.GetType().IsGenericType) return Activator.CreateInstance(v.GetType(), list);
         if (v is IDictionary d && v.GetType().IsGenericType) return Activator.CreateInstance(v.GetType(), d);
         return v;
     }
 }
+
