@@ -178,6 +178,9 @@ public class BattleRulesTests
         System.Func<ElementPreset, MonsterPreset, MonsterPreset, List<long>, bool> done)
     {
         Battle.Clear(game);
+        //这期间不出新的一波：塔只打这两只怪物
+        CreateMonsterState waves = Gc.cms;
+        Gc.cms = CreateMonsterState.空闲状态;
         ElementPreset tower = null;
         foreach (int cell in new[] { 17, 16, 18, 23, 24 }.Take(towers)) tower = Battle.Put(cell, id);
         MonsterPreset target = Battle.Tough(UnitCategory.精英, 2);
@@ -195,7 +198,8 @@ public class BattleRulesTests
                 m.ChangeCoordinatePosition(2);
             }
             return done(tower, target, bystander, hits);
-        }, 180); //几率触发的（如锋锐两成）要打够几十下
+        }, 60);
+        Gc.cms = waves;
         return (tower, target, bystander, hits);
     }
 
