@@ -46,18 +46,7 @@ public class GameStartPanel : MonoBehaviour
             }
             else
             {
-                switch (id)
-                {
-                    case 1:
-                        GlobalManager.gameMode = GameMode.竞技;
-                        break;
-                    case 2:
-                        GlobalManager.gameMode = GameMode.协作;
-                        break;
-                    case 3:
-                        GlobalManager.gameMode = GameMode.大乱斗;
-                        break;
-                }
+                NetworkController.SetQueueMode(id);
                 StartGameDisplay();
             }
         }

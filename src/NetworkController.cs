@@ -48,6 +48,16 @@ public class NetworkController : MonoBehaviour
     {
         GlobalManager.roomMode = RoomMode.匹配;
         GlobalManager.modeCategory = ModeCategory.None;
+        SetQueueMode(id);
+        GlobalManager.SaveReplicaModeData(false);
+        RangerNetwork.StartMatchGame(GlobalManager.gameMode == GameMode.大乱斗 ? 3 : (int)GlobalManager.gameMode);
+    }
+
+    /// <summary>
+    /// 快速匹配编号对应的模式：1 竞技，2 协作，3 大乱斗
+    /// </summary>
+    public static void SetQueueMode(int id)
+    {
         switch (id)
         {
             case 1:
@@ -60,8 +70,6 @@ public class NetworkController : MonoBehaviour
                 GlobalManager.gameMode = GameMode.大乱斗;
                 break;
         }
-        GlobalManager.SaveReplicaModeData(false);
-        RangerNetwork.StartMatchGame(GlobalManager.gameMode == GameMode.大乱斗 ? 3 : (int)GlobalManager.gameMode);
     }
 
     public void EnterGame()
