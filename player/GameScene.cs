@@ -44,6 +44,8 @@ public static class GameScene
         //大乱斗的头像栏：出局标记起初不显示
         b.shown.Add("EatChickenPanel");
         b.hidden.Add("MeleeIconPreset.fail");
+        //封印标记只在封印时显示
+        b.hidden.Add("ElementPreset.elementSeal");
         b.prefabs.UnionWith(new[] { "critDisplay", "mistPreset", "boulderPreset", "bunkerPreset", "packingPrest", "qiBallPrest", "killerBonusPreset",
             "fireBallPreset", "buffDisplayPreset", "mudLand", "magicArrow", "lawWall", "vortex", "smallSatellite", "portal", "cavalry" }.Select(f => "PresetControl." + f));
         //双方：格子、血量、技能冷却

@@ -94,6 +94,8 @@ public static class Scenes
             panel.transform.SetParent(ui, false);
         }
         b.Add<GiftBag>(home.settingsPanel.plones[1].transform);
+        //“上一页”是上一页按钮上的字
+        home.storyPanel.btntext.transform.SetParent(home.storyPanel.btngane.transform, false);
         for (int i = 0; i < home.scrollPanel.secretScrollPresets.Count; i++)
         {
             home.scrollPanel.secretScrollPresets[i].grooveID = i;

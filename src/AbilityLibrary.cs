@@ -71,9 +71,9 @@ public class VoidDisorder : MonsterAbility {
     }
 
 	private BattleGridPreset GetNotExecuted(List<int> ids, List<BattleGridPreset> bgs) {
-        foreach (BattleGridPreset bg in bgs) {
-			if (bg != null) {
-				foreach (int id in ids) {
+        foreach (int id in ids) {
+			foreach (BattleGridPreset bg in bgs) {
+				if (bg != null) {
 					if (bg.latticeID == id && bg.elementPreset == null && bg.isOpen) {
 						return bg;
 					}

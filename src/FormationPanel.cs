@@ -320,6 +320,7 @@ public class FormationPanel : MonoBehaviour
             }
         }
         userData.CurrentGameFormation = (GameFormation)id;
+        GlobalManager.PlayerGameFormation = userData.CurrentGameFormation;
         GlobalManager.saveUserData(userData);
     }
 

@@ -177,6 +177,7 @@ public class MonsterPreset : Unit {
                         gameControl.BloodLoss(CampType, 2);
                     else
                         gameControl.BloodLoss(CampType, 1);
+                    IsWalk = false;
                     Disappear();
                 }
                 else

@@ -777,14 +777,9 @@ public class NetWorkSend : MonoBehaviour
                 int allCount = players.Count;
                 for (int i = 0; i < allCount; i++)
                 {
-                    foreach (var p in players)
-                    {
-                        //具有该值了
-                        if (p.Seat == i + 1)
-                        {
-                            break;
-                        }
-                    }
+                    //具有该值了
+                    if (players.Exists(p => p.Seat == i + 1))
+                        continue;
                     foreach (var p in players)
                     {
                         if (p.Seat == 0)

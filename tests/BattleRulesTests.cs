@@ -575,12 +575,13 @@ public class BattleRulesTests
         cast(warn(2));
         ElementPreset seal = Assert.Single(player.sealElementPresets);
         Assert.True(seal.isSeal && !player.elementPresets.Contains(seal));
+        Assert.Equal(new[] { seal }, player.elementPresets.Append(seal).Where(e => e.elementSeal.gameObject.activeSelf));
         game.Wait(1.5f);
         long damage = seal.TotalDamage;
         game.Wait(2);
         Assert.Equal(damage, seal.TotalDamage);
         game.Run("pointer click playerPanel/playerScrollPresets0");
-        Assert.True(!seal.isSeal && player.elementPresets.Contains(seal) && player.sealElementPresets.Count == 0);
+        Assert.True(!seal.isSeal && player.elementPresets.Contains(seal) && player.sealElementPresets.Count == 0 && !seal.elementSeal.gameObject.activeSelf);
         //虚无掠夺者：吞掉一个元素，回两成生命
         MonsterPreset marauder = warn(3);
         marauder.LifeBase = 100000;
@@ -595,8 +596,12 @@ public class BattleRulesTests
         //虚无无序：打乱元素的位置
         int[] before = Enumerable.Range(0, 28).Select(Battle.At).ToArray();
         cast(warn(5));
-        Assert.False(before.SequenceEqual(Enumerable.Range(0, 28).Select(Battle.At)));
-        Assert.Equal(before.Where(id => id != 0).OrderBy(id => id), Enumerable.Range(0, 28).Select(Battle.At).Where(id => id != 0).OrderBy(id => id));
+        int[] shuffled = Enumerable.Range(0, 28).Select(Battle.At).ToArray();
+        Assert.False(before.SequenceEqual(shuffled));
+        Assert.Equal(before.Where(id => id != 0).OrderBy(id => id), shuffled.Where(id => id != 0).OrderBy(id => id));
+        //每次施法按新的乱序落位
+        cast(warn(5));
+        Assert.False(shuffled.SequenceEqual(Enumerable.Range(0, 28).Select(Battle.At)));
         //领主否决：预警时用掉，首领的技能不再放出
         MonsterPreset denied = warn(1);
         game.Run("pointer click playerPanel/playerScrollPresets1");

@@ -235,7 +235,7 @@ public class BattleTests
         Assert.Contains("singleAwardTexts0: +1000", screen);
         Assert.Equal(gold + 1000, Save.PlayerGold);
         Assert.Equal(GameControl.wave, Save.GetCombatRecordData(GameMode.普通模式).DailyHighestWave);
-        Assert.Equal(12, GameControl.wave);
+        Assert.Equal(13, GameControl.wave);
 
         game.Run("click GameEndPanel.ClickAds");
         Assert.Contains("singleAwardTexts0: +2000", game.Show());
@@ -285,11 +285,13 @@ public class BattleTests
     public void ALeakCostsAHeartAndABossTwo()
     {
         GameSession game = Battle.Start();
+        //×8：一帧里有几次 FixedUpdate，到终点的怪物也只扣一次
+        for (int i = 0; i < 3; i++) game.Run("click SingleModePanel.ClickTimeButton");
         Battle.Monster(UnitCategory.喽啰, 12);
-        game.Wait(3);
+        game.Wait(0.4f);
         Assert.Equal(2, Gc.playerController.gameBasicHp);
         Battle.Monster(UnitCategory.首领, 12);
-        game.Wait(5);
+        game.Wait(0.7f);
         Assert.Equal(0, Gc.playerController.gameBasicHp);
     }
 

@@ -166,5 +166,9 @@ public class HomeEconomyTests
         game.Wait(1.1f);
         game.Run("click FloorGridPreset.Click");
         Assert.Contains("金币不够！", game.Show());
+
+        //从主页直接开的下一局就用这个阵型
+        Battle.Start(game: game);
+        Assert.Equal(Consts.HornArray, Battle.Gc.playerController.route.Select(t => t.GetComponent<BattleGridPreset>().latticeID - 1));
     }
 }

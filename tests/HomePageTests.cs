@@ -36,8 +36,10 @@ public class HomePageTests
     {
         GameSession game = new GameSession().Home();
         Assert.Contains(GameData.getSingleData<StoryData>(1).Introduce, game.Show());
+        Assert.DoesNotContain("上一页", game.Show());
         Assert.Null(Host.Find("SignInPanel"));
         game.Run("click StoryPanel.Click");
+        Assert.Contains("btngane/btntext: 上一页", game.Show());
         game.Run("click StoryPanel.CkickBtn");
         Assert.Contains(GameData.getSingleData<StoryData>(1).Introduce, game.Show());
         for (int i = 0; i < 3; i++) game.Run("click StoryPanel.Click");

@@ -79,7 +79,7 @@ public class OnlineTests
         using (RemotePlayer other = Remote("乙"))
         {
             game.Run("click SocialPanel.CreateRoom");
-            game.Run("click SelectModePanel.ClickButton 0");
+            game.Run("click SelectModePanel.ClickButton 2");
             game.Until(() => RangerNetwork.room != null);
             int room = RangerNetwork.room.ID;
             Assert.Contains("roomNumber: 房号：" + room, game.Show());
@@ -92,7 +92,7 @@ public class OnlineTests
             other.Run("type SocialPanel.inputField " + room);
             other.Run("click SocialPanel.JoinRoom");
             game.Until(() => game.Show().Contains("rooms1/tirle: 乙"), other);
-            Assert.Contains("rooms0/tirle: 甲", other.Run("show"));
+            Assert.Contains("tirle: 甲", other.Run("show"));
 
             game.Run("click SelfBuiltRoomPanel.SetCustomBateleMode 大乱斗");
             game.Together(other, 1);
@@ -104,8 +104,18 @@ public class OnlineTests
             other.Run("type SocialPanel.inputField " + room);
             other.Run("click SocialPanel.JoinRoom");
             game.Until(() => RangerNetwork.room.PlayerCount == 2, other);
-            game.Run("click SelfBuiltRoomPanel.StartBattle");
-            game.Until(() => game.Scene == "GameScene" && other.Run("show").Contains("scene: GameScene"), other);
+
+            //后来的玩家：房主给他空着的座位，先进来的成员也看得到他
+            using (RemotePlayer third = Remote("丙"))
+            {
+                third.Run("type SocialPanel.inputField " + room);
+                third.Run("click SocialPanel.JoinRoom");
+                game.Until(() => other.Run("show").Contains("tirle: 丙"), other, third: third);
+                Assert.Equal(new[] { 1, 2, 3 }, RangerNetwork.room.playerList.Select(p => p.Seat).OrderBy(s => s));
+                Assert.True(new[] { "甲", "乙", "丙" }.All(third.Run("show").Contains));
+                game.Run("click SelfBuiltRoomPanel.StartBattle");
+                game.Until(() => game.Scene == "GameScene" && other.Run("show").Contains("scene: GameScene") && third.Run("show").Contains("scene: GameScene"), other, third: third);
+            }
         }
     }
 

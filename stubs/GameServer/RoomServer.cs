@@ -6,10 +6,11 @@
  * OpCustom, Serialize and UserRegistration. There is no login: a connection's user id and nick
  * come from the messages that carry them.
  * Rooms get a free 4-digit number (1000-9999; 5-6 digits only if those run out). Seats are the
- * lowest free seat from 1; the creator or first matched player is master; when the master leaves,
- * the earliest remaining member becomes master. Matching by the i16 mode of QueueUp: two players
- * for any mode but 3 (大乱斗); mode 3 starts at once with 4 waiting, or with all (2 or 3) waiting
- * once the first of them has waited RoyaleWait (5 s by default).
+ * lowest free seat from 1, but one who joins a custom room gets seat 0 and the host's client gives
+ * the seat (DistributionCamp, then a camp change); the creator or first matched player is master;
+ * when the master leaves, the earliest remaining member becomes master. Matching by the i16 mode
+ * of QueueUp: two players for any mode but 3 (大乱斗); mode 3 starts at once with 4 waiting, or
+ * with all (2 or 3) waiting once the first of them has waited RoyaleWait (5 s by default).
  * Not served: UDP (UdpActivate is ignored), SwitchMaster, friends, invites, team queue, GameStart.
  */
 using System;
@@ -188,7 +189,8 @@ namespace GameServer
                         Unqueue(c);
                         Leave(c);
                         Add(room, c);
-                        Log($"tcp {c} joined room {room.Id}, seat {c.Seat}");
+                        c.Seat = 0; // the host's client hands out the seats of a custom room
+                        Log($"tcp {c} joined room {room.Id}");
                         foreach (Conn m in room.Members.ToList()) SendJoined(m, room, c);
                         break;
                     }

@@ -63,20 +63,21 @@ public class GameSession
     public string Run(string command) { return Host.Execute(command); }
 
     /// <summary>两台设备一起运行（真实时间里交换网络消息）</summary>
-    public void Together(RemotePlayer other, float seconds)
+    public void Together(RemotePlayer other, float seconds, RemotePlayer third = null)
     {
         for (float t = 0; t < seconds; t += 0.25f)
         {
             Wait(0.25f);
             other?.Run("wait 0.25");
+            third?.Run("wait 0.25");
             System.Threading.Thread.Sleep(40);
         }
     }
 
     /// <summary>一起运行，直到条件成立（至多 seconds 秒的真实时间：网络与另一个进程按真实时间走）</summary>
-    public void Until(System.Func<bool> done, RemotePlayer other = null, float seconds = 30)
+    public void Until(System.Func<bool> done, RemotePlayer other = null, float seconds = 30, RemotePlayer third = null)
     {
-        for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < seconds && !done();) Together(other, 0.25f);
+        for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < seconds && !done();) Together(other, 0.25f, third);
         Xunit.Assert.True(done(), ServerLog.ToString().Substring(System.Math.Max(0, ServerLog.ToString().Length - 600)));
     }
 
