@@ -140,7 +140,7 @@ public class OnlineTests
             Assert.Contains("computerPanel/title: 乙", game.Show());
             //对方（新玩家）的方阵、第一格已解锁的卷轴栏和地块加成
             Assert.Equal(GameFormation.方阵, GlobalManager.RivalGameFormation);
-            Assert.Equal(gc.computerController.battleGridPresets[Consts.Matrixs[0]].transform, gc.computerController.route[0]);
+            Assert.Equal(Consts.Matrixs, gc.computerController.route.Select(t => t.GetComponent<BattleGridPreset>().latticeID - 1));
             Assert.Equal(1, gc.gameUIController.computerPanel.playerScrollPresets[0].scrollState);
             Assert.Equal(28, GlobalManager.GroundBonusSet.Count);
             other.Run("pointer click callableBtn");
