@@ -609,11 +609,11 @@ public class Purify : ScrollAbility  {
 					ReleaseType = true;
 					if (ReleaseUnit.CampType == CampType.玩家) {
 						pc.gc.playerController.scrollDebuffEffects[4].gameObject.SetActive(false);
+						pc.guic.playerPanel.callForAscension = true;
+						pc.guic.playerPanel.CallableType();
 					}
 					controller.noSummon = false;
 					controller.noSummonTime = Time.time;
-					pc.guic.playerPanel.callForAscension = true;
-					pc.guic.playerPanel.CallableType();
 				}
 			}
 		}

@@ -26,6 +26,7 @@ public partial class BunkerPreset : MonoBehaviour
         {
             if (ability.AbilityCategoryID == 24)
             {
+                this.ability = ability;
                 rang = System.Convert.ToSingle(ability.Params[0]);
                 value = System.Convert.ToSingle(ability.Params[1]);
                 immobilityProb = (int)(System.Convert.ToSingle(ability.Params[2])*100);

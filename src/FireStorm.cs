@@ -19,7 +19,7 @@ public class FireStorm : Ability
                 if (monsters != null && monsters.Count > 0)
                 {
                     int index = 0;
-                    int step = 0;
+                    int step = -1;
                     for (int i = 0; i < monsters.Count; i++)
                     {
                         MonsterPreset until = monsters[i];
@@ -32,7 +32,7 @@ public class FireStorm : Ability
 
                     MonsterPreset target = monsters[index];
 
-                    if (target != null)
+                    if (target != null && target.Life > 0)
                     {
                         ElementPreset elementPreset = ReleaseUnit.transform.GetComponent<ElementPreset>();
                         if (pc != null && elementPreset != null)

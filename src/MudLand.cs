@@ -50,7 +50,7 @@ public class MudLand : Field
                         db.EndTime = Time.time + 2;
                         db.ParentUnit = element;//生产者
                         db.HurtUnit = monster;//伤害者
-                        db.Ability = abilityB;
+                        db.Ability = abilityA;
                         monster.addBuff(db);
                     }
                     if(valueB != 0)
@@ -65,7 +65,8 @@ public class MudLand : Field
                         meb.Ability = abilityB;
                         monster.addBuff(meb);
                     }
-					PresetControl.pc.EstablishBuffDisplay(abilityB.AbilityCategory.EffectAnimation[0], monster,0);
+					if (abilityB != null)
+						PresetControl.pc.EstablishBuffDisplay(abilityB.AbilityCategory.EffectAnimation[0], monster,0);
 				}
             }
         }

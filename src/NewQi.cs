@@ -50,7 +50,7 @@ public class NewQi : Ability
                     {
                         float value = Convert.ToSingle(Params[0]) * elem.Level;
                         presetControl.ElementModify(null);
-                        switch(AbilityCategory.AbilityCoolingType)
+                        switch(ele.AbilityCategory.AbilityCoolingType)
                         {
                             case AbilityCoolingType.私有冷却:
                                 ele.ReleaseTime -= value;

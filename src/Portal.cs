@@ -54,7 +54,7 @@ public class Portal : Field
                         monsterPresets.Add(monster);
                         if(value != 0)
                         {
-                            if(Random.Range(1, 101) < value)
+                            if(Random.Range(1, 101) <= value)
                             {
                                 monster.physicsAttack((int)monster.Life, element);
                             }

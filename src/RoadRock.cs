@@ -15,7 +15,7 @@ public class RoadRock : Ability
                 if(mlist != null && mlist.Count > 0)
                 {
                     int index = 0;
-                    int step = 0;
+                    int step = -1;
                     for(int i = 0; i < mlist.Count; i++)
                     {
                         MonsterPreset m = mlist[i];
@@ -26,7 +26,7 @@ public class RoadRock : Ability
                         }
                     }
                     MonsterPreset mon = mlist[index];
-                    if(mon != null)
+                    if(mon != null && mon.Life > 0 && mon.UnitCategory != UnitCategory.包裹)
                     {
                         Vector3 epos = mon.transform.position;
                         ElementPreset elem = ReleaseUnit.GetComponent<ElementPreset>();

@@ -14,7 +14,7 @@ public class TimeTwisted : Ability
                 if(mlist != null && mlist.Count > 0)
                 {
                     int index = 0;
-                    int step = 0;
+                    int step = -1;
                     for(int i = 0; i < mlist.Count; i++)
                     {
                         MonsterPreset m = mlist[i];
@@ -25,7 +25,7 @@ public class TimeTwisted : Ability
                         }
                     }
                     MonsterPreset mon = mlist[index];
-                    if(mon != null)
+                    if(mon != null && mon.Life > 0)
                     {
                         Vector3 epos = mon.route[mon.step].position;
                         ElementPreset elem = ReleaseUnit.GetComponent<ElementPreset>();
