@@ -211,10 +211,13 @@ public class Coroutines : MonoBehaviour
 
         if (coroutine != null)
         {
+            bool paused = coroutine.mPaused;
+            coroutine.mPaused = false;
             while (coroutine.mExecuting.Count > 0 || coroutine.mQueue.Count > 0)
             {
                 coroutine.Tick();
             }
+            coroutine.mPaused = paused;
         }
     }
 
