@@ -35,7 +35,7 @@ public class GameUtility
         {
             IFormatter formatter = new BinaryFormatter();
             formatter.Serialize(ms, obj);
-            return ms.GetBuffer();
+            return ms.ToArray();
         }
     }
 
