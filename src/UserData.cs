@@ -670,7 +670,7 @@ public class UserData
             if (item.UnlockingStatus == 1)
             {
                 GameModeData gameModeData = GameData.getSingleData<GameModeData>((int)item.combatMode + 1);
-                CombatRecordData crd = GetCombatRecordData(gameModeData.UnlockingData.gameMode);
+                CombatRecordData crd = gameModeData != null ? GetCombatRecordData(gameModeData.UnlockingData.gameMode) : null;
                 if (gameModeData != null && crd != null)
                 {
                     if (crd.AllHighestWave > gameModeData.UnlockingData.wave)
