@@ -316,6 +316,10 @@ public class GlobalManager
             }
             if (userData.combatRecordDatas == null || userData.combatRecordDatas.Count < 13)
             {
+                if (userData.combatRecordDatas == null)
+                {
+                    userData.combatRecordDatas = new List<CombatRecordData>();
+                }
                 for (int i = 0; i < 13; i++)
                 {
                     GameModeData gmd = GameData.getSingleData<GameModeData>((i + 1));
@@ -337,6 +341,10 @@ public class GlobalManager
             }
             if (userData.usageRecordDatas == null || userData.usageRecordDatas.Count < 6)
             {
+                if (userData.usageRecordDatas == null)
+                {
+                    userData.usageRecordDatas = new List<UsageRecordData>();
+                }
                 for (int i = 0; i < 6; i++)
                 {
                     UsageRecordData urd = userData.usageRecordDatas.FirstOrDefault(a => (int)a.usageRecordType == i);
@@ -354,6 +362,10 @@ public class GlobalManager
             }
             if (userData.currencyRecordDatas == null || userData.currencyRecordDatas.Count < 4)
             {
+                if (userData.currencyRecordDatas == null)
+                {
+                    userData.currencyRecordDatas = new List<CurrencyRecordData>();
+                }
                 for (int i = 0; i < 4; i++)
                 {
                     CurrencyRecordData crd = userData.currencyRecordDatas.FirstOrDefault(a => (int)a.currencyType == i);
@@ -377,6 +389,10 @@ public class GlobalManager
             {
                 for (int i = 0; i < 4; i++)
                 {
+                    if (userData.GetAdvertisingCooling((CommodityCategory)i) != null)
+                    {
+                        continue;
+                    }
                     AdvertisingCooling ac = new AdvertisingCooling();
                     ac.commodityCategory = (CommodityCategory)i;
                     ac.dateTime = new DateTime();
