@@ -34,7 +34,10 @@ public class CoroutineUtils
     {
         Vector3 direction = to - from;
         float distance = direction.magnitude;
-        direction /= distance;
+        if (distance > 0f)
+        {
+            direction /= distance;
+        }
 
         for (float time = 0f; time < transitionTime; time += Time.deltaTime)
         {

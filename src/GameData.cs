@@ -39,7 +39,7 @@ public class GameData
                 string[] pair = line.Split('|');
                 if (pair.Length > 1)
                 {
-                    dicTextData.Add(pair[0], pair[1]);
+                    dicTextData[pair[0]] = pair[1];
                 }
             }
         }

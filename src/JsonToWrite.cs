@@ -110,8 +110,8 @@ public class JsonToWrite : MonoBehaviour
                 
             }
         }
-        // The closing bracket is added only in the printed text; textJson itself never contains
-        // it.
-        print(textJson + "]");
+        // The closing bracket is added only in the printed text, after the last object's comma is
+        // dropped; textJson itself never contains it.
+        print(textJson.TrimEnd(',') + "]");
     }
 }
