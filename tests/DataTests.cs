@@ -66,6 +66,31 @@ public class DataTests
     }
 
     [Fact]
+    public void AnRpcBlobHoldsTheSerializedObjectAndNothingMore()
+    {
+        byte[] blob = GameUtility.ObjectToBytes(new System.Collections.Hashtable { { "阵法", 3 } });
+        MemoryStream read = new MemoryStream(blob);
+        new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(read);
+        Assert.Equal(blob.Length, read.Position);
+    }
+
+    [Fact]
+    public void FinishRunsAPausedQueueToItsEnd()
+    {
+        UnityEngine.GameObject go = new UnityEngine.GameObject("proxy");
+        Coroutines.Begin(go, Steps(), "With");
+        Coroutines.Pause(go);
+        Assert.True(System.Threading.Tasks.Task.Run(() => Coroutines.Finish(go)).Wait(3000));
+        Assert.False(Coroutines.Busy(go));
+    }
+
+    static System.Collections.IEnumerable Steps()
+    {
+        yield return CoroutineUtils.OnUpdate;
+        yield return CoroutineUtils.OnExit;
+    }
+
+    [Fact]
     public void GameDataReadsATableRowAndATextKey()
     {
         StoryData story = GameData.getSingleData<StoryData>(4);
@@ -73,6 +98,19 @@ public class DataTests
         Assert.Equal(4, GameData.getAllData<StoryData>().Count);
         Assert.Equal("请输入手机号！", GameData.getText("48"));
         Assert.Null(GameData.getSingleData<StoryData>(99));
+    }
+
+    [Fact]
+    public void UnlockingPassesOverALockedModeThatTheTableLacks()
+    {
+        UserData ud = new UserData();
+        ud.combatRecordDatas.Add(new CombatRecordData { combatMode = (GameMode)13, UnlockingStatus = 1 });
+        ud.combatRecordDatas.Add(new CombatRecordData { combatMode = GameMode.极限虚空, UnlockingStatus = 1 });
+        ud.combatRecordDatas.Add(new CombatRecordData { combatMode = GameMode.普通模式, AllHighestWave = 11 });
+
+        ud.RefreshUnlockData();
+
+        Assert.Equal(0, ud.GetCombatRecordData(GameMode.极限虚空).UnlockingStatus);
     }
 
     [Fact]

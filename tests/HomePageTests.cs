@@ -51,6 +51,19 @@ public class HomePageTests
     }
 
     [Fact]
+    public void TheHomePageCompletesASaveWithoutItsRecordLists()
+    {
+        new GameSession().Home();
+        Save.combatRecordDatas = null;
+        Save.usageRecordDatas = null;
+        Save.currencyRecordDatas = null;
+        GlobalManager.DataModificationReplacement();
+        Assert.Equal(13, Save.combatRecordDatas.Count);
+        Assert.Equal(6, Save.usageRecordDatas.Count);
+        Assert.Equal(4, Save.currencyRecordDatas.Count);
+    }
+
+    [Fact]
     public void DailySignInPaysOncePerDay()
     {
         GameSession game = GameSession.AfterStory();
