@@ -108,7 +108,7 @@ public class ApiManager
     {
         try
         {
-            string content = "Password=" + Password;
+            string content = "Password=" + Uri.EscapeDataString(Password);
             string json = HttpUtils.HttpGet(ApiManager.HOST + "User/GetUserData", content, "");
             RangerCommonAPI.Communication.Response.GetUserDataResponse response = LitJson.JsonMapper.ToObject<RangerCommonAPI.Communication.Response.GetUserDataResponse>(json);
 
@@ -126,7 +126,7 @@ public class ApiManager
     {
         try
         {
-            string content = "UserId=" + UserId + "&UserData=" + UserData;
+            string content = "UserId=" + UserId + "&UserData=" + Uri.EscapeDataString(UserData);
             string json = HttpUtils.HttpPost(ApiManager.HOST + "User/UploadUserData", content, "");
             RangerCommonAPI.Communication.Response.UploadUserDataResponse response = LitJson.JsonMapper.ToObject<RangerCommonAPI.Communication.Response.UploadUserDataResponse>(json);
 
@@ -144,7 +144,7 @@ public class ApiManager
     {
         try
         {
-            string content = "GameId=" + GameId + "&UserId=" + UserId + "&UserName=" + UserName;
+            string content = "GameId=" + GameId + "&UserId=" + UserId + "&UserName=" + Uri.EscapeDataString(UserName);
             string json = HttpUtils.HttpPost(ApiManager.HOST + "User/ChangeUserName", content, "");
             Communication.ResponseBase response = LitJson.JsonMapper.ToObject<Communication.ResponseBase>(json);
 
@@ -199,7 +199,7 @@ public class ApiManager
             {
                 DeviceType = "其他";
             }
-            string content = "Account=" + Account + "&AccountPassword=" + AccountPassword + "&GameId=elementelvestd" + "&DeviceType=" + DeviceType + "&Version=1.0.0.004" + "&Platform=ElsaVan";
+            string content = "Account=" + Uri.EscapeDataString(Account) + "&AccountPassword=" + Uri.EscapeDataString(AccountPassword) + "&GameId=elementelvestd" + "&DeviceType=" + DeviceType + "&Version=1.0.0.004" + "&Platform=ElsaVan";
             string json = HttpUtils.HttpPost(ApiManager.HOST + "User/AccountLogin", content, "");
             Communication.SignInResponse response = LitJson.JsonMapper.ToObject<Communication.SignInResponse>(json);
             return response;
@@ -218,7 +218,7 @@ public class ApiManager
     {
         try
         {
-            string content = "Phone=" + Phone + "&AccountPassword=" + AccountPassword + "&VerificationCode=" + VerificationCode + "&GameId=elementelvestd";
+            string content = "Phone=" + Phone + "&AccountPassword=" + Uri.EscapeDataString(AccountPassword) + "&VerificationCode=" + VerificationCode + "&GameId=elementelvestd";
             string json = HttpUtils.HttpPost(ApiManager.HOST + "User/ResetPassword", content, "");
             Communication.ResponseBase response = LitJson.JsonMapper.ToObject<Communication.ResponseBase>(json);
             return response;
@@ -259,7 +259,7 @@ public class ApiManager
     {
         try
         {
-            string content = "OriginalPassword=" + OriginalPassword + "&NewPassword=" + NewPassword + "&UserId=" + UserId;
+            string content = "OriginalPassword=" + Uri.EscapeDataString(OriginalPassword) + "&NewPassword=" + Uri.EscapeDataString(NewPassword) + "&UserId=" + UserId;
             string json = HttpUtils.HttpPost(ApiManager.HOST + "User/AccountChangePassword", content, "");
             Communication.ResponseBase response = LitJson.JsonMapper.ToObject<Communication.ResponseBase>(json);
             return response;
@@ -278,7 +278,7 @@ public class ApiManager
     {
         try
         {
-            string content = "UserId=" + UserId + "&UserData=" + UserData;
+            string content = "UserId=" + UserId + "&UserData=" + Uri.EscapeDataString(UserData);
             string json = HttpUtils.HttpPost(ApiManager.HOST + "User/AccountUploadUserData", content, "");
             Communication.ResponseBase response = LitJson.JsonMapper.ToObject<Communication.ResponseBase>(json);
             return response;
@@ -335,7 +335,7 @@ public class ApiManager
     {
         try
         {
-            string content = "Account=" + Account + "&UserId=" + UserId + "&GameId=elementelvestd";
+            string content = "Account=" + Uri.EscapeDataString(Account) + "&UserId=" + UserId + "&GameId=elementelvestd";
             string json = HttpUtils.HttpPost(ApiManager.HOST + "User/AccountBind", content, "");
             Communication.ResponseBase response = LitJson.JsonMapper.ToObject<Communication.ResponseBase>(json);
             return response;
@@ -354,7 +354,7 @@ public class ApiManager
     {
         try
         {
-            string content = "UserId=" + UserId + "&UserName=" + UserName;
+            string content = "UserId=" + UserId + "&UserName=" + Uri.EscapeDataString(UserName);
             string json = HttpUtils.HttpPost(ApiManager.HOST + "User/SetUserName", content, "");
             Communication.ResponseBase response = LitJson.JsonMapper.ToObject<Communication.ResponseBase>(json);
             return response;
@@ -373,7 +373,7 @@ public class ApiManager
     {
         try
         {
-            string content = "ApplyCategoryCode=01" + "&ApplyContent=" + ApplyContent + "&GameId=elementelvestd";
+            string content = "UserId=" + UserId + "&ApplyCategoryCode=01" + "&ApplyContent=" + Uri.EscapeDataString(ApplyContent) + "&GameId=elementelvestd";
             string json = HttpUtils.HttpPost(ApiManager.HOST + "Apply/SubmitApply", content, "");
             Communication.ResponseBase response = LitJson.JsonMapper.ToObject<Communication.ResponseBase>(json);
             return response;
@@ -411,7 +411,7 @@ public class ApiManager
     {
         try
         {
-            string content = "InvitationUserId=" + GlobalManager.GetBriefUser().UserID + "&DeviceId=" + GlobalManager.DeviceId + "&UserId=" + InvitationUserId;
+            string content = "InvitationUserId=" + InvitationUserId + "&DeviceId=" + GlobalManager.DeviceId + "&UserId=" + GlobalManager.GetBriefUser().UserID;
             string json = HttpUtils.HttpPost(ApiManager.HOST + "Invitation/BindInvitation", content, "");
             Communication.ResponseBase response = LitJson.JsonMapper.ToObject<Communication.ResponseBase>(json);
             return response;

@@ -32,6 +32,18 @@ public class HomePageTests
     }
 
     [Fact]
+    public void ANameWithFormCharactersReachesTheServerAndTheSaveWhole()
+    {
+        GameSession game = new GameSession().Home();
+        game.Run("type NameRegistrationPanel.nameInput 火+守&护=1%");
+        game.Run("click NameRegistrationPanel.RegisteredName");
+        GameSession again = new GameSession(game.Profile);
+        again.WaitFor("HomePageScene");
+        Assert.Equal("火+守&护=1%", Save.PlayerName);
+        Assert.Equal("火+守&护=1%", ApiManager.AccountInfo(GlobalManager.GetBriefUser().UserID).UserName);
+    }
+
+    [Fact]
     public void TheStoryPagesThroughFourPagesThenOpensTheSignIn()
     {
         GameSession game = new GameSession().Home();

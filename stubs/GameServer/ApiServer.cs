@@ -2,8 +2,8 @@
  * Stand-in for the game's HTTP account/rank API, not the real server: answers the endpoints under
  * /commonapi/api/ that the client's ApiManager callers reach (version gate, phone/visitor login,
  * cloud save, names, invitations, leaderboards, server date) with the field names of the client's
- * response classes. Form values arrive unencoded (ApiManager never encodes), so a POST body is
- * split on '&' as raw text, and a last field that may hold '&' (UserData, UserName) is taken whole.
+ * response classes. A POST body and a GET query are read as a form: split on '&', each value
+ * url-decoded ('+' is a space).
  * Verification codes are "sent" by printing "verification code for <phone>: <code>".
  */
 using System;
@@ -87,12 +87,11 @@ namespace GameServer
                 if (request.HttpMethod == "POST")
                 {
                     using var reader = new StreamReader(request.InputStream, Encoding.UTF8);
-                    form = Form(reader.ReadToEnd(), false);
+                    form = Form(reader.ReadToEnd());
                 }
                 else
                 {
-                    // HttpClient percent-escapes what a URL cannot hold (e.g. Chinese), so undo that.
-                    form = Form(q < 0 ? "" : raw.Substring(q + 1), true);
+                    form = Form(q < 0 ? "" : raw.Substring(q + 1));
                 }
 
                 object answer;
@@ -118,24 +117,14 @@ namespace GameServer
             try { response.Close(); } catch (Exception) { }
         }
 
-        // Splits "a=b&c=d"; a field named in RestKeys takes the whole rest of the text.
-        static readonly string[] RestKeys = { "UserData=", "UserName=" };
-
-        static Dictionary<string, string> Form(string text, bool unescape)
+        // Splits "a=b&c=d" and url-decodes each value.
+        static Dictionary<string, string> Form(string text)
         {
             var form = new Dictionary<string, string>();
-            int i = 0;
-            while (i < text.Length)
+            foreach (string pair in text.Split('&', StringSplitOptions.RemoveEmptyEntries))
             {
-                string rest = RestKeys.FirstOrDefault(k => string.CompareOrdinal(text, i, k, 0, k.Length) == 0);
-                int end = rest != null ? text.Length : text.IndexOf('&', i);
-                if (end < 0) end = text.Length;
-                string pair = text.Substring(i, end - i);
                 int eq = pair.IndexOf('=');
-                string key = eq < 0 ? pair : pair.Substring(0, eq);
-                string value = eq < 0 ? "" : pair.Substring(eq + 1);
-                form[key] = unescape ? Uri.UnescapeDataString(value) : value;
-                i = end + 1;
+                form[eq < 0 ? pair : pair.Substring(0, eq)] = eq < 0 ? "" : WebUtility.UrlDecode(pair.Substring(eq + 1));
             }
             return form;
         }
@@ -210,8 +199,8 @@ namespace GameServer
 
                 case "POST Invitation/BindInvitation":
                 {
-                    // ApiManager sends the player's own id as InvitationUserId and the typed inviter id as UserId.
-                    Account me = Find("InvitationUserId"), inviter = Find("UserId");
+                    // InvitationUserId is the typed inviter id, UserId the player's own id.
+                    Account me = Find("UserId"), inviter = Find("InvitationUserId");
                     string device = Get("DeviceId");
                     if (me == null) return Fail("用户不存在！");
                     if (inviter == null) return Fail("邀请人不存在！");
