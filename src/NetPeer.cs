@@ -35,7 +35,7 @@ public class NetPeer
                 remoteEP = new IPEndPoint(Dns.GetHostEntry(address).AddressList[0], port);
             }
 
-            mSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            mSocket = new Socket(remoteEP.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
 
             IAsyncResult result = mSocket.BeginConnect(remoteEP, null, null);
             if (result.AsyncWaitHandle.WaitOne(NetPeer.SocketTimeOut, false))
@@ -148,7 +148,7 @@ public class NetPeer
 
         try
         {
-            if (mSocket.Poll(0, SelectMode.SelectWrite))
+            if (mSocket.Poll(-1, SelectMode.SelectWrite))
             {
                 mSocket.Send(data, offset, size, SocketFlags.None);
             }

@@ -46,6 +46,28 @@ public class OnlineTests
         game.Until(() => RangerNetwork.Connected);
     }
 
+    /// <summary>IPv6 的服务器地址也连得上；对方一时读得慢、发送缓冲区满了，消息也一条不丢</summary>
+    [Fact]
+    public void TheLinkReachesAnIPv6ServerAndLosesNothingWhileTheSendBufferIsFull()
+    {
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.IPv6Loopback, 0);
+        listener.Start();
+        NetPeer peer = new NetPeer();
+        Assert.True(peer.Connect("::1", ((System.Net.IPEndPoint)listener.LocalEndpoint).Port));
+        using var server = listener.AcceptSocket();
+        var received = System.Threading.Tasks.Task.Run(() =>
+        {
+            System.Threading.Thread.Sleep(500);
+            long total = 0;
+            for (int n; (n = server.Receive(new byte[65536])) > 0;) total += n;
+            return total;
+        });
+        for (int i = 0; i < 1000; i++) peer.Send(new byte[16384], 0, 16384);
+        peer.Close();
+        Assert.Equal(1000L * 16384, received.Result);
+        listener.Stop();
+    }
+
     [Fact]
     public void TwoPlayersQueuedForTheSameModeAreMatchedAndEnterTheBattle()
     {
