@@ -144,18 +144,25 @@ public class ServerProxyManager : MonoBehaviour
         // so far is handled here on the main thread.
         if (mMutex.WaitOne())
         {
-            while (true)
+            try
             {
-                ushort packetID = 0;
-                BinaryReader binaryReader = mUdpBuffer.Extract(out packetID);
-                if (binaryReader == null)
+                while (true)
                 {
-                    break;
+                    ushort packetID = 0;
+                    BinaryReader binaryReader = mUdpBuffer.Extract(out packetID);
+                    if (binaryReader == null)
+                    {
+                        break;
+                    }
+                    ProcessMessage(binaryReader);
+                    mUdpMessageCount++;
                 }
-                ProcessMessage(binaryReader);
-                mUdpMessageCount++;
             }
-            mMutex.ReleaseMutex();
+            finally
+            {
+                // Released even when a handler throws, or the receive thread would wait forever.
+                mMutex.ReleaseMutex();
+            }
         }
         // While waiting for the server to confirm UDP, one more scout is sent per frame, up to 10
         // after the first.
@@ -287,7 +294,7 @@ public class ServerProxyManager : MonoBehaviour
             {
                 OnMsgUdpSetup(br);
             }
-            else if (num < mMessageHandlers.Length && mMessageHandlers[num] != null && !mMessageHandlers[num].Target.Equals(null))
+            else if (num < mMessageHandlers.Length && mMessageHandlers[num] != null && mMessageHandlers[num].Target?.Equals(null) != true)
             {
                 mMessageHandlers[num](br);
             }
@@ -347,7 +354,8 @@ public class ServerProxyManager : MonoBehaviour
         mUdpActivating = true;
         ushort port = br.ReadUInt16();
         mUdpSessionId = br.ReadInt32();
-        mUdpSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+        // Dual-mode where the OS has IPv6, so that an IPv4 or an IPv6 address below connects.
+        mUdpSocket = new Socket(SocketType.Dgram, ProtocolType.Udp);
         IPEndPoint iPEndPoint = null;
         IPAddress address = null;
         // mIP may be a literal address or a host name; for a host name, the first DNS result is
@@ -524,9 +532,9 @@ public class ServerProxyManager : MonoBehaviour
         Thread connectingThread = new Thread(TryConnectThread);
         connectingThread.Start();
         yield return CoroutineUtils.OnEnter;
-        // Join waits up to one second per step, then the coroutine yields and resumes on a later
-        // update until the thread ends.
-        while (!connectingThread.Join(1000))
+        // Join only looks whether the thread has ended; until then the coroutine yields and
+        // resumes on a later update, so the frame never waits for the connection.
+        while (!connectingThread.Join(0))
         {
             yield return CoroutineUtils.OnUpdate;
         }
@@ -544,7 +552,7 @@ public class ServerProxyManager : MonoBehaviour
         Thread connectingThread = new Thread(TryConnectThread);
         connectingThread.Start();
         yield return CoroutineUtils.OnEnter;
-        while (!connectingThread.Join(1000))
+        while (!connectingThread.Join(0))
         {
             yield return CoroutineUtils.OnUpdate;
         }
