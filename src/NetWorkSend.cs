@@ -575,7 +575,7 @@ public class NetWorkSend : MonoBehaviour
         {
             NetPacket newItem = NetPacket.Create(UserMessage.OpCustom);
             newItem.Push((short)CustomTarget.Othter);
-            newItem.Push((short)CustomEvent.Destory);
+            newItem.Push((short)CustomEvent.DestoryElement);
             newItem.Push(view.UserID, Encoding.Unicode);
             newItem.Push(view.ID);
             newItem.Push(battleGridID);
@@ -1092,6 +1092,8 @@ public class NetWorkSend : MonoBehaviour
                                 }
                             }
                         }
+                        else
+                            break; //本地没有这个物体，读不出它的数据，其后的数据也就对不上了
                     }
                 }
             }

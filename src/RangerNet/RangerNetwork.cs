@@ -110,7 +110,8 @@ namespace RangerNet
             {
                 NetWorkSend.Instance.SendInstantiateElement(ede, ViewCategory.Player);
             }
-            preset.PlacementReleaseSkills();
+            if (preset != null)
+                preset.PlacementReleaseSkills();
             return preset;
         }
         public static MonsterPreset InstantiateMonster(UnitCategory unitCategory, int id, CampType campType =  CampType.电脑,int BossID = 0, int BossAddHp = 0, bool isCall = false)
