@@ -328,6 +328,8 @@ public class TreasureBoxReward : MonoBehaviour
     // 获取待抽取的精灵
     private List<ShopRewardData> GetNormalSpriteRewards()
     {
+        normalQualitys = new List<SpiritBonus>();
+        highQualitys = new List<SpiritBonus>();
         // 筛选范围
         foreach (var bonus in spiritBonus)
         {

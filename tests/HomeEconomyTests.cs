@@ -54,6 +54,17 @@ public class HomeEconomyTests
         Assert.True(Save.scrollDatas.Sum(s => s.ScrollNumber) > scrolls);
         for (int i = 0; i < 6; i++) game.Run("click TreasureBoxReward.CloseTreasureBox");
         Assert.Null(Host.Find("TreasureBoxPanel"));
+
+        //同一个开箱界面先开豪华精灵宝箱，再开普通精灵宝箱：普通箱只抽还有卡片的精灵
+        game.Run("click ShopPreset.BuyTreasureBox 4");
+        game.Run("click ShopPop.BuyTreasureBoxSuccess 1");
+        TreasureBoxReward box = (TreasureBoxReward)Host.Find("TreasureBoxReward");
+        box.OpenOneRewardPanel(TreasureBoxType.豪华精灵宝箱);
+        foreach (SpiritBonus s in Save.SpiritBonusSet) s.Value = s.ID == 1 ? 5 : 0;
+        int shown = box.openBoxReward.transform.childCount;
+        box.OpenMoreRewardPanel(TreasureBoxType.普通精灵宝箱, 10);
+        for (int i = shown; i < box.openBoxReward.transform.childCount; i++)
+            Assert.Equal(1, box.openBoxReward.transform.GetChild(i).GetComponent<ShopReward>().data.ID);
     }
 
     [Fact]
