@@ -68,7 +68,7 @@ public class TipsUtils : MonoBehaviour
             GameObject goTip = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/Tips"), vector3, Quaternion.identity);
             goTip.GetComponent<Tips>().perFarmAddHeight = preFarmAddHeigth;
             goTip.transform.SetParent(uiCanvasMain.transform, false); /* 设置为Canvas的子物体 */
-            goTip.GetComponentInChildren<Text>().text = text;        /* 显示Tips窗口 */
+            goTip.GetComponent<Tips>().tips = text;        /* 显示Tips窗口 */
         }
     }
     public static void ShowConifrmPanel(string content, ConfirmHandleDelegate okEventHanel, ConfirmHandleDelegate cancelEventHanel,bool canClose)
@@ -133,16 +133,19 @@ public class TipsUtils : MonoBehaviour
         if (Time.time == 0) { Display(mesg); }
         // A message shows at once when more than preFarmAddHeigth seconds have passed since the
         // last Display. With the default of 1, a tip last shown at 10.0 lets a call at 11.2
-        // display, while a call at 10.5 falls through to the cache.
+        // display, while a call at 10.5 falls through to the cache. A message shown at once also
+        // goes into the cache, at messId before any still waiting, so the cache's entries line up
+        // with the Display calls that CachePlayback counts through messId.
         if (Time.time - playTime > preFarmAddHeigth)
         {
+            mess.Insert(Mathf.Min(messId, mess.Count), mesg);
             Display(mesg);
             return;
         }
         if (mess.Count > 0)
         {
-            // Messages are appended only to a cache that already has entries, and never twice in a
-            // row.
+            // Messages are appended to the cache, which holds the tip on screen, and never twice in
+            // a row.
             if (mess[mess.Count - 1] != mesg)
             {
                 mess.Add(mesg);

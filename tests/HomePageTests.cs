@@ -32,6 +32,21 @@ public class HomePageTests
     }
 
     [Fact]
+    public void ATipAskedForTooSoonFollowsTheOneOnScreenAndShowTipsShowsItsText()
+    {
+        GameSession game = GameSession.Player();
+        game.Run("click SocialPanel.InviteFriends");
+        game.Run("click SocialPanel.ConfirmBind");
+        Assert.DoesNotContain("ID不能为空！", game.Show());
+        game.Wait(3.5f);
+        Assert.Contains("Tips(Clone)/text: ID不能为空！", game.Show());
+
+        TipsUtils.ShowTips("提示");
+        game.Wait(0.1f);
+        Assert.Contains("Tips(Clone)/text: 提示", game.Show());
+    }
+
+    [Fact]
     public void TheStoryPagesThroughFourPagesThenOpensTheSignIn()
     {
         GameSession game = new GameSession().Home();
