@@ -52,6 +52,9 @@ public class AsyncLoadScene : MonoBehaviour
 
     private void Update()
     {
+        //不在 LoadingScene 里时没有开始异步加载
+        if (operation == null)
+            return;
         targetValue = operation.progress;//目标值为当前加载的进度值
 
         if (operation.progress >= 0.9f)
