@@ -68,7 +68,9 @@ public class SocialPanel : MonoBehaviour
             TipsUtils.DisplayTips("ID不能为空！", 1f);
             return;
         }
-        var r = ApiManager.BindInvitation(int.Parse(inputFieldID.text));
+        int id;
+        int.TryParse(inputFieldID.text, out id);
+        var r = ApiManager.BindInvitation(id);
         if (r != null)
         {
             if (r.Result)
