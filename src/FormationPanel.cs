@@ -285,6 +285,7 @@ public class FormationPanel : MonoBehaviour
             UseRefresh(id);
             UserData userData = GlobalManager.getUserData();
             userData.recordDatas.Clear();
+            GlobalManager.saveUserData(userData);
         });
     }
 
