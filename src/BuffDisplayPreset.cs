@@ -12,7 +12,7 @@ public class BuffDisplayPreset : MonoBehaviour
     
     public void InitData()
     {
-        var effect = gameUIController.buffIcon.First(a => a.name == effectAnimation);
+        var effect = gameUIController.buffIcon.FirstOrDefault(a => a.name == effectAnimation);
         if (effect != null)
         {
             image.sprite = effect;

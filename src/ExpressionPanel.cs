@@ -29,7 +29,7 @@ public class ExpressionPanel : MonoBehaviour
     {
         if (!string.IsNullOrEmpty(id) && gameUIController != null && gameUIController.expressionIcons != null && gameUIController.expressionIcons.Length > 0)
         {
-            Sprite sprite = gameUIController.expressionIcons.First(a => a.name == id);
+            Sprite sprite = gameUIController.expressionIcons.FirstOrDefault(a => a.name == id);
             if (sprite != null)
             {
                 return sprite;
