@@ -58,6 +58,7 @@ public class ComputerPanel : MonoBehaviour
         expression.gameObject.SetActive(true);
         expression.SetInteger("Expression", id);
         disapper = true;
+        disappearanceTime = 0f;
     }
     /// <summary>
     /// 开启面板

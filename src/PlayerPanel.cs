@@ -117,6 +117,7 @@ public class PlayerPanel :MonoBehaviour
         expression.gameObject.SetActive(true);
         expression.SetInteger("Expression", id);
         disapper = true;
+        disappearanceTime = 0;
     }
     public void ScrollStateDisplay(int [] state,int [] ids,int [] nus)
     {
@@ -657,6 +658,7 @@ private void TX()
         if (elementPreset.isSynthesis)
         {
             ElementSynthesis();
+            return;
         }
         if (elementPreset.Abilitys.Count > 0)
         {
