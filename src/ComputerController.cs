@@ -470,6 +470,8 @@ public class ComputerController : BasicsUnitController
 
     public override void SuperElement(float time, ElementAddAttribute eaa)
     {
+        //再次使用时先撤去上一次的加成
+        if (superElement) scrollElementAdditions[(int)superElementElementAddAttribute.elementSystem] -= superElementElementAddAttribute.elementValue;
         superElement = true;
         superElementTime = Time.time + time;
         superElementElementAddAttribute = eaa;
@@ -480,12 +482,14 @@ public class ComputerController : BasicsUnitController
 
     public override void Overload(float time, int level)
     {
+        //再次使用时先撤去上一次的加成
+        int previous = overload ? overloadLevel : 0;
         overload = true;
         overloadTime = Time.time + time;
         overloadLevel = level;
         for (int i = 0; i < scrollElementAdditions.Length; i++)
         {
-            scrollElementAdditions[i] += level;
+            scrollElementAdditions[i] += level - previous;
         }
         RefreshElementBonus();
     }

@@ -268,6 +268,8 @@ public class PlayerController : BasicsUnitController
     {
         //开启卓越元素效果
         scrollEffects[4].gameObject.SetActive(true);
+        //再次使用时先撤去上一次的加成
+        if (superElement) scrollElementAdditions[(int)superElementElementAddAttribute.elementSystem] -= superElementElementAddAttribute.elementValue;
         superElement = true;
         superElementTime = Time.time + time;
         superElementElementAddAttribute = eaa;
@@ -278,12 +280,14 @@ public class PlayerController : BasicsUnitController
     public override void Overload(float time, int level)
     {
         scrollEffects[5].gameObject.SetActive(true);
+        //再次使用时先撤去上一次的加成
+        int previous = overload ? overloadLevel : 0;
         overload = true;
         overloadTime = Time.time + time;
         overloadLevel = level;
         for (int n = 0;n<scrollElementAdditions.Length;n++)
         {
-            scrollElementAdditions[n] += level;
+            scrollElementAdditions[n] += level - previous;
         }
         RefreshElementBonus();
     }
@@ -379,6 +383,8 @@ public class PlayerController : BasicsUnitController
     public override void QuickSummon(float time,float value)
     {
         scrollEffects[8].gameObject.SetActive(true);
+        //再次使用时先撤去上一次的加速
+        if (quickSummon) PlayerPanel.ChargingSpeed -= quickSummonValue;
         quickSummon = true;
         quickSummonTime = Time.time + time;
         quickSummonValue = value;

@@ -467,6 +467,30 @@ public class BattleRulesTests
     }
 
     [Fact]
+    public void AScrollUsedAgainWhileItLastsIsTakenBackWhole()
+    {
+        GameSession game = Battle.Start();
+        PlayerController player = Gc.playerController;
+        PlayerPanel panel = Gc.gameUIController.playerPanel;
+        player.bloodLoss = false;
+        //同一卷轴装两个槽，效果期间再用一次：卓越元素、超载（吃掉2级、3级元素）、快速召唤
+        Battle.Put(8, 12);
+        Battle.Put(10, 23);
+        foreach (int[] ids in new[] { new[] { 7, 7, 6, 6, 24 }, new[] { 24 } })
+        {
+            Scrolls(1, ids);
+            panel.ScrollStateDisplay(Battle.Save.EquiScrollState, Battle.Save.EquiScrollID, Battle.Save.EquiScrollNumber);
+            for (int slot = 0; slot < ids.Length; slot++) game.Run("pointer click playerPanel/playerScrollPresets" + slot);
+        }
+        Assert.Empty(player.elementPresets);
+        Assert.Equal(2f, PlayerPanel.ChargingSpeed, 4);
+        //到期后加成全部撤去
+        game.Wait(10.5f);
+        Assert.All(player.scrollElementAdditions, v => Assert.Equal(0, v, 4));
+        Assert.Equal(1f, PlayerPanel.ChargingSpeed, 4);
+    }
+
+    [Fact]
     public void TheComputerUsesTheSameScrollsAsSoonAsTheyAreReady()
     {
         GameSession game = new GameSession().Home();
