@@ -36,12 +36,7 @@ public class ComputerController : BasicsUnitController
                     }
                 }
             }
-            foreach (float time in AbilityCoolingTimes)
-            {
-                if(time != 0)
-                { return; }
-            }
-            isAbilityCD = false;
+            isAbilityCD = AbilityCoolingTimes.Any(time => time != 0);
         }
 
         #endregion
@@ -213,7 +208,7 @@ public class ComputerController : BasicsUnitController
         AddElement(element);
         callInterval = callInterval - 5;
         UpgradeElement();
-        Synthesis();
+        SynthesisElement();
     }
 
     /// <summary>

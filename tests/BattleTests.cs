@@ -163,7 +163,10 @@ public class BattleTests
     {
         GameSession game = Battle.Start();
         ComputerController computer = Gc.computerController;
-        game.Wait(1);
+        //技能公共冷却还没完，也照样召唤
+        computer.UsingSkills(0, 60);
+        computer.RemoveElements();
+        game.Wait(6);
         Assert.NotEmpty(computer.elementPresets);
         Assert.All(computer.elementPresets, e => Assert.True(e.CampType == CampType.电脑 && e.battleGridPreset.isOpen && computer.battleGridPresets.Contains(e.battleGridPreset)));
 
