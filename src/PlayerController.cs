@@ -127,7 +127,7 @@ public class PlayerController : BasicsUnitController
         {
             scrollEffects[0].gameObject.SetActive(false);
             voidLord = false;
-            gameUIController.playerPanel.callForAscension = true;
+            gameUIController.playerPanel.callForAscension = !noSummon;
             gameUIController.playerPanel.CallableType();
         }
         if (evilTransfer && Time.time >= evilTransferTime)
@@ -203,7 +203,7 @@ public class PlayerController : BasicsUnitController
         {
             scrollDebuffEffects[4].gameObject.SetActive(false);
             noSummon = false;
-            gameUIController.playerPanel.callForAscension = true;
+            gameUIController.playerPanel.callForAscension = !voidLord;
             gameUIController.playerPanel.CallableType();
         }
         if (quickSummon && Time.time >= quickSummonTime)
