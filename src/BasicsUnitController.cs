@@ -278,8 +278,8 @@ public class BasicsUnitController : MonoBehaviour
             {
                 foreach (var elementPreset in elementPresets)
                 {
-                    // 如果元素id在公式元素id中出现，则显示该元素可合成
-                    if (Mentioned.Contains(elementPreset.ID))
+                    // 如果元素id在公式元素id中出现（且未被其他公式占用），则显示该元素可合成
+                    if (Mentioned.Contains(elementPreset.ID) && !elementPreset.isSynthesis)
                     {
                         elementPreset.StatusDisplay(ElementStatus.合成,formula.ID);
                     }
@@ -454,10 +454,13 @@ public class BasicsUnitController : MonoBehaviour
             if (abilityCreateMonstersInterVal >= 0.5f)
             {
                 abilityCreateMonstersInterVal = 0;
-                if (abilityCreateFreakCount > 0)
+                if (abilityCreateFreakCount > 0 || abilityCreateEliteCount > 0)
                 {
-                    abilityCreateFreakCount--;
-                    AddMonster(UnitCategory.喽啰, abilityCreateMonstersID,0,true);
+                    if (abilityCreateFreakCount > 0)
+                    {
+                        abilityCreateFreakCount--;
+                        AddMonster(UnitCategory.喽啰, abilityCreateMonstersID,0,true);
+                    }
                     if (abilityCreateEliteCount > 0)
                     {
                         abilityCreateEliteCount--;

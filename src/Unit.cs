@@ -137,6 +137,7 @@ public class Unit : RangerMonoBehaviour
                 }
 
                 Buffs.Remove(buff);
+                i--;
             }
             else
             {

@@ -492,7 +492,7 @@ namespace PGDefense
             {
                 float probab = CriticalHitProbability * 1000;//转化为千分比的概率数
                 int num = UnityEngine.Random.Range(1, 1001);
-                if (num < probab)//暴击判定成功
+                if (num <= probab)//暴击判定成功
                 {
                     bul.hurt = (int)(AttackForce * CriticalHitHurt);
                     bul.isCrit = true;
