@@ -36,7 +36,12 @@ public class ComputerController : BasicsUnitController
                     }
                 }
             }
-            isAbilityCD = AbilityCoolingTimes.Any(time => time != 0);
+            isAbilityCD = false;
+            foreach (float time in AbilityCoolingTimes)
+            {
+                if(time != 0)
+                { isAbilityCD = true; }
+            }
         }
 
         #endregion
