@@ -49,7 +49,7 @@ public class PowerOfAnger : Ability
         if(ReleaseUnit.CriticalHitProbability != 0f)
         {
             float r = ReleaseUnit.CriticalHitProbability * 1000;
-            if(UnityEngine.Random.Range(1, 1001) < r)
+            if(UnityEngine.Random.Range(1, 1001) <= r)
             {
                 int v = (int)(value * ReleaseUnit.CriticalHitHurt);
                 unit.physicsAttack(v, ReleaseUnit, true);
