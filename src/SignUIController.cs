@@ -83,6 +83,7 @@ public class SignUIController : MonoBehaviour {
                     GlobalManager.SaveUserPawer(data.Rank);
                     GlobalManager.saveUserData(data);
                     GlobalManager.loadSceneLoading("HomePageScene");
+                    return;
                 } else {
                     TipsUtils.DisplayTips(response.ErrorMsg, 1);
                 }
