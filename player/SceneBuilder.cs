@@ -71,7 +71,7 @@ public class SceneBuilder
     /// <summary>场景中各类脚本的那一个</summary>
     public IEnumerable<Component> Shared { get { return shared.Values; } }
 
-    /// <summary>物体上的第一个或场景中已有的该类脚本</summary>
+    /// <summary>场景中已有的该类脚本（没有则为 null）</summary>
     public T Get<T>() where T : Component
     {
         return shared.TryGetValue(typeof(T), out Component c) ? (T)c : null;
