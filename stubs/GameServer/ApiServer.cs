@@ -129,9 +129,9 @@ namespace GameServer
             return form;
         }
 
-        object Handle(string route, Dictionary<string, string> f)
+        object Handle(string route, Dictionary<string, string> form)
         {
-            string Get(string key) => f.TryGetValue(key, out string v) ? v : "";
+            string Get(string key) => form.TryGetValue(key, out string v) ? v : "";
             Account Find(string key) => int.TryParse(Get(key), out int id) ? state.Accounts.FirstOrDefault(a => a.Id == id) : null;
 
             switch (route)
