@@ -174,7 +174,7 @@ public class Ability
         for (int i = 0; i < ParamsBase.Length; i++)
         {
             float base1 = System.Convert.ToSingle(ParamsBase[i]);
-            float add = System.Convert.ToSingle(ParamsAdd[i]);
+            float add = ParamsAdd[i];
             Params[i] = base1 + add;
         }
     }

@@ -22,7 +22,7 @@ public class AttackSpeedAura : Ability
                 AttackSpeedBuff buff = new AttackSpeedBuff();
                 buff.InitialValue();
                 buff.buffCategory = global::BuffCategory.攻击速度;
-                buff.value = (float)value;
+                buff.value = value;
                 buff.ParentUnit = ReleaseUnit;
                 buff.HurtUnit = em;
                 buff.Ability = this;

@@ -25,7 +25,7 @@ public class BadWeather : Ability
                 DecelerateBuff buff1 = new DecelerateBuff();
                 buff1.InitialValue();
                 buff1.buffCategory = global::BuffCategory.减速;
-                buff1.value = (float)value;
+                buff1.value = value;
                 buff1.ParentUnit = ReleaseUnit;
                 buff1.HurtUnit = mp;
                 buff1.Ability = this;

@@ -35,7 +35,7 @@ public class Blow : Ability
         AttackForceBuff buff = new AttackForceBuff();
         buff.InitialValue();
         buff.buffCategory = BuffCategory.攻击力;
-        buff.value = (float)valueA;
+        buff.value = valueA;
         buff.ParentUnit = ReleaseUnit;
         buff.HurtUnit = unit;
         buff.Ability = this;

@@ -16,7 +16,7 @@ public class DualDaggers : Ability
             AttackSpeedBuff buff = new AttackSpeedBuff();
             buff.InitialValue();
             buff.buffCategory = BuffCategory.攻击速度;
-            buff.value = (float)valueA;
+            buff.value = valueA;
             buff.ParentUnit = ReleaseUnit;
             buff.HurtUnit = ReleaseUnit;
             buff.Ability = this;

@@ -36,7 +36,7 @@ public class ElectronicLink : Ability
     {
         LinksBuff buff = new LinksBuff();
         buff.InitialValue();
-        buff.value = (float)valueB;
+        buff.value = valueB;
         buff.ExecuteCategory = ExecuteCategory.子弹击中时执行;
         buff.buffCategory = BuffCategory.链接;
         buff.ParentUnit = ReleaseUnit;

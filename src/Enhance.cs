@@ -60,7 +60,7 @@ public class Enhance : Ability
         AttackForceBuff attackForceBuff = new AttackForceBuff();
         attackForceBuff.InitialValue();
         attackForceBuff.buffCategory = BuffCategory.攻击力;
-        attackForceBuff.value = (float)valueB;
+        attackForceBuff.value = valueB;
 
         attackForceBuff.ParentUnit = ReleaseUnit;
         attackForceBuff.HurtUnit = ReleaseUnit;
@@ -99,7 +99,7 @@ public class Enhance : Ability
                 AttackForceBuff attackForceBuff = new AttackForceBuff();
                 attackForceBuff.InitialValue();
                 attackForceBuff.buffCategory = BuffCategory.攻击力;
-                attackForceBuff.value = (float)valueA;
+                attackForceBuff.value = valueA;
 
                 attackForceBuff.ParentUnit = ReleaseUnit;
                 attackForceBuff.HurtUnit = ReleaseUnit;

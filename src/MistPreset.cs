@@ -51,7 +51,7 @@ public partial class MistPreset : MonoBehaviour
                             DecelerateBuff buff = new DecelerateBuff();
                             buff.InitialValue();
                             buff.buffCategory = BuffCategory.减速;
-                            buff.value = (float)this.value;
+                            buff.value = this.value;
                             buff.ParentUnit = element;
                             buff.HurtUnit = monster;
                             buff.Ability = ab;

@@ -45,7 +45,7 @@ public class MudLand : Field
                         DecelerateBuff db = new DecelerateBuff();
                         db.InitialValue();
                         db.buffCategory = BuffCategory.减速;
-                        db.value = (float)valueA;
+                        db.value = valueA;
                         db.DurationTime = 2;
                         db.EndTime = Time.time + 2;
                         db.ParentUnit = element;//生产者
@@ -114,7 +114,7 @@ public class MudLand : Field
                 DecelerateBuff db = new DecelerateBuff();
                 db.InitialValue();
                 db.buffCategory = BuffCategory.减速;
-                db.value = (float)valueA;
+                db.value = valueA;
                 db.DurationTime = 2;
                 db.EndTime = Time.time + 2;
                 db.ParentUnit = element;//生产者

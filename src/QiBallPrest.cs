@@ -22,7 +22,7 @@ public partial class QiBallPrest : MonoBehaviour
         foreach(var ab in element.Abilitys)
         {
             if (ab.AbilityCategoryID == 53)
-                hurt = (int)(Convert.ToSingle(ab.Params[0]));
+                hurt = (int)Convert.ToSingle(ab.Params[0]);
         }
     }
 

@@ -17,7 +17,7 @@ public class Solo : Ability
                     AttackForceBuff buff = new AttackForceBuff();
                     buff.InitialValue();
                     buff.buffCategory = BuffCategory.攻击力;
-                    buff.value = (float)value;
+                    buff.value = value;
                     buff.ParentUnit = ReleaseUnit;
                     buff.HurtUnit = ReleaseUnit;
                     buff.Ability = this;

@@ -23,7 +23,7 @@ public class SurpriseBox : Ability
                     ElementPreset elem = ReleaseUnit.GetComponent<ElementPreset>();
                     if(elem != null)
                     {
-                        presetControl.EstablishPacking(mlist[0], elem, (Convert.ToSingle(Params[0])));
+                        presetControl.EstablishPacking(mlist[0], elem, Convert.ToSingle(Params[0]));
                         SkillCooling();
                     }
                 }
