@@ -43,7 +43,7 @@ public class Acid : Ability
                     if (mp != null && mp.Life > 0)
                     {
                         Vector3 monsterPosition = mp.transform.position;
-                        if (Vector3.Distance(targetPosition, monsterPosition) <= 145.0f * scale)
+                        if (Vector3.Distance(targetPosition, monsterPosition) <= Consts.SKILL_GRID_DISTANCE * scale)
                         {
 
                             float valueC = System.Convert.ToSingle(Params[2]);//眩晕时间

@@ -24,7 +24,7 @@ public partial class BoulderPreset : MonoBehaviour
                 {
                     foreach (var monsterPreset in list)
                     {
-                        if (Vector3.Distance(vector3, monsterPreset.transform.position) <= 145)
+                        if (Vector3.Distance(vector3, monsterPreset.transform.position) <= Consts.SKILL_GRID_DISTANCE)
                         {
                             var a = System.Convert.ToSingle(ability.Params[0]);
                             monsterPreset.Repel((int)a, set);

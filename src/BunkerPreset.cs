@@ -61,7 +61,7 @@ public partial class BunkerPreset : MonoBehaviour
         {
             foreach (var monsterPreset in list)
             {
-                if (Vector3.Distance(vector3, monsterPreset.transform.position) <= 145 * rang)
+                if (Vector3.Distance(vector3, monsterPreset.transform.position) <= Consts.SKILL_GRID_DISTANCE * rang)
                 {
                     // 击晕
                     if (Random.Range(1, 101) <= immobilityProb)

@@ -45,7 +45,7 @@ public class Burst : Ability
                         {
                             Vector3 posA = unit.transform.position;
                             Vector3 posB = monster.transform.position;
-                            if (Vector3.Distance(posA, posB) <= 145f * valueA)
+                            if (Vector3.Distance(posA, posB) <= Consts.SKILL_GRID_DISTANCE * valueA)
                             {
                                 monster.physicsAttack((int)(valueB * ReleaseUnit.AttackForce), ReleaseUnit);
                             }

@@ -26,7 +26,7 @@ public class FireAttack : Ability
                         Vector3 thisUnit = unit.transform.position;
                         Vector3 otherUnit = monster.transform.position;
 
-                        if (Vector3.Distance(thisUnit, otherUnit) <= 145.0f * g_a)
+                        if (Vector3.Distance(thisUnit, otherUnit) <= Consts.SKILL_GRID_DISTANCE * g_a)
                         {
                             monster.physicsAttack((int)(damageMultiplier * ReleaseUnit.AttackForce), ReleaseUnit);
                         }

@@ -41,7 +41,7 @@ public class FireBall : Ability
                         Vector3 thisUnit = unit.transform.position;
                         Vector3 otherUnit = monster.transform.position;
 
-                        if (Vector3.Distance(thisUnit, otherUnit) <= 145.0f * g_a)
+                        if (Vector3.Distance(thisUnit, otherUnit) <= Consts.SKILL_GRID_DISTANCE * g_a)
                         {
                             monster.physicsAttack((int)(damageMultiplier * ReleaseUnit.AttackForce), ReleaseUnit, false);
                             if (isHave && monster.Life > 0 && ability != null)

@@ -42,7 +42,7 @@ public class FireBlast : Ability
                 foreach (var option in monsters)
                 {
                     Vector3 otherUnit = option.transform.position;
-                    if (Vector3.Distance(thisUnit, otherUnit) <= valueAA * 145)
+                    if (Vector3.Distance(thisUnit, otherUnit) <= valueAA * Consts.SKILL_GRID_DISTANCE)
                     {
                         int damage = (int)(ReleaseUnit.CriticalHitHurt * ReleaseUnit.AttackForce);
                         option.physicsAttack(damage, ReleaseUnit, true);
@@ -78,7 +78,7 @@ public class FireBlast : Ability
                     foreach (var option in monsters)
                     {
                         Vector3 otherUnit = option.transform.position;
-                        if (Vector3.Distance(thisUnit, otherUnit) <= valueAA * 145)
+                        if (Vector3.Distance(thisUnit, otherUnit) <= valueAA * Consts.SKILL_GRID_DISTANCE)
                         {
                             int damage = (int)(ReleaseUnit.CriticalHitHurt * ReleaseUnit.AttackForce);
                             option.physicsAttack(damage, ReleaseUnit, true);

@@ -42,7 +42,7 @@ public partial class MistPreset : MonoBehaviour
         {
             foreach (MonsterPreset monster in monsters)
             {
-                if (Vector3.Distance(vector3, monster.transform.position) <= 145 * rang)
+                if (Vector3.Distance(vector3, monster.transform.position) <= Consts.SKILL_GRID_DISTANCE * rang)
                 {
                     foreach (var ab in element.Abilitys)
                     {

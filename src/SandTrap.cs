@@ -29,7 +29,7 @@ public class SandTrap : Ability
                 {
                     foreach(MonsterPreset m in mlist)
                     {
-                        if(Vector3.Distance(unit.transform.position, m.transform.position) <= 145f * radius && m != null && m.Life > 0)
+                        if(Vector3.Distance(unit.transform.position, m.transform.position) <= Consts.SKILL_GRID_DISTANCE * radius && m != null && m.Life > 0)
                         {
                             StunBuff buff = new StunBuff();
                             buff.InitialValue();
