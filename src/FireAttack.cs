@@ -12,7 +12,7 @@ public class FireAttack : Ability
         PresetControl pc = PresetControl.pc;
         if (pc != null && pc.gc != null)
         {
-            float g_a = Convert.ToSingle(Params[0]);
+            float range = Convert.ToSingle(Params[0]);
             float damageMultiplier = Convert.ToSingle(Params[1]);
             //目标
             List<MonsterPreset> monsters = pc.gc.GetMonsterCollection(ReleaseUnit.CampType);
@@ -26,7 +26,7 @@ public class FireAttack : Ability
                         Vector3 thisUnit = unit.transform.position;
                         Vector3 otherUnit = monster.transform.position;
 
-                        if (Vector3.Distance(thisUnit, otherUnit) <= Consts.SKILL_GRID_DISTANCE * g_a)
+                        if (Vector3.Distance(thisUnit, otherUnit) <= Consts.SKILL_GRID_DISTANCE * range)
                         {
                             monster.physicsAttack((int)(damageMultiplier * ReleaseUnit.AttackForce), ReleaseUnit);
                         }

@@ -18,7 +18,7 @@ public class FireBall : Ability
         if (pc != null && pc.gc != null && elementPreset != null)
         {
             pc.EstablishFireBall(unit.transform.position, elementPreset);
-            float g_a = Convert.ToSingle(Params[0]);
+            float range = Convert.ToSingle(Params[0]);
             float damageMultiplier = Convert.ToSingle(Params[1]);
 
             //目标
@@ -41,7 +41,7 @@ public class FireBall : Ability
                         Vector3 thisUnit = unit.transform.position;
                         Vector3 otherUnit = monster.transform.position;
 
-                        if (Vector3.Distance(thisUnit, otherUnit) <= Consts.SKILL_GRID_DISTANCE * g_a)
+                        if (Vector3.Distance(thisUnit, otherUnit) <= Consts.SKILL_GRID_DISTANCE * range)
                         {
                             monster.physicsAttack((int)(damageMultiplier * ReleaseUnit.AttackForce), ReleaseUnit, false);
                             if (isHave && monster.Life > 0 && ability != null)

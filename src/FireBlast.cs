@@ -33,7 +33,7 @@ public class FireBlast : Ability
         {
 
             //攻击范围
-            float valueAA = Convert.ToSingle(Params[1]);
+            float range = Convert.ToSingle(Params[1]);
 
             List<MonsterPreset> monsters = pc.gc.GetMonsterCollection(ReleaseUnit.CampType);
             if (monsters != null && monsters.Count > 0)
@@ -42,7 +42,7 @@ public class FireBlast : Ability
                 foreach (var option in monsters)
                 {
                     Vector3 otherUnit = option.transform.position;
-                    if (Vector3.Distance(thisUnit, otherUnit) <= valueAA * Consts.SKILL_GRID_DISTANCE)
+                    if (Vector3.Distance(thisUnit, otherUnit) <= range * Consts.SKILL_GRID_DISTANCE)
                     {
                         int damage = (int)(ReleaseUnit.CriticalHitHurt * ReleaseUnit.AttackForce);
                         option.physicsAttack(damage, ReleaseUnit, true);
@@ -70,7 +70,7 @@ public class FireBlast : Ability
             {
 
                 //攻击范围
-                float valueAA = Convert.ToSingle(Params[1]);
+                float range = Convert.ToSingle(Params[1]);
                 List<MonsterPreset> monsters = pc.gc.GetMonsterCollection(ReleaseUnit.CampType);
                 if (monsters != null && monsters.Count > 0)
                 {
@@ -78,7 +78,7 @@ public class FireBlast : Ability
                     foreach (var option in monsters)
                     {
                         Vector3 otherUnit = option.transform.position;
-                        if (Vector3.Distance(thisUnit, otherUnit) <= valueAA * Consts.SKILL_GRID_DISTANCE)
+                        if (Vector3.Distance(thisUnit, otherUnit) <= range * Consts.SKILL_GRID_DISTANCE)
                         {
                             int damage = (int)(ReleaseUnit.CriticalHitHurt * ReleaseUnit.AttackForce);
                             option.physicsAttack(damage, ReleaseUnit, true);

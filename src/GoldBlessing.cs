@@ -59,9 +59,9 @@ public class GoldBlessing : Ability
                 if (Satisfied(elementPreset))
                 {
                     ReleaseUnit.AttackForce -= attack;
-                    float g_a = Convert.ToSingle(Params[0]);
+                    float attackPerLevel = Convert.ToSingle(Params[0]);
 
-                    attack += (int)(g_a * elementPreset.Level);
+                    attack += (int)(attackPerLevel * elementPreset.Level);
 
                     ReleaseUnit.AttackForce += attack;
                     pc.ElementModify(null);

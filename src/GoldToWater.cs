@@ -90,11 +90,11 @@ public class GoldToWater : Ability
                 target = elem;
             }
 
-            float g_a = Convert.ToSingle(Params[0]);
+            float value = Convert.ToSingle(Params[0]);
             AttackForceBuff a = new AttackForceBuff();
             a.InitialValue();
             a.buffCategory = BuffCategory.攻击力;
-            a.value = g_a;
+            a.value = value;
 
             a.ParentUnit = ReleaseUnit;
             a.HurtUnit = target;

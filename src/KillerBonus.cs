@@ -27,8 +27,8 @@ public class KillerBonus : Ability
                     }
                     if (typeIndex.Count > 0)
                     {
-                        float g_a = Convert.ToSingle(Params[0]);
-                        for (int i = 0; i < g_a; i++)
+                        float killCount = Convert.ToSingle(Params[0]);
+                        for (int i = 0; i < killCount; i++)
                         {
                             int t = UnityEngine.Random.Range(0, typeIndex.Count);
 
