@@ -29,16 +29,16 @@ public class ForTheFire : Ability
     private void AddBuffs(Unit unit)
     {
         float valueA = Convert.ToSingle(Params[1]);
-        AttackForceBuff a = new AttackForceBuff();
-        a.InitialValue();
-        a.buffCategory = BuffCategory.攻击力;
-        a.value = valueA;
+        AttackForceBuff buff = new AttackForceBuff();
+        buff.InitialValue();
+        buff.buffCategory = BuffCategory.攻击力;
+        buff.value = valueA;
 
-        a.ParentUnit = ReleaseUnit;
-        a.HurtUnit = unit;
-        a.Ability = this;
-        unit.addBuff(a);
+        buff.ParentUnit = ReleaseUnit;
+        buff.HurtUnit = unit;
+        buff.Ability = this;
+        unit.addBuff(buff);
 
-        PresetControl.pc.BuffEffectDisplay(a, unit);
+        PresetControl.pc.BuffEffectDisplay(buff, unit);
     }
 }

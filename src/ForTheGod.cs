@@ -29,15 +29,15 @@ public class ForTheGod : Ability
     private void AddBuff(Unit unit)
     {
         float valueA = Convert.ToSingle(Params[1]);
-        AttackForceBuff a = new AttackForceBuff();
-        a.InitialValue();
-        a.buffCategory = BuffCategory.攻击力;
-        a.value = valueA;
+        AttackForceBuff buff = new AttackForceBuff();
+        buff.InitialValue();
+        buff.buffCategory = BuffCategory.攻击力;
+        buff.value = valueA;
 
-        a.ParentUnit = ReleaseUnit;
-        a.HurtUnit = unit;
-        a.Ability = this;
-        unit.addBuff(a);
-        PresetControl.pc.BuffEffectDisplay(a, unit);
+        buff.ParentUnit = ReleaseUnit;
+        buff.HurtUnit = unit;
+        buff.Ability = this;
+        unit.addBuff(buff);
+        PresetControl.pc.BuffEffectDisplay(buff, unit);
     }
 }

@@ -91,17 +91,17 @@ public class GoldToWater : Ability
             }
 
             float value = Convert.ToSingle(Params[0]);
-            AttackForceBuff a = new AttackForceBuff();
-            a.InitialValue();
-            a.buffCategory = BuffCategory.攻击力;
-            a.value = value;
+            AttackForceBuff buff = new AttackForceBuff();
+            buff.InitialValue();
+            buff.buffCategory = BuffCategory.攻击力;
+            buff.value = value;
 
-            a.ParentUnit = ReleaseUnit;
-            a.HurtUnit = target;
-            a.Ability = this;
-            target.addBuff(a);
+            buff.ParentUnit = ReleaseUnit;
+            buff.HurtUnit = target;
+            buff.Ability = this;
+            target.addBuff(buff);
             thisRelease.blessing = target;
-            PresetControl.pc.BuffEffectDisplay(a, target);
+            PresetControl.pc.BuffEffectDisplay(buff, target);
         }
     }
 
