@@ -26,8 +26,8 @@ public partial class BoulderPreset : MonoBehaviour
                     {
                         if (Vector3.Distance(vector3, monsterPreset.transform.position) <= Consts.SKILL_GRID_DISTANCE)
                         {
-                            var a = System.Convert.ToSingle(ability.Params[0]);
-                            monsterPreset.Repel((int)a, set);
+                            var repelSteps = System.Convert.ToSingle(ability.Params[0]);
+                            monsterPreset.Repel((int)repelSteps, set);
                         }
                     }
                 }

@@ -10,7 +10,7 @@ public partial class BunkerPreset : MonoBehaviour
     public Image image;
     
     private Ability ability;
-    private float rang;
+    private float range;
     private float value;
     private int immobilityProb;
     private float immobilityTime;
@@ -27,7 +27,7 @@ public partial class BunkerPreset : MonoBehaviour
             if (ability.AbilityCategoryID == 24)
             {
                 this.ability = ability;
-                rang = System.Convert.ToSingle(ability.Params[0]);
+                range = System.Convert.ToSingle(ability.Params[0]);
                 value = System.Convert.ToSingle(ability.Params[1]);
                 immobilityProb = (int)(System.Convert.ToSingle(ability.Params[2])*100);
                 immobilityTime = System.Convert.ToSingle(ability.Params[3]);
@@ -61,31 +61,31 @@ public partial class BunkerPreset : MonoBehaviour
         {
             foreach (var monsterPreset in list)
             {
-                if (Vector3.Distance(vector3, monsterPreset.transform.position) <= Consts.SKILL_GRID_DISTANCE * rang)
+                if (Vector3.Distance(vector3, monsterPreset.transform.position) <= Consts.SKILL_GRID_DISTANCE * range)
                 {
                     // 击晕
                     if (Random.Range(1, 101) <= immobilityProb)
                     {
-                        var data = new StunBuff();
-                        data.InitialValue();
-                        data.buffCategory = BuffCategory.击晕;
-                        data.ParentUnit = element;
-                        data.HurtUnit = monsterPreset;
-                        data.Ability = ability;
-                        data.DurationTime = immobilityTime;
-                        data.EndTime = Time.time + immobilityTime;
-                        monsterPreset.addBuff(data);
+                        var stunBuff = new StunBuff();
+                        stunBuff.InitialValue();
+                        stunBuff.buffCategory = BuffCategory.击晕;
+                        stunBuff.ParentUnit = element;
+                        stunBuff.HurtUnit = monsterPreset;
+                        stunBuff.Ability = ability;
+                        stunBuff.DurationTime = immobilityTime;
+                        stunBuff.EndTime = Time.time + immobilityTime;
+                        monsterPreset.addBuff(stunBuff);
                     }
                     
                     // 减速
-                    var c = new DecelerateBuff();
-                    c.InitialValue();
-                    c.buffCategory = BuffCategory.减速;
-                    c.value = value;
-                    c.ParentUnit = element;
-                    c.HurtUnit = monsterPreset;
-                    c.Ability = ability;
-                    monsterPreset.addBuff(c);
+                    var slowBuff = new DecelerateBuff();
+                    slowBuff.InitialValue();
+                    slowBuff.buffCategory = BuffCategory.减速;
+                    slowBuff.value = value;
+                    slowBuff.ParentUnit = element;
+                    slowBuff.HurtUnit = monsterPreset;
+                    slowBuff.Ability = ability;
+                    monsterPreset.addBuff(slowBuff);
                 }
             }
         }

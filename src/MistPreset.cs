@@ -14,7 +14,7 @@ public partial class MistPreset : MonoBehaviour
     public List<Transform> route;
     public int speed;
     //减速buff数值
-    private float rang;
+    private float range;
     private float value;
     private float time;
     /// <summary>
@@ -28,7 +28,7 @@ public partial class MistPreset : MonoBehaviour
         {
             if (ab.AbilityCategoryID == 1)
             {
-                rang = Convert.ToSingle(ab.Params[0]);
+                range = Convert.ToSingle(ab.Params[0]);
                 value = Convert.ToSingle(ab.Params[1]);
                 time = Convert.ToSingle(ab.Params[2]);
             }
@@ -42,7 +42,7 @@ public partial class MistPreset : MonoBehaviour
         {
             foreach (MonsterPreset monster in monsters)
             {
-                if (Vector3.Distance(vector3, monster.transform.position) <= Consts.SKILL_GRID_DISTANCE * rang)
+                if (Vector3.Distance(vector3, monster.transform.position) <= Consts.SKILL_GRID_DISTANCE * range)
                 {
                     foreach (var ab in element.Abilitys)
                     {
@@ -59,12 +59,12 @@ public partial class MistPreset : MonoBehaviour
                         }
                         if (ab.AbilityCategoryID == 2)
                         {
-                            float vu = Convert.ToSingle(ab.Params[0]);
+                            float vulnerability = Convert.ToSingle(ab.Params[0]);
                             VulnerableElementBuff buff = new VulnerableElementBuff();
                             buff.InitialValue();
                             buff.buffCategory = BuffCategory.易伤元素;
                             buff.buffEasyAdd = ElementSystem.雷电;
-                            buff.value = vu;
+                            buff.value = vulnerability;
                             buff.ParentUnit = element;
                             buff.HurtUnit = monster;
                             buff.Ability = ab;
