@@ -7,7 +7,7 @@ public class Burst : Ability
     /// <summary>
     /// 是否暴击
     /// </summary>
-    private bool isBut = false;
+    private bool isCrit = false;
     #region 方法
     /// <summary>
     /// 保存默认执行
@@ -18,7 +18,7 @@ public class Burst : Ability
         if (UnityEngine.Random.Range(1, 101) <= Probability)
         {
             ReleaseUnit.AttackEffect = "004";              //替换为暴击特效
-            isBut = true;
+            isCrit = true;
         }
     }
 
@@ -27,7 +27,7 @@ public class Burst : Ability
     /// </summary>
     public override void Executive(Unit unit)
     {
-        if (isBut)
+        if (isCrit)
         {
             PresetControl pc = PresetControl.pc;
             if (pc != null)
@@ -52,7 +52,7 @@ public class Burst : Ability
                         }
                     }
                     ReleaseUnit.AttackEffect = "";
-                    isBut = false;
+                    isCrit = false;
                     ReleaseUnit.GetComponent<ElementPreset>().PlaySkillSoundEffect(AbilityCategory.SkillSoundCategory[0], AbilityCategory.SkillSoundCategoryEffect[0]);
                 }
             }

@@ -2,21 +2,21 @@ using UnityEngine;
 using System;
 public class SneakAttack : Ability
 {
-    private bool isStun;
+    private bool isSneakAttack;
     public override void  Executive()
     {
         float r = Convert.ToSingle(Params[0]) * 100;
         if(UnityEngine.Random.Range(1,101) <= r)
         {
             ReleaseUnit.AttackEffect = "003";
-            isStun = true;
+            isSneakAttack = true;
             PresetControl.pc.EstablishBuffDisplay(AbilityCategory.EffectAnimation[0], ReleaseUnit, 0);
         }
     }
 
     public override void Executive(Unit unit)
     {
-        if(isStun)
+        if(isSneakAttack)
         {
             MonsterPreset mon = unit.GetComponent<MonsterPreset>();
             if(mon != null && mon.Life > 0)
@@ -32,7 +32,7 @@ public class SneakAttack : Ability
                 }
             }
             ReleaseUnit.AttackEffect = "";
-            isStun = false;
+            isSneakAttack = false;
             ReleaseUnit.GetComponent<ElementPreset>().PlaySkillSoundEffect(AbilityCategory.SkillSoundCategory[0], AbilityCategory.SkillSoundCategoryEffect[0]);
         }
     }
