@@ -59,10 +59,10 @@ public class VoidDisorder : MonsterAbility {
 				List<IDCollection> idCollections = new List<IDCollection>();
 				foreach (BattleGridPreset bg in basics.battleGridPresets) {
 					if (bg.elementPreset != null) {
-						IDCollection IDCollection = new IDCollection();
-						IDCollection.batID = bg.latticeID;
-						IDCollection.elmID = bg.elementPreset.ID;
-						idCollections.Add(IDCollection);
+						IDCollection collection = new IDCollection();
+						collection.batID = bg.latticeID;
+						collection.elmID = bg.elementPreset.ID;
+						idCollections.Add(collection);
 					}
 				}
 				RangerNetwork.SendGlobalRPC("VoidDisorder", CustomTarget.Othter, idCollections);

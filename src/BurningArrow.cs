@@ -21,10 +21,10 @@ public class BurningArrow : Ability
         if (count == Frequency)
         {
             count = 0;
-            ElementPreset ElementU = ReleaseUnit.GetComponent<ElementPreset>();
-            if (ElementU == null)
+            ElementPreset element = ReleaseUnit.GetComponent<ElementPreset>();
+            if (element == null)
                 return;
-            pc.EstablishmudLand(unit.transform.position - ElementU.transform.position, ElementU);
+            pc.EstablishmudLand(unit.transform.position - element.transform.position, element);
             ReleaseUnit.GetComponent<ElementPreset>().PlaySkillSoundEffect(AbilityCategory.SkillSoundCategory[0], AbilityCategory.SkillSoundCategoryEffect[0]);
         }
     }

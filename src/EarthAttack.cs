@@ -9,7 +9,7 @@ public class EarthAttack : Ability
     public override void Executive(Unit unit)
     {
         float Probability = Convert.ToSingle(Params[0]) * 100;
-        float Time = Convert.ToSingle(Params[1]);
+        float stunTime = Convert.ToSingle(Params[1]);
         if (UnityEngine.Random.Range(1, 101) <= Probability)
         {
             if (unit != null && unit.Life > 0)
@@ -20,8 +20,8 @@ public class EarthAttack : Ability
                 buff.ParentUnit = ReleaseUnit;
                 buff.HurtUnit = unit;
                 buff.Ability = this;
-                buff.DurationTime = Time;
-                buff.EndTime = UnityEngine.Time.time + Time;
+                buff.DurationTime = stunTime;
+                buff.EndTime = Time.time + stunTime;
                 unit.addBuff(buff);
             }
         }

@@ -60,12 +60,12 @@ public class ElementAnger : Ability
         if (TotalObtainCoolingResults())
         {
             float valueA = Convert.ToSingle(Params[0]) * GameControl.wave;
-            List<MonsterPreset> split = PresetControl.pc.gc.GetMonsterCollection(ReleaseUnit.CampType);
-            if (split != null && split.Count > 0)
+            List<MonsterPreset> monsters = PresetControl.pc.gc.GetMonsterCollection(ReleaseUnit.CampType);
+            if (monsters != null && monsters.Count > 0)
             {
-                for (int i = 0; i < split.Count; i++)
+                for (int i = 0; i < monsters.Count; i++)
                 {
-                    MonsterPreset m = split[i];
+                    MonsterPreset m = monsters[i];
                     if (m.Life > 0)
                     {
                         if (m.Life <= valueA)
@@ -93,12 +93,12 @@ public class ElementAnger : Ability
             if (pc != null && pc.gc != null && Satisfied(elem) && element != null)
             {
                 float valueA = Convert.ToSingle(Params[0]) * elem.Level * GameControl.wave;
-                List<MonsterPreset> split = PresetControl.pc.gc.GetMonsterCollection(ReleaseUnit.CampType);
-                if (split != null && split.Count > 0)
+                List<MonsterPreset> monsters = PresetControl.pc.gc.GetMonsterCollection(ReleaseUnit.CampType);
+                if (monsters != null && monsters.Count > 0)
                 {
-                    for (int i = 0; i < split.Count; i++)
+                    for (int i = 0; i < monsters.Count; i++)
                     {
-                        MonsterPreset m = split[i];
+                        MonsterPreset m = monsters[i];
                         if (m.Life > 0)
                         {
                             if (m.Life <= valueA)

@@ -22,10 +22,10 @@ public class FireStorm : Ability
                     int step = -1;
                     for (int i = 0; i < monsters.Count; i++)
                     {
-                        MonsterPreset until = monsters[i];
-                        if (until.Life > 0 && step < until.step)
+                        MonsterPreset monster = monsters[i];
+                        if (monster.Life > 0 && step < monster.step)
                         {
-                            step = until.step;
+                            step = monster.step;
                             index = i;
                         }
                     }

@@ -14,9 +14,9 @@ public class Frozen : Ability
 
 
             float value = Convert.ToSingle(Params[0]);
-            float debuffsCategory = (float)unit.MoveSpeed / (float)unit.MoveSpeedBase;
+            float speedRatio = (float)unit.MoveSpeed / (float)unit.MoveSpeedBase;
             unit.MoveSpeedBase = (int)value;
-            unit.MoveSpeed = (int)(unit.MoveSpeedBase * debuffsCategory);
+            unit.MoveSpeed = (int)(unit.MoveSpeedBase * speedRatio);
             unit.DebuffImmunes[0]--;
         }
     }
