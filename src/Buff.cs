@@ -99,7 +99,7 @@ public class Buff
 
 	public virtual void execute(Unit unit) { }
 	public virtual void executeInterval(Unit unit) { }
-	public virtual void execute(int unit){ }
+	public virtual void execute(int hurt){ }
 	public virtual void removeFrom(Unit unit) { }
 
 	public void InitialValue()

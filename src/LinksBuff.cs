@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class LinksBuff : Buff
 {
-    public override void execute(int unit)
+    public override void execute(int hurt)
     {
         PresetControl pc = PresetControl.pc;
         if(pc != null && pc.gc != null)
@@ -17,7 +17,7 @@ public class LinksBuff : Buff
                     {
 						if(buff.buffCategory == BuffCategory.链接)
                         {
-							monster.physicsAttack((int)(unit * value), ParentUnit);
+							monster.physicsAttack((int)(hurt * value), ParentUnit);
                         }
                     }
                 }

@@ -65,18 +65,18 @@ public class WindChange : Ability
 		}
     }
 
-	private void ElementChangePosition(PresetControl pc,BattleGridPreset bgidA, BattleGridPreset bgidB, ElementPreset elemA, ElementPreset elemB)
+	private void ElementChangePosition(PresetControl pc,BattleGridPreset gridA, BattleGridPreset gridB, ElementPreset elemA, ElementPreset elemB)
     {
-        if (bgidA != null && bgidB != null && elemA != null && elemB != null)
+        if (gridA != null && gridB != null && elemA != null && elemB != null)
         {
-			bgidA.RemElement();
-			bgidB.RemElement();
-			bgidA.AddElement(elemB);
-			bgidB.AddElement(elemA);
+			gridA.RemElement();
+			gridB.RemElement();
+			gridA.AddElement(elemB);
+			gridB.AddElement(elemA);
         }
 
 		pc.dgh.dragDropType = DragDropType.空地;
-		RangerNet.RangerNetwork.SendGlobalRPC("ExchangeElement", RangerNet.CustomTarget.Othter, new object[] { bgidA.latticeID, bgidB.latticeID,CampType.电脑});
+		RangerNet.RangerNetwork.SendGlobalRPC("ExchangeElement", RangerNet.CustomTarget.Othter, new object[] { gridA.latticeID, gridB.latticeID,CampType.电脑});
 		AddBuffs(elemA);
 		AddBuffs(elemB);
 		SkillCooling();
