@@ -85,7 +85,7 @@ public class Buff
 	/// <summary>
 	/// buff元素易用
 	/// </summary>
-	public ElementSystem buffEasyAdd { get; set; }
+	public ElementSystem vulnerableElement { get; set; }
 
 	/// <summary>
 	/// 技能

@@ -99,7 +99,7 @@ public class FireBlast : Ability
         VulnerableElementBuff vulnerableElementBuff = new VulnerableElementBuff();
         vulnerableElementBuff.InitialValue();
         vulnerableElementBuff.buffCategory = BuffCategory.易伤元素;
-        vulnerableElementBuff.buffEasyAdd = ElementSystem.火;
+        vulnerableElementBuff.vulnerableElement = ElementSystem.火;
         vulnerableElementBuff.value = valueG;//持续时间
 
         vulnerableElementBuff.ParentUnit = ReleaseUnit;

@@ -76,7 +76,7 @@ public partial class MagicArrow : Field
             VulnerableElementBuff meb = new VulnerableElementBuff();
             meb.InitialValue();
             meb.buffCategory = BuffCategory.易伤元素;
-            meb.buffEasyAdd = ElementSystem.金;
+            meb.vulnerableElement = ElementSystem.金;
             meb.value = valueD;
             meb.ParentUnit = element;//生产者
             meb.HurtUnit = unit;//伤害者

@@ -63,7 +63,7 @@ public partial class MistPreset : MonoBehaviour
                             VulnerableElementBuff buff = new VulnerableElementBuff();
                             buff.InitialValue();
                             buff.buffCategory = BuffCategory.易伤元素;
-                            buff.buffEasyAdd = ElementSystem.雷电;
+                            buff.vulnerableElement = ElementSystem.雷电;
                             buff.value = vulnerability;
                             buff.ParentUnit = element;
                             buff.HurtUnit = monster;

@@ -58,7 +58,7 @@ public class MudLand : Field
                         VulnerableElementBuff meb = new VulnerableElementBuff();
                         meb.InitialValue();
                         meb.buffCategory = BuffCategory.易伤元素;
-                        meb.buffEasyAdd = ElementSystem.土;
+                        meb.vulnerableElement = ElementSystem.土;
                         meb.value = valueB;
                         meb.ParentUnit = element;//生产者
                         meb.HurtUnit = monster;//伤害者
@@ -127,7 +127,7 @@ public class MudLand : Field
                 VulnerableElementBuff meb = new VulnerableElementBuff();
                 meb.InitialValue();
                 meb.buffCategory = BuffCategory.易伤元素;
-                meb.buffEasyAdd = ElementSystem.土;
+                meb.vulnerableElement = ElementSystem.土;
                 meb.value = valueB;
                 meb.ParentUnit = element;//生产者
                 meb.HurtUnit = unit;//伤害者

@@ -4,10 +4,10 @@ public class VulnerableElementBuff : Buff
 {
     public override void execute(Unit unit)
     {
-        unit.AddInjurys[(int)buffEasyAdd] = value;
+        unit.AddInjurys[(int)vulnerableElement] = value;
     }
     public override void removeFrom(Unit unit)
     {
-        unit.AddInjurys[(int)buffEasyAdd] = 0;
+        unit.AddInjurys[(int)vulnerableElement] = 0;
     }
 }
