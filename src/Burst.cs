@@ -32,15 +32,15 @@ public class Burst : Ability
             PresetControl pc = PresetControl.pc;
             if (pc != null)
             {
-                MonsterPreset monsters = unit.GetComponent<MonsterPreset>();
-                List<MonsterPreset> monsterPreset = pc.gc.GetMonsterCollection(ReleaseUnit.CampType);          //获取目标单位或多个目标单位
-                if (monsters != null && monsterPreset != null && monsterPreset.Count > 0)
+                MonsterPreset target = unit.GetComponent<MonsterPreset>();
+                List<MonsterPreset> monsters = pc.gc.GetMonsterCollection(ReleaseUnit.CampType);          //获取目标单位或多个目标单位
+                if (target != null && monsters != null && monsters.Count > 0)
                 {
                     float valueA = Convert.ToSingle(Params[1]);
                     float valueB = Convert.ToSingle(Params[2]);
-                    for (int i = 0; i < monsterPreset.Count; i++)
+                    for (int i = 0; i < monsters.Count; i++)
                     {
-                        MonsterPreset monster = monsterPreset[i];
+                        MonsterPreset monster = monsters[i];
                         if (monster != null && monster.Life > 0)
                         {
                             Vector3 posA = unit.transform.position;
