@@ -85,7 +85,7 @@ public class Buff
 	/// <summary>
 	/// buff元素易用
 	/// </summary>
-	public ElementSystem buffEasyAdd { get; set; }
+	public ElementSystem vulnerableElement { get; set; }
 
 	/// <summary>
 	/// 技能
@@ -99,7 +99,7 @@ public class Buff
 
 	public virtual void execute(Unit unit) { }
 	public virtual void executeInterval(Unit unit) { }
-	public virtual void execute(int unit){ }
+	public virtual void execute(int hurt){ }
 	public virtual void removeFrom(Unit unit) { }
 
 	public void InitialValue()

@@ -45,7 +45,7 @@ public class MudLand : Field
                         DecelerateBuff db = new DecelerateBuff();
                         db.InitialValue();
                         db.buffCategory = BuffCategory.减速;
-                        db.value = (float)valueA;
+                        db.value = valueA;
                         db.DurationTime = 2;
                         db.EndTime = Time.time + 2;
                         db.ParentUnit = element;//生产者
@@ -58,7 +58,7 @@ public class MudLand : Field
                         VulnerableElementBuff meb = new VulnerableElementBuff();
                         meb.InitialValue();
                         meb.buffCategory = BuffCategory.易伤元素;
-                        meb.buffEasyAdd = ElementSystem.土;
+                        meb.vulnerableElement = ElementSystem.土;
                         meb.value = valueB;
                         meb.ParentUnit = element;//生产者
                         meb.HurtUnit = monster;//伤害者
@@ -114,7 +114,7 @@ public class MudLand : Field
                 DecelerateBuff db = new DecelerateBuff();
                 db.InitialValue();
                 db.buffCategory = BuffCategory.减速;
-                db.value = (float)valueA;
+                db.value = valueA;
                 db.DurationTime = 2;
                 db.EndTime = Time.time + 2;
                 db.ParentUnit = element;//生产者
@@ -127,7 +127,7 @@ public class MudLand : Field
                 VulnerableElementBuff meb = new VulnerableElementBuff();
                 meb.InitialValue();
                 meb.buffCategory = BuffCategory.易伤元素;
-                meb.buffEasyAdd = ElementSystem.土;
+                meb.vulnerableElement = ElementSystem.土;
                 meb.value = valueB;
                 meb.ParentUnit = element;//生产者
                 meb.HurtUnit = unit;//伤害者
