@@ -204,24 +204,24 @@ namespace PGDefense
             switch ((ElementSystem)ElementSystem[0])
             {
                 case global::ElementSystem.风:
-                    audioClip = AudioUIController.Instance.soundEffects[9];
+                    audioClip = AudioUIController.Instance.soundEffects[(int)SoundEffectType.风];
                     volume = 0.7f;
                     break;
                 case global::ElementSystem.火:
-                    audioClip = AudioUIController.Instance.soundEffects[10];
+                    audioClip = AudioUIController.Instance.soundEffects[(int)SoundEffectType.火];
                     break;
                 case global::ElementSystem.雷电:
-                    audioClip = AudioUIController.Instance.soundEffects[11];
+                    audioClip = AudioUIController.Instance.soundEffects[(int)SoundEffectType.雷电];
                     volume = 0.3f;
                     break;
                 case global::ElementSystem.金:
-                    audioClip = AudioUIController.Instance.soundEffects[12];
+                    audioClip = AudioUIController.Instance.soundEffects[(int)SoundEffectType.金];
                     break;
                 case global::ElementSystem.水:
-                    audioClip = AudioUIController.Instance.soundEffects[13];
+                    audioClip = AudioUIController.Instance.soundEffects[(int)SoundEffectType.水];
                     break;
                 case global::ElementSystem.土:
-                    audioClip = AudioUIController.Instance.soundEffects[14];
+                    audioClip = AudioUIController.Instance.soundEffects[(int)SoundEffectType.土];
                     break;
             }
             var userData = GlobalManager.getUserData();
