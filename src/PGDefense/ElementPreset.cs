@@ -162,7 +162,7 @@ namespace PGDefense
         /// <summary>
         /// 声音时间
         /// </summary>
-        private float sountTime;
+        private float soundTime;
         /// <summary>
         /// 是否有接续
         /// </summary>
@@ -255,13 +255,13 @@ namespace PGDefense
                         audioSource.loop = true;
                         //循环时给时限，不要一直循环
                         isSound = true;
-                        sountTime = Time.time + time;
+                        soundTime = Time.time + time;
                         break;
                     case SkillSoundCategoryEffect.强制结束:
                         audioSource.loop = false;
                         //强制结束，是循环音效的解除
                         isSound = true;
-                        sountTime = Time.time + time;
+                        soundTime = Time.time + time;
                         break;
                     case SkillSoundCategoryEffect.接续:
                         audioSource.loop = false;
@@ -286,7 +286,7 @@ namespace PGDefense
             if (audioSource != null && audioSource.isPlaying)
             {
                 isSound = false;
-                sountTime = Time.time - 1f;
+                soundTime = Time.time - 1f;
                 audioSource.Stop();
             }
         }
@@ -514,7 +514,7 @@ namespace PGDefense
                 buffUpdate();//buff周期
                 AutomaticCasting();//自动施法
             }
-            if (isSound && Time.time > sountTime)
+            if (isSound && Time.time > soundTime)
             {
                 isSound = false;
                 audioSource.Stop();
@@ -899,14 +899,14 @@ namespace PGDefense
         /// <returns></returns>
         private int GetMonsterFront()
         {
-            List<MonsterPreset> gc = gameControl.GetMonsterCollection(CampType, false);
-            if (gc != null && gc.Count > 0)
+            List<MonsterPreset> monsters = gameControl.GetMonsterCollection(CampType, false);
+            if (monsters != null && monsters.Count > 0)
             {
                 int front = 0;
                 int path = 0;
-                for (int i = 0; i < gc.Count; i++)
+                for (int i = 0; i < monsters.Count; i++)
                 {
-                    MonsterPreset mp = gc[i];
+                    MonsterPreset mp = monsters[i];
                     if (mp.Life > 0)
                     {
                         if (path < mp.step)
@@ -916,7 +916,7 @@ namespace PGDefense
                         }
                     }
                 }
-                MonsterPreset mfront = gc[front];
+                MonsterPreset mfront = monsters[front];
                 if (mfront!=null)
                 {
                     BattleGridPreset bgp = mfront.route[path].GetComponent<BattleGridPreset>();
