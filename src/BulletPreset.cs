@@ -20,12 +20,12 @@ public class BulletPreset : Unit
             transform.position = Vector3.MoveTowards(transform.position, target.transform.position, speed*Time.deltaTime);
             if(Vector3.Distance(transform.position, target.transform.position) < 0.2f)
             {
-                var temp = injure.executeHurt(target, hurt);
-                if (temp != 0 && temp > hurt)
+                var abilityHurt = injure.executeHurt(target, hurt);
+                if (abilityHurt != 0 && abilityHurt > hurt)
                 {
-                    hurt = temp;
+                    hurt = abilityHurt;
                 }
-                target.physicsAttack((int)(float)hurt, injure, isCrit);
+                target.physicsAttack(hurt, injure, isCrit);
                 injure.executeAbility(target);
                 target.executeBuff(hurt);
                 if (isCrit)
