@@ -198,8 +198,8 @@ public class MonsterPreset : Unit {
         BattleGridPreset battleGrid = FindCurrentGround();
         if (battleGrid != null)
         {
-            int num = GroundBonus(battleGrid.latticeID, CampType);
-            GroundAddInjury = (float)(num * 0.001f);
+            int bonus = GroundBonus(battleGrid.latticeID, CampType);
+            GroundAddInjury = bonus * 0.001f;
             AddInjury += GroundAddInjury;
         }
     }
@@ -212,17 +212,16 @@ public class MonsterPreset : Unit {
     /// <returns></returns>
     public int GroundBonus(int id, CampType ct)
     {
-        int num = id;
         int result = 0;
         if (GlobalManager.gameMode == GameMode.协作)
             return 0;
         switch (ct)
         {
             case CampType.玩家:
-                result = GlobalManager.getUserData().GetSpiritBonusSetDataSingle(num);
+                result = GlobalManager.getUserData().GetSpiritBonusSetDataSingle(id);
                 break;
             case CampType.电脑:
-                GroundBonus ssd = GlobalManager.GetSpiritBonusSetDataSingle(num);
+                GroundBonus ssd = GlobalManager.GetSpiritBonusSetDataSingle(id);
                 if (ssd != null)
                     result = ssd.Level;
                 break;
@@ -367,10 +366,10 @@ public class MonsterPreset : Unit {
         {
             if (buc != null && buc.sealElementPresets != null && buc.sealElementPresets.Count > 0)
             {
-                foreach (ElementPreset tpm in buc.sealElementPresets)
+                foreach (ElementPreset sealedElement in buc.sealElementPresets)
                 {
-                    tpm.StatusDisplay(ElementStatus.未封印, 0);
-                    buc.AddElement(tpm);
+                    sealedElement.StatusDisplay(ElementStatus.未封印, 0);
+                    buc.AddElement(sealedElement);
                 }
                 buc.JudgingElementState();
                 buc.sealElementPresets.Clear();
@@ -490,12 +489,12 @@ public class MonsterPreset : Unit {
     public void StopSkill()
     {
         effectPresets.Clear();//清除施放状态的技能效果显示
-        action = test;
+        action = NoAction;
         skillCasting = true;
         skillCastingTime = 0;
         StopSkillSoundEffect();
     }
-    void test()
+    void NoAction()
     { }
     private void CoordinateOffset()
     {
