@@ -322,11 +322,11 @@ public class Unit : RangerMonoBehaviour
         buffA.EndTime = buffB.EndTime;
     }
     /// <summary>
-    /// Fires a boss skill at most once per step number. setp must be in the release list for the
+    /// Fires a boss skill at most once per step number. step must be in the release list for the
     /// current formation and not yet in MonsterAbility.ReleaseID. For example, with the list {3,6},
     /// step 3 fires and is recorded, a second call with 3 does nothing, and step 4 never matches.
     /// </summary>
-    public void executeAbilityMonster(int setp)
+    public void executeAbilityMonster(int step)
     {
         if (MonsterAbility != null)
         {
@@ -334,9 +334,9 @@ public class Unit : RangerMonoBehaviour
             switch (CampType)
             {
                 case CampType.玩家:
-                    ReleaseID = GetHornReleaseID(GlobalManager.PlayerGameFormation);
+                    ReleaseID = GetReleaseID(GlobalManager.PlayerGameFormation);
                     
-                    if (ReleaseID != null && ReleaseID.Length > 0 && ReleaseID.Contains(setp) && !MonsterAbility.ReleaseID.Contains(setp))
+                    if (ReleaseID != null && ReleaseID.Length > 0 && ReleaseID.Contains(step) && !MonsterAbility.ReleaseID.Contains(step))
                     {
                        
                         MonsterPreset monster = GetComponent<MonsterPreset>();
@@ -349,7 +349,7 @@ public class Unit : RangerMonoBehaviour
                         }
                         // The step is recorded even when no MonsterPreset is attached, so it is
                         // never retried.
-                        MonsterAbility.ReleaseID.Add(setp);
+                        MonsterAbility.ReleaseID.Add(step);
                     }
                     break;
                 case CampType.电脑:
@@ -357,15 +357,15 @@ public class Unit : RangerMonoBehaviour
                     // nothing happens.
                     if (GlobalManager.networkingStatus == NetworkingStatus.未联网)
                     {
-                        ReleaseID = GetHornReleaseID(GlobalManager.RivalGameFormation);
-                        if (ReleaseID != null && ReleaseID.Length > 0 && ReleaseID.Contains(setp) && !MonsterAbility.ReleaseID.Contains(setp))
+                        ReleaseID = GetReleaseID(GlobalManager.RivalGameFormation);
+                        if (ReleaseID != null && ReleaseID.Length > 0 && ReleaseID.Contains(step) && !MonsterAbility.ReleaseID.Contains(step))
                         {
                             MonsterPreset monster = GetComponent<MonsterPreset>();
                             if (monster != null)
                             {
                                 monster.SkillCastingNotice(MonsterAbility.Executive, MonsterAbility.Icon);
                             }
-                            MonsterAbility.ReleaseID.Add(setp);
+                            MonsterAbility.ReleaseID.Add(step);
                         }
                     }
                     break;
@@ -375,7 +375,7 @@ public class Unit : RangerMonoBehaviour
             }  
         }
     }
-    public int[] GetHornReleaseID(GameFormation gameFormation)
+    public int[] GetReleaseID(GameFormation gameFormation)
     {
         // Cooperative mode uses CollaborativeReleaseID whatever the formation. An unlisted
         // formation returns an empty array, so no step matches.
@@ -505,14 +505,14 @@ public class Unit : RangerMonoBehaviour
     /// </summary>
     public void physicsAttack(int force, Unit unit,bool Critical=false)
     {
-        int buff = 0;
+        int bonus = 0;
         foreach (int item in unit.ElementSystem)
         {
             // The attacker's element values index a six-slot array, so they must lie in 0–5.
-            buff += (int)(force * AddInjurys[item]);
+            bonus += (int)(force * AddInjurys[item]);
         }
-        buff += (int)(AddInjury * force);
-        int forces = force + buff;
+        bonus += (int)(AddInjury * force);
+        int forces = force + bonus;
         // The total is scaled by the mode's ad-bonus value, unboxed as a float, and truncated; for
         // example, 130 × 1.5 = 195.
         forces = (int)(forces * (float)GlobalManager.GetReplicaModeData(ModeDataCategory.广告加成));
