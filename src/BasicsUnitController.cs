@@ -76,9 +76,9 @@ public class BasicsUnitController : MonoBehaviour
 
     #region 更新方法
 
-    public void LeaderExists(bool isbool)//判定场上首领是否存在
+    public void LeaderExists(bool exists)//判定场上首领是否存在
     {
-        currentBossExistence = isbool;
+        currentBossExistence = exists;
     }
     public void RefreshGroundID()
     {
@@ -162,9 +162,9 @@ public class BasicsUnitController : MonoBehaviour
                 {
                     img.sprite = gameControl.emptyHeart;
                 }
-                for (int i2 = 0; i2 < gameBasicHp; i2++)
+                for (int j = 0; j < gameBasicHp; j++)
                 {
-                    hpImages[i2].sprite = gameControl.fullHeart;
+                    hpImages[j].sprite = gameControl.fullHeart;
                 }
                 if (gameBasicHp <= 0)
                 {

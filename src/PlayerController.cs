@@ -316,13 +316,13 @@ public class PlayerController : BasicsUnitController
         gameUIController.playerPanel.degradeCDIcon.fillAmount = 0f;
     }
 
-    public override void SuppressElement(float time, float sev, ElementSystem elementSystem)
+    public override void SuppressElement(float time, float value, ElementSystem elementSystem)
     {
         gameUIController.abilityReminder.OpenPanel(elementSystem);
         scrollDebuffEffects[0].gameObject.SetActive(true);
         suppressElement = true;
         suppressElementTime = Time.time + time;
-        suppressElementValue = sev;
+        suppressElementValue = value;
         suppressElemenSystem = elementSystem;
         foreach (ElementPreset ep in elementPresets)
         {
