@@ -357,7 +357,7 @@ public class GameControl : MonoBehaviour
         buc.JudgingElementState();
     }
 
-    public void GameFailure(bool value = false)
+    public void GameFailure(bool playerWon = false)
     {
         if (!GlobalManager.BattleResult)
         {
@@ -365,25 +365,25 @@ public class GameControl : MonoBehaviour
         }
         GlobalManager.BattleResult = false;
         cms = CreateMonsterState.空闲状态;
-        gameEndPanel.Display((int)(Time.time - startTime), value);
+        gameEndPanel.Display((int)(Time.time - startTime), playerWon);
     }
 
-    public void GatheringMonsters(CampType campType, Vector3 position, int count = 0, bool flag = false)
+    public void GatheringMonsters(CampType campType, Vector3 position, int count = 0, bool bothCampsInCoop = false)
     {
-        foreach (MonsterPreset mp in GetMonsterCollection(campType, flag))
+        foreach (MonsterPreset mp in GetMonsterCollection(campType, bothCampsInCoop))
         {
             mp.Gathering(position, count);
         }
     }
 
-    public List<ElementPreset> GetAround(BattleGridPreset grid, CampType campType, bool flag = false)
+    public List<ElementPreset> GetAround(BattleGridPreset grid, CampType campType, bool includeSelf = false)
     {
         List<ElementPreset> elements = new List<ElementPreset>();
         if (grid != null)
         {
             foreach (BattleGridPreset item in GetUnitController(campType).battleGridPresets)
             {
-                if (item.elementPreset != null && Near(item, grid) && (flag || item != grid))
+                if (item.elementPreset != null && Near(item, grid) && (includeSelf || item != grid))
                 {
                     elements.Add(item.elementPreset);
                 }
@@ -428,10 +428,10 @@ public class GameControl : MonoBehaviour
         return RandomElement(callLevel, count);
     }
 
-    public List<MonsterPreset> GetMonsterCollection(CampType campType, bool flag = false)
+    public List<MonsterPreset> GetMonsterCollection(CampType campType, bool bothCampsInCoop = false)
     {
         //返回副本：调用者会在遍历时击杀怪物
-        if (flag && GlobalManager.gameMode == GameMode.协作)
+        if (bothCampsInCoop && GlobalManager.gameMode == GameMode.协作)
         {
             return playerMonsters.Concat(computerMonsters).ToList();
         }
