@@ -24,7 +24,7 @@ public class BurningArrow : Ability
             ElementPreset ElementU = ReleaseUnit.GetComponent<ElementPreset>();
             if (ElementU == null)
                 return;
-            pc.EstablishmudLand(unit.transform.position - ElementU.transform.position, ElementU);
+            pc.EstablishMagicArrow(unit.transform.position - ElementU.transform.position, ElementU);
             ReleaseUnit.GetComponent<ElementPreset>().PlaySkillSoundEffect(AbilityCategory.SkillSoundCategory[0], AbilityCategory.SkillSoundCategoryEffect[0]);
         }
     }

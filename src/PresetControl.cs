@@ -518,7 +518,7 @@ public class PresetControl : MonoBehaviour {
     /// <summary>
     /// 建立魔法飞地
     /// </summary>
-    public void EstablishmudLand(Vector3 v3, ElementPreset ep) {
+    public void EstablishMagicArrow(Vector3 v3, ElementPreset ep) {
 
         MagicArrow magic = Instantiate(magicArrow);
 
