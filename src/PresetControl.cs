@@ -256,13 +256,13 @@ public class PresetControl : MonoBehaviour {
     /// </summary>
     public void EstablishPacking(MonsterPreset monster, ElementPreset ep, float multiple) {
         //封装包裹
-        int will = monster.route.Count / 2;
-        if (GlobalManager.gameMode == GameMode.协作) { will = 4; }
-        Vector3 vs = monster.route[will].transform.position;
+        int step = monster.route.Count / 2;
+        if (GlobalManager.gameMode == GameMode.协作) { step = 4; }
+        Vector3 position = monster.route[step].transform.position;
 
         PackingPrest pp = Instantiate(packingPrest);
         pp.transform.SetParent(guic.buffDisplayLayer.transform, false);
-        pp.transform.position = vs;
+        pp.transform.position = position;
 
         pp.uIController = guic;
         pp.CampType = ep.CampType;
@@ -270,28 +270,28 @@ public class PresetControl : MonoBehaviour {
         pp.InitData();
 
         //收集怪物
-        int move = 0;
+        int totalLife = 0;
         List<MonsterPreset> monsters = null;
         if (GlobalManager.gameMode == GameMode.协作) {
             monsters = pc.gc.GetMonsterCollection(ep.CampType, true);
-            gc.GatheringMonsters(ep.CampType, vs, will);
+            gc.GatheringMonsters(ep.CampType, position, step);
         } else {
             monsters = pc.gc.GetMonsterCollection(ep.CampType, false);
-            gc.GatheringMonsters(ep.CampType, vs, will);
+            gc.GatheringMonsters(ep.CampType, position, step);
         }
 
         if (monsters != null && monsters.Count > 0) {
             foreach (var item in monsters) {
-                move += (int)item.Life;
+                totalLife += (int)item.Life;
                 packMonsters.Add(item);
             }
         }
 
         //数据封装
         if (GlobalManager.gameMode == GameMode.协作) {
-            pp.Life = (int)(move * multiple / 2f);
+            pp.Life = (int)(totalLife * multiple / 2f);
         } else {
-            pp.Life = (int)(move * multiple);
+            pp.Life = (int)(totalLife * multiple);
         }
 
         pack = pp;
@@ -354,34 +354,34 @@ public class PresetControl : MonoBehaviour {
     /// 建立火球
     /// </summary>
     public void EstablishFireBall(Vector3 v3, ElementPreset ep) {
-        FireBallPreset kbp = Instantiate(fireBallPreset);
+        FireBallPreset fbp = Instantiate(fireBallPreset);
 
-        kbp.image.sprite = guic.skillIcon.First(a => { return a.name == "008"; });
+        fbp.image.sprite = guic.skillIcon.First(a => { return a.name == "008"; });
 
-        kbp.transform.SetParent(guic.buffDisplayLayer.transform, false);
-        kbp.transform.position = v3;
+        fbp.transform.SetParent(guic.buffDisplayLayer.transform, false);
+        fbp.transform.position = v3;
 
-        kbp.gameControl = gc;
-        kbp.time = 0.2f;
-        kbp.endTime = 0.5f;
+        fbp.gameControl = gc;
+        fbp.time = 0.2f;
+        fbp.endTime = 0.5f;
     }
 
     /// <summary>
     /// 建立冲击石
     /// </summary>
     public void EstablishStone(Vector3 v3, ElementPreset ep) {
-        FireBallPreset kbp = Instantiate(fireBallPreset);
+        FireBallPreset fbp = Instantiate(fireBallPreset);
 
-        kbp.image.sprite = guic.skillIcon.First(a => { return a.name == "045"; });
+        fbp.image.sprite = guic.skillIcon.First(a => { return a.name == "045"; });
 
-        kbp.transform.SetParent(guic.buffDisplayLayer.transform, false);
-        kbp.transform.position = v3;
+        fbp.transform.SetParent(guic.buffDisplayLayer.transform, false);
+        fbp.transform.position = v3;
 
-        kbp.gameControl = gc;
-        kbp.time = 0.2f;
-        kbp.endTime = 0.5f;
-        kbp.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
-        kbp.endScale = new Vector3(0.5f, 0.5f, 0.5f);
+        fbp.gameControl = gc;
+        fbp.time = 0.2f;
+        fbp.endTime = 0.5f;
+        fbp.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
+        fbp.endScale = new Vector3(0.5f, 0.5f, 0.5f);
     }
 
     /// <summary>
@@ -539,11 +539,11 @@ public class PresetControl : MonoBehaviour {
     /// <summary>
     /// 建立勒令结界
     /// </summary>
-    public void EstablishLawWall(Vector3 v3, ElementPreset ep, Vector3 vector3) {
+    public void EstablishLawWall(Vector3 v3, ElementPreset ep, Vector3 direction) {
         LawWall law = Instantiate(lawWall);
         law.transform.SetParent(guic.buffDisplayLayer.transform, false);
         law.transform.position = v3;
-        law.transform.rotation = Quaternion.FromToRotation(Vector3.up, vector3.normalized);
+        law.transform.rotation = Quaternion.FromToRotation(Vector3.up, direction.normalized);
         law.gameControl = gc;
         law.vector3 = v3;
         law.element = ep;
