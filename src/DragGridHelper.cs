@@ -862,7 +862,7 @@ public class DragGridHelper : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
                     if (battleGridPreset != null && battleGridPreset.elementPreset != null)
                     {
                         ElementPreset elementPreset = battleGridPreset.elementPreset.GetComponent<ElementPreset>();
-                        if (elementPreset != null && elementPreset != null && !elementPreset.isSeal && elementPreset.CampType == CampType.玩家)
+                        if (elementPreset != null && !elementPreset.isSeal && elementPreset.CampType == CampType.玩家)
                         {
                             playerPanel.currentBattleGridPreset = battleGridPreset;
                             playerPanel.DoubleClickExecuteElement(elementPreset);
@@ -905,7 +905,7 @@ public class DragGridHelper : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
             if (battleGridPreset != null && battleGridPreset.elementPreset != null)
             {
                 ElementPreset ep = battleGridPreset.elementPreset.GetComponent<ElementPreset>();
-                if (ep != null && ep != null && !ep.isSeal && ep.CampType == CampType.玩家)
+                if (ep != null && !ep.isSeal && ep.CampType == CampType.玩家)
                 {
                     playerPanel.currentBattleGridPreset = battleGridPreset;
                     playerPanel.DoubleClickExecuteElement(ep);
@@ -919,7 +919,7 @@ public class DragGridHelper : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
             if (battleGridPreset != null && battleGridPreset.elementPreset != null)
             {
                 ElementPreset ep = battleGridPreset.elementPreset.GetComponent<ElementPreset>();
-                if (ep != null && ep != null && !ep.isSeal && ep.CampType == CampType.玩家)
+                if (ep != null && !ep.isSeal && ep.CampType == CampType.玩家)
                 {
                     AudioUIController.Instance.PlaySoundEffect(SoundEffectType.button);
                     playerPanel.currentBattleGridPreset = battleGridPreset;
