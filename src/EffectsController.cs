@@ -61,10 +61,10 @@ public class EffectsController : MonoBehaviour
         var effectGroup = LookupEffectGroup(effectGroupType);
         if (effectGroup!=null&&effectGroup.Length!=0)
         {
-            EffectPreset effectPreDefab = effectGroup.FirstOrDefault(a => a.name == icon);
-            if (effectPreDefab != null)
+            EffectPreset effectPrefab = effectGroup.FirstOrDefault(a => a.name == icon);
+            if (effectPrefab != null)
             {
-                EffectPreset go = Instantiate(effectPreDefab);
+                EffectPreset go = Instantiate(effectPrefab);
 
                 go.transform.SetParent(unit.transform, false);
                 go.transform.localPosition = new Vector3(0f, 0f, 0);
@@ -93,10 +93,10 @@ public class EffectsController : MonoBehaviour
         
         if (effectGroup!=null&&effectGroup.Length!=0)
         {
-            EffectPreset effectPreDefab = effectGroup.FirstOrDefault(a => a.name == icon);
-            if (effectPreDefab != null)
+            EffectPreset effectPrefab = effectGroup.FirstOrDefault(a => a.name == icon);
+            if (effectPrefab != null)
             {
-                EffectPreset go = Instantiate(effectPreDefab);
+                EffectPreset go = Instantiate(effectPrefab);
 
                 go.transform.SetParent(guic.buffDisplayLayer.transform, false);
                 go.transform.position = v3;
