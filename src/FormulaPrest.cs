@@ -27,16 +27,16 @@ public class FormulaPrest : MonoBehaviour
         string showMessage = "";
         showMessage += fd.SyntheticMagicTowerName[GlobalManager.MagicTowerChoiceIds[id - 1]];
         showMessage += ":";
-        int n = 0;
+        int owned = 0;
         for (int i = 0; i < fd.CompositionFormulaID.Length; i++)
         {
             if (ids.Contains(fd.CompositionFormulaID[i]))
             {
-                ElementData m = GameData.getSingleData<ElementData>(fd.CompositionFormulaID[i]);
-                showMessage += Consts.ELEMENT_COLORS[m.ElementSystem[0]];
+                ElementData element = GameData.getSingleData<ElementData>(fd.CompositionFormulaID[i]);
+                showMessage += Consts.ELEMENT_COLORS[element.ElementSystem[0]];
                 showMessage += fd.CompositionFormulaName[i];
                 showMessage += "</color>";
-                n++;
+                owned++;
             }
             else
             {
@@ -44,7 +44,7 @@ public class FormulaPrest : MonoBehaviour
             }
         }
         text.text = showMessage;
-        if (n == fd.CompositionFormulaID.Length)
+        if (owned == fd.CompositionFormulaID.Length)
         {
             image.enabled = true;
         }
