@@ -24,7 +24,7 @@ public class BurningArrow : Ability
             ElementPreset element = ReleaseUnit.GetComponent<ElementPreset>();
             if (element == null)
                 return;
-            pc.EstablishmudLand(unit.transform.position - element.transform.position, element);
+            pc.EstablishMagicArrow(unit.transform.position - element.transform.position, element);
             ReleaseUnit.GetComponent<ElementPreset>().PlaySkillSoundEffect(AbilityCategory.SkillSoundCategory[0], AbilityCategory.SkillSoundCategoryEffect[0]);
         }
     }
