@@ -101,9 +101,9 @@ public class ServerProxyManager : MonoBehaviour
     /// Send time for each ping id from 0 to 31, which the receive thread uses to fill the matching
     /// slot of mPingRTT.
     /// </summary>
-    private long[] mPingRecord = new long[32];
+    private long[] mPingRecord = new long[KeptPingRecord];
 
-    private long[] mPingRTT = new long[32];
+    private long[] mPingRTT = new long[KeptPingRecord];
 
     public int udpMsgCount => mUdpMessageCount;
 
@@ -124,11 +124,11 @@ public class ServerProxyManager : MonoBehaviour
         get
         {
             long num = 0L;
-            for (int i = 0; i < 32; i++)
+            for (int i = 0; i < KeptPingRecord; i++)
             {
                 num += mPingRTT[i];
             }
-            num /= 32;
+            num /= KeptPingRecord;
             num /= 10000;
             return (int)num;
         }
@@ -166,7 +166,7 @@ public class ServerProxyManager : MonoBehaviour
         }
         // While waiting for the server to confirm UDP, one more scout is sent per frame, up to 10
         // after the first.
-        if (mUdpActivating && mUdpScoutMessageCount < 10)
+        if (mUdpActivating && mUdpScoutMessageCount < MaxUdpScoutMessages)
         {
             SendUdpScoutMessage();
             mUdpScoutMessageCount++;
@@ -448,7 +448,7 @@ public class ServerProxyManager : MonoBehaviour
                     if (binaryReader.ReadUInt16() == 10)
                     {
                         short num3 = binaryReader.ReadInt16();
-                        if (num3 >= 0 && num3 < 32)
+                        if (num3 >= 0 && num3 < KeptPingRecord)
                         {
                             mPingRTT[num3] = DateTime.Now.Ticks - mPingRecord[num3];
                         }
@@ -490,7 +490,7 @@ public class ServerProxyManager : MonoBehaviour
             {
                 // Ping ids cycle from 0 to 31, matching the 32 slots of mPingRecord and mPingRTT.
                 mPingID++;
-                if (mPingID >= 32)
+                if (mPingID >= KeptPingRecord)
                 {
                     mPingID = 0;
                 }
