@@ -58,7 +58,7 @@ public class ServerProxyManager : MonoBehaviour
     /// Indexed by message id, so ids 0 to 21 can each have one handler; Subscribe replaces any
     /// earlier handler.
     /// </summary>
-    private Delegates.Message[] mMessageHandlers = new Delegates.Message[22];
+    private Delegates.Message[] mMessageHandlers = new Delegates.Message[(int)UserMessage.Count];
 
     private Socket mUdpSocket;
 
@@ -284,19 +284,19 @@ public class ServerProxyManager : MonoBehaviour
             // Each message starts with a ushort that is skipped here, followed by the ushort
             // message id.
             br.ReadUInt16();
-            ushort num = br.ReadUInt16();
+            ushort messageId = br.ReadUInt16();
             // Ids 12 and 11 drive UDP setup and never reach subscribers.
-            if (num == 12)
+            if (messageId == (ushort)UserMessage.UdpActivate)
             {
                 OnMsgUdpActivate(br);
             }
-            else if (num == 11)
+            else if (messageId == (ushort)UserMessage.UdpSetup)
             {
                 OnMsgUdpSetup(br);
             }
-            else if (num < mMessageHandlers.Length && mMessageHandlers[num] != null && mMessageHandlers[num].Target?.Equals(null) != true)
+            else if (messageId < mMessageHandlers.Length && mMessageHandlers[messageId] != null && mMessageHandlers[messageId].Target?.Equals(null) != true)
             {
-                mMessageHandlers[num](br);
+                mMessageHandlers[messageId](br);
             }
         }
     }
@@ -445,7 +445,7 @@ public class ServerProxyManager : MonoBehaviour
                 if (num == 6)
                 {
                     input.Seek(2L, SeekOrigin.Begin);
-                    if (binaryReader.ReadUInt16() == 10)
+                    if (binaryReader.ReadUInt16() == (ushort)UserMessage.Tick)
                     {
                         short num3 = binaryReader.ReadInt16();
                         if (num3 >= 0 && num3 < KeptPingRecord)
@@ -479,7 +479,7 @@ public class ServerProxyManager : MonoBehaviour
         // Only the first and last fields change on each send.
         binaryWriter.Write(0);
         binaryWriter.Write((ushort)8);
-        binaryWriter.Write((ushort)10);
+        binaryWriter.Write((ushort)UserMessage.Tick);
         binaryWriter.Write((short)0);
         while (mUdpSocket != null)
         {
