@@ -123,14 +123,14 @@ public class ServerProxyManager : MonoBehaviour
     {
         get
         {
-            long num = 0L;
+            long total = 0L;
             for (int i = 0; i < KeptPingRecord; i++)
             {
-                num += mPingRTT[i];
+                total += mPingRTT[i];
             }
-            num /= KeptPingRecord;
-            num /= 10000;
-            return (int)num;
+            total /= KeptPingRecord;
+            total /= 10000;
+            return (int)total;
         }
     }
 
@@ -148,8 +148,8 @@ public class ServerProxyManager : MonoBehaviour
             {
                 while (true)
                 {
-                    ushort packetID = 0;
-                    BinaryReader binaryReader = mUdpBuffer.Extract(out packetID);
+                    ushort size = 0;
+                    BinaryReader binaryReader = mUdpBuffer.Extract(out size);
                     if (binaryReader == null)
                     {
                         break;
@@ -196,18 +196,18 @@ public class ServerProxyManager : MonoBehaviour
     {
         // Finish returns the end of the packet data. The TCP path sends from pack.offset, while
         // the UDP path rewinds and writes the session id so the datagram starts at byte 0.
-        int num = (int)pack.Finish();
+        int end = (int)pack.Finish();
         // forceUdp skips the activation check, which scouts need before activation completes;
         // mUdpSocket must already exist.
         if (forceUdp || (pack.udp && mUdpActivated && mUdpSocket != null))
         {
             pack.Seek(0);
             pack.Push(mUdpSessionId);
-            mUdpSocket.Send(pack.buffer, 0, num, SocketFlags.None);
+            mUdpSocket.Send(pack.buffer, 0, end, SocketFlags.None);
         }
         else
         {
-            mProxy.Send(pack.buffer, pack.offset, num - pack.offset);
+            mProxy.Send(pack.buffer, pack.offset, end - pack.offset);
         }
         // The packet is released after every send, so callers must not reuse it.
         pack.Release();
@@ -384,12 +384,12 @@ public class ServerProxyManager : MonoBehaviour
 
     private void OnMsgUdpSetup(BinaryReader br)
     {
-        bool flag = br.ReadInt16() > 0;
+        bool confirmed = br.ReadInt16() > 0;
         // Only a positive value completes activation; zero or a negative value leaves the scouts
         // running until they reach their limit.
-        if (flag)
+        if (confirmed)
         {
-            mUdpActivated = flag;
+            mUdpActivated = confirmed;
             mUdpActivating = false;
         }
     }
@@ -422,8 +422,8 @@ public class ServerProxyManager : MonoBehaviour
     private void ReceiveFunc()
     {
         MonoBehaviour.print("receive Ping!");
-        byte[] array = new byte[8192];
-        MemoryStream input = new MemoryStream(array);
+        byte[] buffer = new byte[8192];
+        MemoryStream input = new MemoryStream(buffer);
         BinaryReader binaryReader = new BinaryReader(input);
         // Runs until DeactivateUdp clears the flags or the socket.
         while (mUdpSocket != null && (mUdpActivated || mUdpActivating))
@@ -434,30 +434,29 @@ public class ServerProxyManager : MonoBehaviour
                 {
                     continue;
                 }
-                int num = mUdpSocket.Receive(array);
-                if (num <= 0)
+                int received = mUdpSocket.Receive(buffer);
+                if (received <= 0)
                 {
                     continue;
                 }
-                int num2 = 0;
                 // A 6-byte datagram with id 10 at offset 2 is a ping reply; the short at offset 4
                 // is the ping id, whose recorded send time gives the round trip.
-                if (num == 6)
+                if (received == 6)
                 {
                     input.Seek(2L, SeekOrigin.Begin);
                     if (binaryReader.ReadUInt16() == (ushort)UserMessage.Tick)
                     {
-                        short num3 = binaryReader.ReadInt16();
-                        if (num3 >= 0 && num3 < KeptPingRecord)
+                        short pingId = binaryReader.ReadInt16();
+                        if (pingId >= 0 && pingId < KeptPingRecord)
                         {
-                            mPingRTT[num3] = DateTime.Now.Ticks - mPingRecord[num3];
+                            mPingRTT[pingId] = DateTime.Now.Ticks - mPingRecord[pingId];
                         }
                     }
                 }
                 // Every datagram, ping replies included, is queued for Update to process.
-                if (num2 == 0 && mMutex.WaitOne())
+                if (mMutex.WaitOne())
                 {
-                    mUdpBuffer.Push(array, num);
+                    mUdpBuffer.Push(buffer, received);
                     mMutex.ReleaseMutex();
                 }
             }
@@ -473,8 +472,8 @@ public class ServerProxyManager : MonoBehaviour
     private void PingThread()
     {
         MonoBehaviour.print("send Ping!");
-        byte[] array = new byte[128];
-        BinaryWriter binaryWriter = new BinaryWriter(new MemoryStream(array));
+        byte[] buffer = new byte[128];
+        BinaryWriter binaryWriter = new BinaryWriter(new MemoryStream(buffer));
         // Builds a fixed 12-byte ping: int session id, ushort 8, ushort id 10 and short ping id.
         // Only the first and last fields change on each send.
         binaryWriter.Write(0);
@@ -498,7 +497,7 @@ public class ServerProxyManager : MonoBehaviour
                 binaryWriter.Write(mUdpSessionId);
                 binaryWriter.Seek(8, SeekOrigin.Begin);
                 binaryWriter.Write(mPingID);
-                mUdpSocket.Send(array, 0, 12, SocketFlags.None);
+                mUdpSocket.Send(buffer, 0, 12, SocketFlags.None);
                 mPingSendTime = ticks;
                 mPingRecord[(int)mPingID] = ticks;
             }
