@@ -28,8 +28,8 @@ namespace RangerNet
 
         public void Read(BinaryReader br)
         {
-            ID = br.ReadUnicodeLengthString(64);
-            NickName = br.ReadUnicodeLengthString(16);
+            ID = br.ReadUnicodeLengthString(Defines.MaxLengthID);
+            NickName = br.ReadUnicodeLengthString(Defines.MaxLengthName);
             this.mJoinTime = br.ReadInt64();
             this.Seat = br.ReadInt16();
         }
