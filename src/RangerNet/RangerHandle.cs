@@ -234,11 +234,11 @@ namespace RangerNet
         public static void JoinBattleScence()
         {
             isInBattleScene = true;
-            foreach (GlobRpcData mbrew in globRpcDatas)
+            foreach (GlobRpcData globRpcData in globRpcDatas)
             {
-                if (mbrew != null)
+                if (globRpcData != null)
                 {//队列中的实例对象
-                    PresetControl.pc.guic.ExecutionGlobRpcData(mbrew);
+                    PresetControl.pc.guic.ExecutionGlobRpcData(globRpcData);
                 }
             }
             foreach(ElementDataEstablish ede in edes)
