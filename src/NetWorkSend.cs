@@ -276,7 +276,7 @@ public class NetWorkSend : MonoBehaviour
         ForwardProxy.Send(newItem);
     }
 
-    public void SendInstantiateMonster(MonsterDataEstablish ede, ViewCategory category)
+    public void SendInstantiateMonster(MonsterDataEstablish mde, ViewCategory category)
     {
         //观众模式禁止创建
         if (!PresetControl.pc.gc.NoticeOrNot())
@@ -288,11 +288,11 @@ public class NetWorkSend : MonoBehaviour
         string userID = RangerNetwork.userID;
         newItem.Push(userID, Encoding.Unicode);
         newItem.Push((short)category);
-        newItem.Push((short)ede.unitCategory);
-        newItem.Push((short)ede.Id);
-        newItem.Push((short)ede.BossID);
-        newItem.Push((short)ede.BossAddHp);
-        if(ede.IsCall)
+        newItem.Push((short)mde.unitCategory);
+        newItem.Push((short)mde.Id);
+        newItem.Push((short)mde.BossID);
+        newItem.Push((short)mde.BossAddHp);
+        if(mde.IsCall)
             newItem.Push((short)1);
         else
             newItem.Push((short)0);
@@ -986,26 +986,26 @@ public class NetWorkSend : MonoBehaviour
         string userID = br.ReadUnicodeString();
         short category = br.ReadInt16();
 
-        MonsterDataEstablish ede = new MonsterDataEstablish();
-        ede.UserID = userID;
-        ede.CampType = CampType.电脑;
-        ede.unitCategory = (UnitCategory)br.ReadInt16();
-        ede.Id = br.ReadInt16();
-        ede.BossID = br.ReadInt16();
-        ede.BossAddHp = br.ReadInt16();
+        MonsterDataEstablish mde = new MonsterDataEstablish();
+        mde.UserID = userID;
+        mde.CampType = CampType.电脑;
+        mde.unitCategory = (UnitCategory)br.ReadInt16();
+        mde.Id = br.ReadInt16();
+        mde.BossID = br.ReadInt16();
+        mde.BossAddHp = br.ReadInt16();
         int isCall = br.ReadInt16();
         if (isCall == 0)
-            ede.IsCall = false;
+            mde.IsCall = false;
         else
-            ede.IsCall = true;
-        ede.ViewCategory = (ViewCategory)category;
+            mde.IsCall = true;
+        mde.ViewCategory = (ViewCategory)category;
         if (RangerHandle.isInBattleScene)
         {
-            RangerHandle.InstantiateMonster(ede);
+            RangerHandle.InstantiateMonster(mde);
         }
         else
         {
-            RangerHandle.mdes.Add(ede);
+            RangerHandle.mdes.Add(mde);
         }
     }
 
@@ -1336,15 +1336,15 @@ public class NetWorkSend : MonoBehaviour
             {
                 for (int i = 0; i < totalNum; i++)
                 {
-                    string temp = br.ReadUnicodeString();
+                    string memberID = br.ReadUnicodeString();
                     short tempSeat = br.ReadInt16();
-                    RangerPlayer tempPlayer = RangerHandle.GetPlayer(temp);
+                    RangerPlayer tempPlayer = RangerHandle.GetPlayer(memberID);
                     if (tempPlayer != null)
                     {
                         int lastSeat = tempPlayer.Seat;
                         tempPlayer.Seat = tempSeat;
                         if (lastSeat != tempSeat)
-                            CampChangeMessage(temp);
+                            CampChangeMessage(memberID);
                     }
                 }
             }
