@@ -70,13 +70,13 @@ public class ServerProxy : NetPeer
         // Latency is in milliseconds: a timestamp of 10.0 read at Time.time 10.08 gives 80, and a
         // timestamp ahead of the clock clamps to 0.
         mLatency = Mathf.Max(Time.time - timeStamp, 0f) * 1000f;
-        foreach (PingStatus mPing in mPings)
+        foreach (PingStatus ping in mPings)
         {
             // Timestamps come back as floats, so records are matched with Approximately; an echo
             // older than the kept window matches nothing but still sets latency.
-            if (Mathf.Approximately(mPing.mTimeStamp, timeStamp))
+            if (Mathf.Approximately(ping.mTimeStamp, timeStamp))
             {
-                mPing.mLost = false;
+                ping.mLost = false;
                 break;
             }
         }
@@ -96,8 +96,7 @@ public class ServerProxy : NetPeer
         {
             return;
         }
-        float time = Time.time;
-        mPings.Add(new PingStatus(time));
+        mPings.Add(new PingStatus(Time.time));
         // Keeps only the newest NumSampledPings records, dropping the oldest first.
         while (mPings.Count > NumSampledPings)
         {
