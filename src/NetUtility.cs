@@ -39,16 +39,12 @@ public class NetUtility
     public static string ReadString(BinaryReader br)
     {
         ushort len = br.ReadUInt16();
-        string v = Encoding.Unicode.GetString(br.ReadBytes(len));
-
-        return v;
+        return Encoding.Unicode.GetString(br.ReadBytes(len));
     }
 
     public static string ReadString(BinaryReader br, Encoding encoding)
     {
         ushort len = br.ReadUInt16();
-        string v = encoding.GetString(br.ReadBytes(len));
-
-        return v;
+        return encoding.GetString(br.ReadBytes(len));
     }
 }
