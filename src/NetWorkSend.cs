@@ -122,8 +122,8 @@ public class NetWorkSend : MonoBehaviour
     /// <summary>
     /// 开始匹配
     /// </summary>
-    /// <param name="rm"></param>
-    public void MatchGame(int rm)
+    /// <param name="mode"></param>
+    public void MatchGame(int mode)
     {
         print("开始匹配");
         NetPacket newItem = NetPacket.Create(UserMessage.QueueUp);
@@ -131,7 +131,7 @@ public class NetWorkSend : MonoBehaviour
         string nickName = RangerNetwork.playerName;
         newItem.Push(userID, Encoding.Unicode);
         newItem.Push(nickName, Encoding.Unicode);
-        newItem.Push((short)rm);
+        newItem.Push((short)mode);
         newItem.Push(2);
         ForwardProxy.Send(newItem);
 

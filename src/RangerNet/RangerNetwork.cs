@@ -262,11 +262,11 @@ namespace RangerNet
             }
         }
 
-        public static void StartMatchGame(int rm)
+        public static void StartMatchGame(int mode)
         {
             if (NetWorkSend.Instance != null && !offLine)
             {
-                NetWorkSend.Instance.MatchGame(rm);
+                NetWorkSend.Instance.MatchGame(mode);
             }
         }
 
