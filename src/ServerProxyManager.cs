@@ -499,7 +499,7 @@ public class ServerProxyManager : MonoBehaviour
                 binaryWriter.Write(mPingID);
                 mUdpSocket.Send(buffer, 0, 12, SocketFlags.None);
                 mPingSendTime = ticks;
-                mPingRecord[(int)mPingID] = ticks;
+                mPingRecord[mPingID] = ticks;
             }
         }
     }
