@@ -67,9 +67,9 @@ public class BattleGridPreset : MonoBehaviour
         switch (ct)
         {
             case CampType.玩家:
-                return GlobalManager.getUserData().GetSpiritBonusSetDataSingle(index);
+                return GlobalManager.getUserData().GetGroundBonusLevel(index);
             case CampType.电脑:
-                var data = GlobalManager.GetSpiritBonusSetDataSingle(index);
+                var data = GlobalManager.GetGroundBonusSetData(index);
                 if (data != null)
                 {
                     return data.Level;

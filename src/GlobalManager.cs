@@ -54,7 +54,7 @@ public class GlobalManager
         return null;
     }
     //得到单个格子数据
-    public static GroundBonus GetSpiritBonusSetDataSingle(int ID)
+    public static GroundBonus GetGroundBonusSetData(int ID)
     {
         foreach (GroundBonus itens in GroundBonusSet)
         {

@@ -219,10 +219,10 @@ public class MonsterPreset : Unit {
         switch (ct)
         {
             case CampType.玩家:
-                result = GlobalManager.getUserData().GetSpiritBonusSetDataSingle(num);
+                result = GlobalManager.getUserData().GetGroundBonusLevel(num);
                 break;
             case CampType.电脑:
-                GroundBonus ssd = GlobalManager.GetSpiritBonusSetDataSingle(num);
+                GroundBonus ssd = GlobalManager.GetGroundBonusSetData(num);
                 if (ssd != null)
                     result = ssd.Level;
                 break;

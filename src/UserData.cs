@@ -318,7 +318,7 @@ public class UserData
     /// </summary>
     /// <param name="ID">编号从0开始</param>
     /// <returns></returns>
-    public int GetSpiritBonusSetDataSingle(int ID)
+    public int GetGroundBonusLevel(int ID)
     {
         int data = 0;
 
