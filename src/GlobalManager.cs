@@ -270,9 +270,9 @@ public class GlobalManager
             foreach (ElvesData item in saAllData)
             {
                 IsTrue = false;
-                foreach (SpiritBonus SBuose in userData.SpiritBonusSet)
+                foreach (SpiritBonus spiritBonus in userData.SpiritBonusSet)
                 {
-                    if (SBuose.ID == item.ID)
+                    if (spiritBonus.ID == item.ID)
                     {
                         IsTrue = true;
                         break;
@@ -280,26 +280,26 @@ public class GlobalManager
                 }
                 if (!IsTrue)
                 {
-                    SpiritBonus SBuoseData = new SpiritBonus();
-                    SBuoseData.ID = item.ID;
-                    SBuoseData.Icon = item.Icon;
-                    SBuoseData.Name = item.Title;
-                    SBuoseData.Level = 1;
-                    SBuoseData.Quality = item.Quality;
+                    SpiritBonus newSpiritBonus = new SpiritBonus();
+                    newSpiritBonus.ID = item.ID;
+                    newSpiritBonus.Icon = item.Icon;
+                    newSpiritBonus.Name = item.Title;
+                    newSpiritBonus.Level = 1;
+                    newSpiritBonus.Quality = item.Quality;
                     switch (item.Initial)
                     {
                         case 1:
-                            SBuoseData.Value = 1;
-                            SBuoseData.CardStatus = 1;
+                            newSpiritBonus.Value = 1;
+                            newSpiritBonus.CardStatus = 1;
                             break;
                         case 2:
-                            SBuoseData.Value = 0;
-                            SBuoseData.CardStatus = 0;
+                            newSpiritBonus.Value = 0;
+                            newSpiritBonus.CardStatus = 0;
                             break;
                         default:
                             break;
                     }
-                    userData.SpiritBonusSet.Add(SBuoseData);
+                    userData.SpiritBonusSet.Add(newSpiritBonus);
                 }
             }
         }
@@ -460,13 +460,13 @@ public class GlobalManager
         };
     }
 
-    public static void SaveReplicaModeData(bool icp)
+    public static void SaveReplicaModeData(bool isContinue)
     {
         ReplicaModeData ReplicaModeDatas = new ReplicaModeData();
         ReplicaModeDatas.GameModeDataPar = GameData.getSingleData<GameModeData>((int)gameMode + 1);
         ReplicaModeDatas.AdvertisingBonusPar = ModeAdvertisingBonus[(int)gameMode];
         ModeAdvertisingBonus[(int)gameMode] = 1;
-        ReplicaModeDatas.IsContinuePar = icp;
+        ReplicaModeDatas.IsContinuePar = isContinue;
         if (gameMode == GameMode.竞技 || gameMode == GameMode.协作)
         {
             ReplicaModeDatas.numberCategory = NumberCategory.双人模式;
