@@ -322,7 +322,7 @@ public class GlobalManager
                 }
                 for (int i = 0; i < 13; i++)
                 {
-                    GameModeData gmd = GameData.getSingleData<GameModeData>((i + 1));
+                    GameModeData gmd = GameData.getSingleData<GameModeData>(i + 1);
                     CombatRecordData crd = userData.combatRecordDatas.FirstOrDefault(a => (int)a.combatMode == i);
                     if (crd == null && gmd != null)
                     {
@@ -521,8 +521,7 @@ public class GlobalManager
             object recordFlag = GetReplicaModeData(ModeDataCategory.纪录数据);
             if (recordFlag != null && (int)recordFlag == 1)
             {
-                RecordData rd = null;
-                rd = userData.recordDatas.FirstOrDefault(a => a.replicaMode == gameMode);
+                RecordData rd = userData.recordDatas.FirstOrDefault(a => a.replicaMode == gameMode);
                 if (rd != null && rd.Wave >= GameControl.wave - 1)
                 {
                     return;

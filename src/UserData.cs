@@ -146,8 +146,7 @@ public class UserData
     {
         get
         {
-            int count = curGold ^ curGoldKey;
-            return count;
+            return curGold ^ curGoldKey;
         }
         set
         {
@@ -164,8 +163,7 @@ public class UserData
     {
         get
         {
-            int count = curDiamond ^ curDiamondKey;
-            return count;
+            return curDiamond ^ curDiamondKey;
         }
         set
         {
@@ -182,8 +180,7 @@ public class UserData
     {
         get
         {
-            int ticket = curTicket ^ curTicketKey;
-            return ticket;
+            return curTicket ^ curTicketKey;
         }
         set
         {
@@ -734,8 +731,7 @@ public class ScrollUIData
     {
         get
         {
-            int count = curScroll ^ curScrollKey;
-            return count;
+            return curScroll ^ curScrollKey;
         }
         set
         {
@@ -780,8 +776,7 @@ public class SpiritBonus
     {
         get
         {
-            int count = curLevel ^ curLevelKey;
-            return count;
+            return curLevel ^ curLevelKey;
         }
         set
         {
@@ -798,8 +793,7 @@ public class SpiritBonus
     {
         get
         {
-            int count = curValue ^ curValueKey;
-            return count;
+            return curValue ^ curValueKey;
         }
         set
         {
