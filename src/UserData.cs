@@ -361,34 +361,34 @@ public class UserData
             case GameFormation.方阵:
                 for (int i = 0; i < SquareAdds.Length; i++)
                 {
-                    GroundBonus a = new GroundBonus()
+                    GroundBonus groundBonus = new GroundBonus()
                     {
                         ID = i + 1,
                         Level = SquareAdds[i]
                     };
-                    GroundBonusSet.Add(a);
+                    GroundBonusSet.Add(groundBonus);
                 }
                 break;
             case GameFormation.犄角阵:
                 for (int i = 0; i < HornAdds.Length; i++)
                 {
-                    GroundBonus a = new GroundBonus()
+                    GroundBonus groundBonus = new GroundBonus()
                     {
                         ID = i + 1,
                         Level = HornAdds[i]
                     };
-                    GroundBonusSet.Add(a);
+                    GroundBonusSet.Add(groundBonus);
                 }
                 break;
             case GameFormation.山型阵:
                 for (int i = 0; i < MountainAdds.Length; i++)
                 {
-                    GroundBonus a = new GroundBonus()
+                    GroundBonus groundBonus = new GroundBonus()
                     {
                         ID = i + 1,
                         Level = MountainAdds[i]
                     };
-                    GroundBonusSet.Add(a);
+                    GroundBonusSet.Add(groundBonus);
                 }
                 break;
         }
@@ -605,15 +605,15 @@ public class UserData
     /// <param name="count">数量</param>
     public void SaveCurrencyRecordData(CurrencyType ct, CurrencyRecordType crt, int count)
     {
-        foreach (var item1 in currencyRecordDatas)
+        foreach (var currencyRecordData in currencyRecordDatas)
         {
-            if (item1.currencyType == ct)
+            if (currencyRecordData.currencyType == ct)
             {
-                foreach (var item2 in item1.currencyRecords)
+                foreach (var currencyRecord in currencyRecordData.currencyRecords)
                 {
-                    if (item2.currencyRecordType == crt)
+                    if (currencyRecord.currencyRecordType == crt)
                     {
-                        item2.Number += count;
+                        currencyRecord.Number += count;
                     }
                 }
             }
