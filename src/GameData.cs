@@ -11,7 +11,7 @@ public class GameData
     /// <summary>
     /// 是否调试（调试时不加密解密）
     /// </summary>
-    public static bool IS_DUG = false;
+    public static bool IS_DEBUG = false;
 
     /// <summary>
     /// 记录从resourece中读取的数据
@@ -109,7 +109,7 @@ public class GameData
         }
         string str = File.ReadAllText(filePath);
         string newData = "";
-        if (IS_DUG)
+        if (IS_DEBUG)
         {
             newData = str;
         }
@@ -209,7 +209,7 @@ public class GameData
 
     public static string EncryptionUserData(string usd)
     {
-        if (!IS_DUG)
+        if (!IS_DEBUG)
         {
             usd = EncryptUtils.symmetry_Encode(usd, ENCRYPTKEY);
         }
@@ -218,7 +218,7 @@ public class GameData
 
     public static string DecryptionUserData(string usd)
     {
-        if (!IS_DUG)
+        if (!IS_DEBUG)
         {
             usd = EncryptUtils.symmetry_Decode(usd, ENCRYPTKEY);
         }
