@@ -11,9 +11,7 @@ public class ApiManager
     {
         try
         {
-            RangerCommonAPI.Communication.Request.RankCreateRequest jsonContent = request;
-
-            string json = HttpUtils.HttpPostByJosn(ApiManager.HOST + "Rank/Create2", LitJson.JsonMapper.ToJson(jsonContent), "");
+            string json = HttpUtils.HttpPostByJson(ApiManager.HOST + "Rank/Create2", LitJson.JsonMapper.ToJson(request), "");
 
             RangerCommonAPI.Communication.Response.RankCreateResponse response = LitJson.JsonMapper.ToObject<RangerCommonAPI.Communication.Response.RankCreateResponse>(json);
             userId = response.UserId;

@@ -1,7 +1,7 @@
 /*
  * Synchronous HTTP calls to the game's API that return the response body. HttpGet appends the
  * content to the url as a query string. HttpPost sends the content as a form
- * (application/x-www-form-urlencoded) and HttpPostByJosn sends it as application/json, unless a
+ * (application/x-www-form-urlencoded) and HttpPostByJson sends it as application/json, unless a
  * content type is given. A failed request or a non-success status throws; the callers catch it.
  */
 using System.IO;
@@ -26,7 +26,7 @@ public class HttpUtils
         return Post(url, content, string.IsNullOrEmpty(contentType) ? "application/x-www-form-urlencoded" : contentType);
     }
 
-    public static string HttpPostByJosn(string url, string json, string contentType)
+    public static string HttpPostByJson(string url, string json, string contentType)
     {
         return Post(url, json, string.IsNullOrEmpty(contentType) ? "application/json" : contentType);
     }
