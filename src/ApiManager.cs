@@ -197,7 +197,7 @@ public class ApiManager
             {
                 DeviceType = "其他";
             }
-            string content = "Account=" + Uri.EscapeDataString(Account) + "&AccountPassword=" + Uri.EscapeDataString(AccountPassword) + "&GameId=elementelvestd" + "&DeviceType=" + DeviceType + "&Version=1.0.0.004" + "&Platform=ElsaVan";
+            string content = "Account=" + Uri.EscapeDataString(Account) + "&AccountPassword=" + Uri.EscapeDataString(AccountPassword) + "&GameId=" + Consts.GAME_ID + "&DeviceType=" + DeviceType + "&Version=" + Consts.Version + "&Platform=ElsaVan";
             string json = HttpUtils.HttpPost(ApiManager.HOST + "User/AccountLogin", content, "");
             Communication.SignInResponse response = LitJson.JsonMapper.ToObject<Communication.SignInResponse>(json);
             return response;
@@ -216,7 +216,7 @@ public class ApiManager
     {
         try
         {
-            string content = "Phone=" + Phone + "&AccountPassword=" + Uri.EscapeDataString(AccountPassword) + "&VerificationCode=" + VerificationCode + "&GameId=elementelvestd";
+            string content = "Phone=" + Phone + "&AccountPassword=" + Uri.EscapeDataString(AccountPassword) + "&VerificationCode=" + VerificationCode + "&GameId=" + Consts.GAME_ID;
             string json = HttpUtils.HttpPost(ApiManager.HOST + "User/ResetPassword", content, "");
             Communication.ResponseBase response = LitJson.JsonMapper.ToObject<Communication.ResponseBase>(json);
             return response;
@@ -314,7 +314,7 @@ public class ApiManager
     {
         try
         {
-            string content = "Phone=" + Phone + "&VerificationCode=" + VerificationCode + "&UserId=" + UserId + "&GameId=elementelvestd";
+            string content = "Phone=" + Phone + "&VerificationCode=" + VerificationCode + "&UserId=" + UserId + "&GameId=" + Consts.GAME_ID;
             string json = HttpUtils.HttpPost(ApiManager.HOST + "User/PhoneBind", content, "");
             Communication.ResponseBase response = LitJson.JsonMapper.ToObject<Communication.ResponseBase>(json);
             return response;
@@ -333,7 +333,7 @@ public class ApiManager
     {
         try
         {
-            string content = "Account=" + Uri.EscapeDataString(Account) + "&UserId=" + UserId + "&GameId=elementelvestd";
+            string content = "Account=" + Uri.EscapeDataString(Account) + "&UserId=" + UserId + "&GameId=" + Consts.GAME_ID;
             string json = HttpUtils.HttpPost(ApiManager.HOST + "User/AccountBind", content, "");
             Communication.ResponseBase response = LitJson.JsonMapper.ToObject<Communication.ResponseBase>(json);
             return response;
@@ -371,7 +371,7 @@ public class ApiManager
     {
         try
         {
-            string content = "UserId=" + UserId + "&ApplyCategoryCode=01" + "&ApplyContent=" + Uri.EscapeDataString(ApplyContent) + "&GameId=elementelvestd";
+            string content = "UserId=" + UserId + "&ApplyCategoryCode=01" + "&ApplyContent=" + Uri.EscapeDataString(ApplyContent) + "&GameId=" + Consts.GAME_ID;
             string json = HttpUtils.HttpPost(ApiManager.HOST + "Apply/SubmitApply", content, "");
             Communication.ResponseBase response = LitJson.JsonMapper.ToObject<Communication.ResponseBase>(json);
             return response;
@@ -390,7 +390,7 @@ public class ApiManager
     {
         try
         {
-            string content = "Phone=" + Phone + "&VerificationCode=" + VerificationCode + "&GameId=elementelvestd" + "&DeviceType=Android" + "&Version=1.0.0.004" + "&Platform=ElsaVan" + "&DeviceId=" + GlobalManager.DeviceId;
+            string content = "Phone=" + Phone + "&VerificationCode=" + VerificationCode + "&GameId=" + Consts.GAME_ID + "&DeviceType=" + Consts.DeviceType + "&Version=" + Consts.Version + "&Platform=ElsaVan" + "&DeviceId=" + GlobalManager.DeviceId;
             string json = HttpUtils.HttpPost(ApiManager.HOST + "User/PhoneRegisterAndLogin", content, "");
             Communication.PhoneRegisterAndLoginResponse response = LitJson.JsonMapper.ToObject<Communication.PhoneRegisterAndLoginResponse>(json);
             return response;
@@ -447,7 +447,7 @@ public class ApiManager
     {
         try
         {
-            string content = "GameId=elementelvestd" + "&UserId=" + GlobalManager.GetBriefUser().UserID;
+            string content = "GameId=" + Consts.GAME_ID + "&UserId=" + GlobalManager.GetBriefUser().UserID;
             string json = HttpUtils.HttpGet(ApiManager.HOST + "Promotion/GetPromotionList", content, "");
             Communication.GetPromotionListResponse response = LitJson.JsonMapper.ToObject<Communication.GetPromotionListResponse>(json);
             return response;
@@ -466,7 +466,7 @@ public class ApiManager
     {
         try
         {
-            string content = "GameId=elementelvestd";
+            string content = "GameId=" + Consts.GAME_ID;
             string json = HttpUtils.HttpGet(ApiManager.HOST + "Game/GameParameter", content, "");
             Communication.GameParameterResponse response = LitJson.JsonMapper.ToObject<Communication.GameParameterResponse>(json);
             return response;
@@ -485,7 +485,7 @@ public class ApiManager
     {
         try
         {
-            string content = "DeviceId=" +GlobalManager.DeviceId + "&GameId=elementelvestd" + "&DeviceType=Android" + "&Version=1.0.0.004" + "&Platform=ElsaVan";
+            string content = "DeviceId=" +GlobalManager.DeviceId + "&GameId=" + Consts.GAME_ID + "&DeviceType=" + Consts.DeviceType + "&Version=" + Consts.Version + "&Platform=ElsaVan";
             string json = HttpUtils.HttpPost(ApiManager.HOST + "User/AccountLoginByVisitor", content, "");
             Communication.PhoneRegisterAndLoginResponse response = LitJson.JsonMapper.ToObject<Communication.PhoneRegisterAndLoginResponse>(json);
             return response;
