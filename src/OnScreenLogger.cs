@@ -49,9 +49,9 @@ public class OnScreenLogger : MonoBehaviour
     {
         if (instance != null)
         {
-            GUIText gUIText = instance.InsertLog();
-            gUIText.text = text;
-            gUIText.color = color;
+            GUIText logText = instance.InsertLog();
+            logText.text = text;
+            logText.color = color;
         }
     }
 
@@ -69,26 +69,26 @@ public class OnScreenLogger : MonoBehaviour
     {
         // Expired entries are removed after the loop, because removing from mLogs inside the
         // foreach would break its enumeration.
-        List<Log> list = new List<Log>();
+        List<Log> expired = new List<Log>();
         float deltaTime = Time.deltaTime;
-        foreach (Log mLog in mLogs)
+        foreach (Log log in mLogs)
         {
-            mLog.mTime += deltaTime;
-            if (mLog.mTime > 5f)
+            log.mTime += deltaTime;
+            if (log.mTime > LogLifetime)
             {
-                list.Add(mLog);
+                expired.Add(log);
                 continue;
             }
-            if (mLog.mTime > 4f)
+            if (log.mTime > LogStartFadingTime)
             {
-                Color color = mLog.mLog.color;
+                Color color = log.mLog.color;
                 // Alpha falls linearly over the last second: at age 4.5 it is 0.5, and at age 5 it
                 // reaches 0.
-                color.a = 1f - (mLog.mTime - 4f) / 1f;
-                mLog.mLog.color = color;
+                color.a = 1f - (log.mTime - LogStartFadingTime) / (LogLifetime - LogStartFadingTime);
+                log.mLog.color = color;
             }
         }
-        foreach (Log item in list)
+        foreach (Log item in expired)
         {
             Object.Destroy(item.mLog.gameObject);
             mLogs.Remove(item);
@@ -97,21 +97,21 @@ public class OnScreenLogger : MonoBehaviour
 
     private GUIText InsertLog()
     {
-        foreach (Log mLog in mLogs)
+        foreach (Log log in mLogs)
         {
-            Vector3 position = mLog.mLog.transform.position;
+            Vector3 position = log.mLog.transform.position;
             // Positions are screen fractions, so one 24-pixel row is 24 / Screen.height.
-            position.y += 24f / (float)Screen.height;
-            mLog.mLog.transform.position = position;
+            position.y += LogHeight / (float)Screen.height;
+            log.mLog.transform.position = position;
         }
-        GUIText gUIText = new GameObject("Log", typeof(GUIText)).GetComponent<GUIText>();
-        gUIText.gameObject.layer = 11;
-        gUIText.fontSize = 18;
-        gUIText.gameObject.hideFlags = HideFlags.HideInHierarchy;
-        GameUtility.Parent(gUIText.transform, base.transform);
-        mLogs.Add(new Log(gUIText, 0f));
-        Vector2 vector = new Vector2(100f, 100f);
-        gUIText.transform.position = new Vector3(vector.x / (float)Screen.width, vector.y / (float)Screen.height);
-        return gUIText;
+        GUIText logText = new GameObject("Log", typeof(GUIText)).GetComponent<GUIText>();
+        logText.gameObject.layer = 11;
+        logText.fontSize = LogFontSize;
+        logText.gameObject.hideFlags = HideFlags.HideInHierarchy;
+        GameUtility.Parent(logText.transform, base.transform);
+        mLogs.Add(new Log(logText, 0f));
+        Vector2 margin = new Vector2(MarginLeft, MarginBottom);
+        logText.transform.position = new Vector3(margin.x / Screen.width, margin.y / Screen.height);
+        return logText;
     }
 }
