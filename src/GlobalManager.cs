@@ -232,29 +232,29 @@ public class GlobalManager
     //初始化滚轮数据
     public static void InitScrollData()
     {
-        List<ScrollData> saAllData = GameData.getAllData<ScrollData>();
-        bool IsTrue = false;
-        if (userData != null && saAllData != null && saAllData.Count > 0 && userData.scrollDatas.Count < saAllData.Count)
+        List<ScrollData> allScrollData = GameData.getAllData<ScrollData>();
+        bool found = false;
+        if (userData != null && allScrollData != null && allScrollData.Count > 0 && userData.scrollDatas.Count < allScrollData.Count)
         {
-            foreach (ScrollData item in saAllData)
+            foreach (ScrollData item in allScrollData)
             {
-                IsTrue = false;
+                found = false;
                 foreach (ScrollUIData scrollUIData in userData.scrollDatas)
                 {
                     if (scrollUIData.ScrollID == item.ID)
                     {
-                        IsTrue = true;
+                        found = true;
                         break;
                     }
                 }
-                if (!IsTrue)
+                if (!found)
                 {
-                    ScrollUIData SaData = new ScrollUIData();
-                    SaData.ScrollID = item.ID;
-                    SaData.ScrollIcon = item.Icon;
-                    SaData.ScrollName = item.Title;
-                    SaData.ScrollNumber = 0;
-                    userData.scrollDatas.Add(SaData);
+                    ScrollUIData newScrollData = new ScrollUIData();
+                    newScrollData.ScrollID = item.ID;
+                    newScrollData.ScrollIcon = item.Icon;
+                    newScrollData.ScrollName = item.Title;
+                    newScrollData.ScrollNumber = 0;
+                    userData.scrollDatas.Add(newScrollData);
                 }
             }
         }
@@ -263,22 +263,22 @@ public class GlobalManager
     //初始化精灵数据
     public static void InitSpriteData()
     {
-        List<ElvesData> saAllData = GameData.getAllData<ElvesData>();
-        bool IsTrue = false;
-        if (userData != null && saAllData != null && saAllData.Count > 0 && userData.SpiritBonusSet.Count < saAllData.Count)
+        List<ElvesData> allElvesData = GameData.getAllData<ElvesData>();
+        bool found = false;
+        if (userData != null && allElvesData != null && allElvesData.Count > 0 && userData.SpiritBonusSet.Count < allElvesData.Count)
         {
-            foreach (ElvesData item in saAllData)
+            foreach (ElvesData item in allElvesData)
             {
-                IsTrue = false;
+                found = false;
                 foreach (SpiritBonus spiritBonus in userData.SpiritBonusSet)
                 {
                     if (spiritBonus.ID == item.ID)
                     {
-                        IsTrue = true;
+                        found = true;
                         break;
                     }
                 }
-                if (!IsTrue)
+                if (!found)
                 {
                     SpiritBonus newSpiritBonus = new SpiritBonus();
                     newSpiritBonus.ID = item.ID;
