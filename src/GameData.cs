@@ -32,8 +32,8 @@ public class GameData
         {
             dicTextData = new Dictionary<string, string>();
 
-            string strs = GlobalManager.language.ToString();
-            string[] lines = (Resources.Load("GameData/" + strs + "/TextData") as TextAsset).text.Split('\n');
+            string language = GlobalManager.language.ToString();
+            string[] lines = (Resources.Load("GameData/" + language + "/TextData") as TextAsset).text.Split('\n');
             foreach (string line in lines)
             {
                 string[] pair = line.Split('|');
@@ -60,8 +60,8 @@ public class GameData
         dataCache.TryGetValue(t.ToString(), out all);
         if (all == null)
         {
-            string strs = GlobalManager.language.ToString();
-            all = JsonMapper.ToObject<List<T>>(((TextAsset)Resources.Load("GameData/" + strs + "/" + t.ToString())).text);
+            string language = GlobalManager.language.ToString();
+            all = JsonMapper.ToObject<List<T>>(((TextAsset)Resources.Load("GameData/" + language + "/" + t.ToString())).text);
             dataCache[t.ToString()] = all;
         }
         return (List<T>)all;
