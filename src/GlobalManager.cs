@@ -314,13 +314,13 @@ public class GlobalManager
             {
                 userData.combatRecordDataAll = new CombatRecordData();
             }
-            if (userData.combatRecordDatas == null || userData.combatRecordDatas.Count < 13)
+            if (userData.combatRecordDatas == null || userData.combatRecordDatas.Count < (int)GameMode.End)
             {
                 if (userData.combatRecordDatas == null)
                 {
                     userData.combatRecordDatas = new List<CombatRecordData>();
                 }
-                for (int i = 0; i < 13; i++)
+                for (int i = 0; i < (int)GameMode.End; i++)
                 {
                     GameModeData gmd = GameData.getSingleData<GameModeData>(i + 1);
                     CombatRecordData crd = userData.combatRecordDatas.FirstOrDefault(a => (int)a.combatMode == i);
@@ -339,13 +339,13 @@ public class GlobalManager
                     }
                 }
             }
-            if (userData.usageRecordDatas == null || userData.usageRecordDatas.Count < 6)
+            if (userData.usageRecordDatas == null || userData.usageRecordDatas.Count < (int)UsageRecordType.End)
             {
                 if (userData.usageRecordDatas == null)
                 {
                     userData.usageRecordDatas = new List<UsageRecordData>();
                 }
-                for (int i = 0; i < 6; i++)
+                for (int i = 0; i < (int)UsageRecordType.End; i++)
                 {
                     UsageRecordData urd = userData.usageRecordDatas.FirstOrDefault(a => (int)a.usageRecordType == i);
                     if (urd == null)
@@ -360,13 +360,13 @@ public class GlobalManager
                     }
                 }
             }
-            if (userData.currencyRecordDatas == null || userData.currencyRecordDatas.Count < 4)
+            if (userData.currencyRecordDatas == null || userData.currencyRecordDatas.Count < (int)CurrencyType.End)
             {
                 if (userData.currencyRecordDatas == null)
                 {
                     userData.currencyRecordDatas = new List<CurrencyRecordData>();
                 }
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < (int)CurrencyType.End; i++)
                 {
                     CurrencyRecordData crd = userData.currencyRecordDatas.FirstOrDefault(a => (int)a.currencyType == i);
                     if (crd == null)
@@ -374,7 +374,7 @@ public class GlobalManager
                         crd = new CurrencyRecordData();
                         crd.currencyType = (CurrencyType)i;
                         crd.currencyRecords = new List<CurrencyRecord>();
-                        for (int j = 0; j < 15; j++)
+                        for (int j = 0; j < (int)CurrencyRecordType.End; j++)
                         {
                             CurrencyRecord cr = new CurrencyRecord();
                             cr.currencyRecordType = (CurrencyRecordType)j;
