@@ -54,7 +54,7 @@ public class GlobalManager
         return null;
     }
     //得到单个格子数据
-    public static GroundBonus GetSpiritBonusSetDataSingle(int ID)
+    public static GroundBonus GetGroundBonusSetData(int ID)
     {
         foreach (GroundBonus itens in GroundBonusSet)
         {
@@ -232,29 +232,29 @@ public class GlobalManager
     //初始化滚轮数据
     public static void InitScrollData()
     {
-        List<ScrollData> saAllData = GameData.getAllData<ScrollData>();
-        bool IsTrue = false;
-        if (userData != null && saAllData != null && saAllData.Count > 0 && userData.scrollDatas.Count < saAllData.Count)
+        List<ScrollData> allScrollData = GameData.getAllData<ScrollData>();
+        bool found = false;
+        if (userData != null && allScrollData != null && allScrollData.Count > 0 && userData.scrollDatas.Count < allScrollData.Count)
         {
-            foreach (ScrollData item in saAllData)
+            foreach (ScrollData item in allScrollData)
             {
-                IsTrue = false;
+                found = false;
                 foreach (ScrollUIData scrollUIData in userData.scrollDatas)
                 {
                     if (scrollUIData.ScrollID == item.ID)
                     {
-                        IsTrue = true;
+                        found = true;
                         break;
                     }
                 }
-                if (!IsTrue)
+                if (!found)
                 {
-                    ScrollUIData SaData = new ScrollUIData();
-                    SaData.ScrollID = item.ID;
-                    SaData.ScrollIcon = item.Icon;
-                    SaData.ScrollName = item.Title;
-                    SaData.ScrollNumber = 0;
-                    userData.scrollDatas.Add(SaData);
+                    ScrollUIData newScrollData = new ScrollUIData();
+                    newScrollData.ScrollID = item.ID;
+                    newScrollData.ScrollIcon = item.Icon;
+                    newScrollData.ScrollName = item.Title;
+                    newScrollData.ScrollNumber = 0;
+                    userData.scrollDatas.Add(newScrollData);
                 }
             }
         }
@@ -263,43 +263,43 @@ public class GlobalManager
     //初始化精灵数据
     public static void InitSpriteData()
     {
-        List<ElvesData> saAllData = GameData.getAllData<ElvesData>();
-        bool IsTrue = false;
-        if (userData != null && saAllData != null && saAllData.Count > 0 && userData.SpiritBonusSet.Count < saAllData.Count)
+        List<ElvesData> allElvesData = GameData.getAllData<ElvesData>();
+        bool found = false;
+        if (userData != null && allElvesData != null && allElvesData.Count > 0 && userData.SpiritBonusSet.Count < allElvesData.Count)
         {
-            foreach (ElvesData item in saAllData)
+            foreach (ElvesData item in allElvesData)
             {
-                IsTrue = false;
-                foreach (SpiritBonus SBuose in userData.SpiritBonusSet)
+                found = false;
+                foreach (SpiritBonus spiritBonus in userData.SpiritBonusSet)
                 {
-                    if (SBuose.ID == item.ID)
+                    if (spiritBonus.ID == item.ID)
                     {
-                        IsTrue = true;
+                        found = true;
                         break;
                     }
                 }
-                if (!IsTrue)
+                if (!found)
                 {
-                    SpiritBonus SBuoseData = new SpiritBonus();
-                    SBuoseData.ID = item.ID;
-                    SBuoseData.Icon = item.Icon;
-                    SBuoseData.Name = item.Title;
-                    SBuoseData.Level = 1;
-                    SBuoseData.Quality = item.Quality;
+                    SpiritBonus newSpiritBonus = new SpiritBonus();
+                    newSpiritBonus.ID = item.ID;
+                    newSpiritBonus.Icon = item.Icon;
+                    newSpiritBonus.Name = item.Title;
+                    newSpiritBonus.Level = 1;
+                    newSpiritBonus.Quality = item.Quality;
                     switch (item.Initial)
                     {
                         case 1:
-                            SBuoseData.Value = 1;
-                            SBuoseData.CardStatus = 1;
+                            newSpiritBonus.Value = 1;
+                            newSpiritBonus.CardStatus = 1;
                             break;
                         case 2:
-                            SBuoseData.Value = 0;
-                            SBuoseData.CardStatus = 0;
+                            newSpiritBonus.Value = 0;
+                            newSpiritBonus.CardStatus = 0;
                             break;
                         default:
                             break;
                     }
-                    userData.SpiritBonusSet.Add(SBuoseData);
+                    userData.SpiritBonusSet.Add(newSpiritBonus);
                 }
             }
         }
@@ -314,15 +314,15 @@ public class GlobalManager
             {
                 userData.combatRecordDataAll = new CombatRecordData();
             }
-            if (userData.combatRecordDatas == null || userData.combatRecordDatas.Count < 13)
+            if (userData.combatRecordDatas == null || userData.combatRecordDatas.Count < (int)GameMode.End)
             {
                 if (userData.combatRecordDatas == null)
                 {
                     userData.combatRecordDatas = new List<CombatRecordData>();
                 }
-                for (int i = 0; i < 13; i++)
+                for (int i = 0; i < (int)GameMode.End; i++)
                 {
-                    GameModeData gmd = GameData.getSingleData<GameModeData>((i + 1));
+                    GameModeData gmd = GameData.getSingleData<GameModeData>(i + 1);
                     CombatRecordData crd = userData.combatRecordDatas.FirstOrDefault(a => (int)a.combatMode == i);
                     if (crd == null && gmd != null)
                     {
@@ -339,13 +339,13 @@ public class GlobalManager
                     }
                 }
             }
-            if (userData.usageRecordDatas == null || userData.usageRecordDatas.Count < 6)
+            if (userData.usageRecordDatas == null || userData.usageRecordDatas.Count < (int)UsageRecordType.End)
             {
                 if (userData.usageRecordDatas == null)
                 {
                     userData.usageRecordDatas = new List<UsageRecordData>();
                 }
-                for (int i = 0; i < 6; i++)
+                for (int i = 0; i < (int)UsageRecordType.End; i++)
                 {
                     UsageRecordData urd = userData.usageRecordDatas.FirstOrDefault(a => (int)a.usageRecordType == i);
                     if (urd == null)
@@ -360,13 +360,13 @@ public class GlobalManager
                     }
                 }
             }
-            if (userData.currencyRecordDatas == null || userData.currencyRecordDatas.Count < 4)
+            if (userData.currencyRecordDatas == null || userData.currencyRecordDatas.Count < (int)CurrencyType.End)
             {
                 if (userData.currencyRecordDatas == null)
                 {
                     userData.currencyRecordDatas = new List<CurrencyRecordData>();
                 }
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < (int)CurrencyType.End; i++)
                 {
                     CurrencyRecordData crd = userData.currencyRecordDatas.FirstOrDefault(a => (int)a.currencyType == i);
                     if (crd == null)
@@ -374,7 +374,7 @@ public class GlobalManager
                         crd = new CurrencyRecordData();
                         crd.currencyType = (CurrencyType)i;
                         crd.currencyRecords = new List<CurrencyRecord>();
-                        for (int j = 0; j < 15; j++)
+                        for (int j = 0; j < (int)CurrencyRecordType.End; j++)
                         {
                             CurrencyRecord cr = new CurrencyRecord();
                             cr.currencyRecordType = (CurrencyRecordType)j;
@@ -460,13 +460,13 @@ public class GlobalManager
         };
     }
 
-    public static void SaveReplicaModeData(bool icp)
+    public static void SaveReplicaModeData(bool isContinue)
     {
         ReplicaModeData ReplicaModeDatas = new ReplicaModeData();
         ReplicaModeDatas.GameModeDataPar = GameData.getSingleData<GameModeData>((int)gameMode + 1);
         ReplicaModeDatas.AdvertisingBonusPar = ModeAdvertisingBonus[(int)gameMode];
         ModeAdvertisingBonus[(int)gameMode] = 1;
-        ReplicaModeDatas.IsContinuePar = icp;
+        ReplicaModeDatas.IsContinuePar = isContinue;
         if (gameMode == GameMode.竞技 || gameMode == GameMode.协作)
         {
             ReplicaModeDatas.numberCategory = NumberCategory.双人模式;
@@ -521,8 +521,7 @@ public class GlobalManager
             object recordFlag = GetReplicaModeData(ModeDataCategory.纪录数据);
             if (recordFlag != null && (int)recordFlag == 1)
             {
-                RecordData rd = null;
-                rd = userData.recordDatas.FirstOrDefault(a => a.replicaMode == gameMode);
+                RecordData rd = userData.recordDatas.FirstOrDefault(a => a.replicaMode == gameMode);
                 if (rd != null && rd.Wave >= GameControl.wave - 1)
                 {
                     return;

@@ -218,10 +218,10 @@ public class MonsterPreset : Unit {
         switch (ct)
         {
             case CampType.玩家:
-                result = GlobalManager.getUserData().GetSpiritBonusSetDataSingle(id);
+                result = GlobalManager.getUserData().GetGroundBonusLevel(id);
                 break;
             case CampType.电脑:
-                GroundBonus ssd = GlobalManager.GetSpiritBonusSetDataSingle(id);
+                GroundBonus ssd = GlobalManager.GetGroundBonusSetData(id);
                 if (ssd != null)
                     result = ssd.Level;
                 break;

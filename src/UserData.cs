@@ -146,8 +146,7 @@ public class UserData
     {
         get
         {
-            int count = curGold ^ curGoldKey;
-            return count;
+            return curGold ^ curGoldKey;
         }
         set
         {
@@ -164,8 +163,7 @@ public class UserData
     {
         get
         {
-            int count = curDiamond ^ curDiamondKey;
-            return count;
+            return curDiamond ^ curDiamondKey;
         }
         set
         {
@@ -182,8 +180,7 @@ public class UserData
     {
         get
         {
-            int ticket = curTicket ^ curTicketKey;
-            return ticket;
+            return curTicket ^ curTicketKey;
         }
         set
         {
@@ -318,7 +315,7 @@ public class UserData
     /// </summary>
     /// <param name="ID">编号从0开始</param>
     /// <returns></returns>
-    public int GetSpiritBonusSetDataSingle(int ID)
+    public int GetGroundBonusLevel(int ID)
     {
         int data = 0;
 
@@ -364,34 +361,34 @@ public class UserData
             case GameFormation.方阵:
                 for (int i = 0; i < SquareAdds.Length; i++)
                 {
-                    GroundBonus a = new GroundBonus()
+                    GroundBonus groundBonus = new GroundBonus()
                     {
                         ID = i + 1,
                         Level = SquareAdds[i]
                     };
-                    GroundBonusSet.Add(a);
+                    GroundBonusSet.Add(groundBonus);
                 }
                 break;
             case GameFormation.犄角阵:
                 for (int i = 0; i < HornAdds.Length; i++)
                 {
-                    GroundBonus a = new GroundBonus()
+                    GroundBonus groundBonus = new GroundBonus()
                     {
                         ID = i + 1,
                         Level = HornAdds[i]
                     };
-                    GroundBonusSet.Add(a);
+                    GroundBonusSet.Add(groundBonus);
                 }
                 break;
             case GameFormation.山型阵:
                 for (int i = 0; i < MountainAdds.Length; i++)
                 {
-                    GroundBonus a = new GroundBonus()
+                    GroundBonus groundBonus = new GroundBonus()
                     {
                         ID = i + 1,
                         Level = MountainAdds[i]
                     };
-                    GroundBonusSet.Add(a);
+                    GroundBonusSet.Add(groundBonus);
                 }
                 break;
         }
@@ -608,15 +605,15 @@ public class UserData
     /// <param name="count">数量</param>
     public void SaveCurrencyRecordData(CurrencyType ct, CurrencyRecordType crt, int count)
     {
-        foreach (var item1 in currencyRecordDatas)
+        foreach (var currencyRecordData in currencyRecordDatas)
         {
-            if (item1.currencyType == ct)
+            if (currencyRecordData.currencyType == ct)
             {
-                foreach (var item2 in item1.currencyRecords)
+                foreach (var currencyRecord in currencyRecordData.currencyRecords)
                 {
-                    if (item2.currencyRecordType == crt)
+                    if (currencyRecord.currencyRecordType == crt)
                     {
-                        item2.Number += count;
+                        currencyRecord.Number += count;
                     }
                 }
             }
@@ -734,8 +731,7 @@ public class ScrollUIData
     {
         get
         {
-            int count = curScroll ^ curScrollKey;
-            return count;
+            return curScroll ^ curScrollKey;
         }
         set
         {
@@ -780,8 +776,7 @@ public class SpiritBonus
     {
         get
         {
-            int count = curLevel ^ curLevelKey;
-            return count;
+            return curLevel ^ curLevelKey;
         }
         set
         {
@@ -798,8 +793,7 @@ public class SpiritBonus
     {
         get
         {
-            int count = curValue ^ curValueKey;
-            return count;
+            return curValue ^ curValueKey;
         }
         set
         {
