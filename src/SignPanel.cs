@@ -13,20 +13,20 @@ public class SignPanel : MonoBehaviour
 
 
 
-    float timeC = 0;
-    bool cool = false;
+    float cooldownTime = 0;
+    bool cooldownOver = false;
     void Update()
     {
-        if (timeC > 0)
+        if (cooldownTime > 0)
         {
-            timeC -= Time.deltaTime;
-            cooling.text = string.Format(GameData.getText("47"), timeC.ToString("F0"));
+            cooldownTime -= Time.deltaTime;
+            cooling.text = string.Format(GameData.getText("47"), cooldownTime.ToString("F0"));
         }
         else
         {
-            if (!cool)
+            if (!cooldownOver)
             {
-                cool = true;
+                cooldownOver = true;
                 cooling.text = GameData.getText("45");
                 button.sprite = aa;
             }
@@ -49,20 +49,20 @@ public class SignPanel : MonoBehaviour
             TipsUtils.DisplayTips(GameData.getText("49"), 1f);
             return;
         }
-        if (timeC > 0) { return; }
-        var acl = ApiManager.SendVerificationCode(cellPhoneNumber.text);
-        if (acl != null)
+        if (cooldownTime > 0) { return; }
+        var response = ApiManager.SendVerificationCode(cellPhoneNumber.text);
+        if (response != null)
         {
-            if (acl.Result)
+            if (response.Result)
             {
                 TipsUtils.DisplayTips(GameData.getText("50"), 1f);
-                timeC = 60f;
-                cool = false;
+                cooldownTime = 60f;
+                cooldownOver = false;
                 button.sprite = bb;
             }
             else
             {
-                TipsUtils.DisplayTips(acl.ErrorMsg, 1f);
+                TipsUtils.DisplayTips(response.ErrorMsg, 1f);
             }
         }
     }
@@ -83,8 +83,8 @@ public class SignPanel : MonoBehaviour
             TipsUtils.DisplayTips(GameData.getText("51"), 1f);
             return;
         }
-        var acl = ApiManager.PhoneRegisterAndLogin(cellPhoneNumber.text, verification.text);
-        InitUserData(acl);
+        var response = ApiManager.PhoneRegisterAndLogin(cellPhoneNumber.text, verification.text);
+        InitUserData(response);
     }
 
     /// <summary>
@@ -93,8 +93,8 @@ public class SignPanel : MonoBehaviour
     public void VisitorLogin()
     {
         AudioUIController.Instance.PlaySoundEffect(SoundEffectType.button);
-        var acl = ApiManager.AccountLoginByVisitor();
-        InitUserData(acl);
+        var response = ApiManager.AccountLoginByVisitor();
+        InitUserData(response);
     }
 
 

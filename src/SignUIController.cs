@@ -39,15 +39,15 @@ public class SignUIController : MonoBehaviour {
             if (response != null) {
                 if (response.List != null && response.List.Count > 0) {
 
-                    string versions = "1.0.0.004";
+                    string versions = Consts.Version;
 
                     GameParameter gp = response.List.FirstOrDefault(a => { return a.ParameterField == "GameVersion"; });
 
                     if (gp != null) {
-                        int pass = int.Parse(versions.Replace(".", ""));
-                        int vs = int.Parse(gp.ParameterValue.Replace(".", ""));
+                        int clientVersion = int.Parse(versions.Replace(".", ""));
+                        int serverVersion = int.Parse(gp.ParameterValue.Replace(".", ""));
                         //版本过低
-                        if (pass >= vs) {
+                        if (clientVersion >= serverVersion) {
                             InitVerification();
                         } else {
                             currencyPanel.OpenPanel("版本过低，请到应用市场下载更新！", () => { });
