@@ -85,9 +85,9 @@ public class Tips : MonoBehaviour
 
         if (isTransparent)
         {
-            var t = text.color.a;
-            t -= 0.02f;
-            text.color = new Color(50f / 255f, 50f / 255f, 50 / 255f, t);
+            var alpha = text.color.a;
+            alpha -= 0.02f;
+            text.color = new Color(50f / 255f, 50f / 255f, 50 / 255f, alpha);
         }
     }
 }

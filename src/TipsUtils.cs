@@ -23,8 +23,8 @@ public class StringUtils
     {
         // Only ASCII letters match, so a string such as "数字123" returns false. A null argument
         // makes Regex.Matches throw ArgumentNullException.
-        System.Text.RegularExpressions.MatchCollection MatchCollection = System.Text.RegularExpressions.Regex.Matches(str, @"[a-zA-Z]");
-        if (MatchCollection.Count > 0)
+        System.Text.RegularExpressions.MatchCollection matches = System.Text.RegularExpressions.Regex.Matches(str, @"[a-zA-Z]");
+        if (matches.Count > 0)
         {
             return true;
         }
@@ -63,9 +63,7 @@ public class TipsUtils : MonoBehaviour
         GameObject uiCanvasMain = GameObject.Find("UI");
         if (uiCanvasMain != null)
         {
-            Vector3 vector3 = Vector3.zero;
-
-            GameObject goTip = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/Tips"), vector3, Quaternion.identity);
+            GameObject goTip = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/Tips"), Vector3.zero, Quaternion.identity);
             goTip.GetComponent<Tips>().perFarmAddHeight = preFarmAddHeigth;
             goTip.transform.SetParent(uiCanvasMain.transform, false); /* 设置为Canvas的子物体 */
             goTip.GetComponent<Tips>().tips = text;        /* 显示Tips窗口 */
@@ -128,15 +126,15 @@ public class TipsUtils : MonoBehaviour
         }
     }
 
-    public static void DisplayTips(string mesg, float preFarmAddHeigth = 1f)
+    public static void DisplayTips(string mesg, float interval = 1f)
     {
         if (Time.time == 0) { Display(mesg); }
-        // A message shows at once when more than preFarmAddHeigth seconds have passed since the
+        // A message shows at once when more than interval seconds have passed since the
         // last Display. With the default of 1, a tip last shown at 10.0 lets a call at 11.2
         // display, while a call at 10.5 falls through to the cache. A message shown at once also
         // goes into the cache, at messId before any still waiting, so the cache's entries line up
         // with the Display calls that CachePlayback counts through messId.
-        if (Time.time - playTime > preFarmAddHeigth)
+        if (Time.time - playTime > interval)
         {
             mess.Insert(Mathf.Min(messId, mess.Count), mesg);
             Display(mesg);
@@ -181,9 +179,7 @@ public class TipsUtils : MonoBehaviour
         GameObject uiCanvasMain = GameObject.Find("UI");
         if (uiCanvasMain != null)
         {
-            Vector3 vector3 = Vector3.zero;
-
-            GameObject goTip = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/Tips"), vector3, Quaternion.identity);
+            GameObject goTip = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/Tips"), Vector3.zero, Quaternion.identity);
             Tips gotips = goTip.GetComponent<Tips>();
             gotips.perFarmAddHeight = preFarmAddHeigth;
             goTip.transform.SetParent(uiCanvasMain.transform, false); /* 设置为Canvas的子物体 */
