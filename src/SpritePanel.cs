@@ -28,18 +28,18 @@ public class SpritePanel : MonoBehaviour {
 		List<ElvesData> elvesDatas = GameData.getAllData<ElvesData>();
 		if (formulas != null && formulas.Count > 0) {
 			int id = 0;
-			int Sprite = 0;
-			foreach (var a in formulas) {
+			int spriteId = 0;
+			foreach (var formula in formulas) {
 				id++;
 				var wizard = Instantiate(wizardSelectionPreset);
 				wizard.transform.SetParent(content.transform,false);
 				wizard.spritePanel = this;
 				wizard.ID = id;
-				wizard.formulaData = a;
+				wizard.formulaData = formula;
 				wizard.homePageUIController= homePageUIController;
-				foreach (var b in wizard.spriteItemUIs) {
-					Sprite++;
-					b.ID = Sprite;
+				foreach (var spriteItem in wizard.spriteItemUIs) {
+					spriteId++;
+					spriteItem.ID = spriteId;
 				}
 				wizard.InitData ();
 				wizardSelectionPresets.Add(wizard);
@@ -58,8 +58,8 @@ public class SpritePanel : MonoBehaviour {
 		}
 		foreach (var item in wizardSelectionPresets)
 		{
-			foreach (var a in item.spriteItemUIs) {
-				a.RefreshStatus();
+			foreach (var spriteItem in item.spriteItemUIs) {
+				spriteItem.RefreshStatus();
 			}
 			
 		}

@@ -34,8 +34,8 @@ public class StoryPanel : MonoBehaviour
             user.Novice = 0;
             GlobalManager.saveUserData(user);
 
-            int a = ApiManager.AcquisitionTime();
-            if (user.SignInTime < a)
+            int today = ApiManager.AcquisitionTime();
+            if (user.SignInTime < today)
             {
                 homePageUIController.signInPanel.OpenPanel();
             }
