@@ -97,14 +97,14 @@ public class Mode : MonoBehaviour
     {
         // Percentage derived from the multiplier, e.g. ADBuff 1.2 gives 20, printed as "20%"
         // through format f0.
-        var text = (gameModeData.ADBuff - 1) * 100;
+        var bonusPercent = (gameModeData.ADBuff - 1) * 100;
         //普通增益状态下
         if (GlobalManager.ModeAdvertisingBonus[(int)gameMode] == 1)
         {
             // The ad icon shows only while a cached ad is ready; the offer text is set either way.
             adsImage.gameObject.SetActive(AdvertisementController.ADC.cacheSuccess);
             adAfter.gameObject.SetActive(false);
-            advertDisplay.text = $"看广告 伤害+{text.ToString("f0")}%";
+            advertDisplay.text = $"看广告 伤害+{bonusPercent.ToString("f0")}%";
             return;
         }
 
@@ -112,7 +112,7 @@ public class Mode : MonoBehaviour
         // instead of offering the ad.
         adsImage.gameObject.SetActive(false);
         adAfter.gameObject.SetActive(true);
-        adAfter.text = $"伤害+{text.ToString("f0")}%";
+        adAfter.text = $"伤害+{bonusPercent.ToString("f0")}%";
     }
 
     /// <summary>
@@ -137,16 +137,16 @@ public class Mode : MonoBehaviour
             }
 
             //奖励效果
-            foreach (var v in rewards)
+            foreach (var reward in rewards)
             {
-                v.gameObject.SetActive(false);
+                reward.gameObject.SetActive(false);
             }
 
-            foreach (var modeType in gameModeData.RewardTypes)
+            foreach (var rewardType in gameModeData.RewardTypes)
             {
                 // Each reward type's enum value indexes rewards directly, so the list order must
                 // follow that enum.
-                rewards[(int)modeType].gameObject.SetActive(true);
+                rewards[(int)rewardType].gameObject.SetActive(true);
             }
 
             AdsButtonDisplay();
@@ -158,37 +158,37 @@ public class Mode : MonoBehaviour
             var user = GlobalManager.getUserData();
             if (user != null)
             {
-                var combatRealCord = user.GetCombatRecordData(gameMode);
-                if (combatRealCord != null)
+                var combatRecord = user.GetCombatRecordData(gameMode);
+                if (combatRecord != null)
                 {
                     // UnlockingStatus 0 is treated as unlocked: the mask is hidden and
                     // buttonGobetS is shown.
-                    if (combatRealCord.UnlockingStatus == 0)
+                    if (combatRecord.UnlockingStatus == 0)
                     {
                         maskImage.gameObject.SetActive(false);
 
                         buttonGobetS.gameObject.SetActive(true);
                         //进度加速
                         var recordData = user.GetRecordData(gameMode);
-                        var RFStatus = false;
+                        var hasProgress = false;
                         // Only a saved wave above 0 counts as progress here. Example: Wave 7 shows
                         // "今日已保存进度：7波".
                         if (recordData != null && recordData.Wave > 0)
                         {
                             speedProgress.gameObject.SetActive(true);
                             speedProgress.text = $"今日已保存进度：{recordData.Wave}波";
-                            RFStatus = true;
+                            hasProgress = true;
                         }
 
 
-                        // Setting every button to RFStatus and then buttons[0] to its inverse
+                        // Setting every button to hasProgress and then buttons[0] to its inverse
                         // shows either buttons[0] alone or buttons[1] and buttons[2] together.
                         foreach (var button in buttons)
                         {
-                            button.gameObject.SetActive(RFStatus);
+                            button.gameObject.SetActive(hasProgress);
                         }
 
-                        buttons[0].gameObject.SetActive(!RFStatus);
+                        buttons[0].gameObject.SetActive(!hasProgress);
                         return;
                     }
 
@@ -209,8 +209,8 @@ public class Mode : MonoBehaviour
         {
             // Here any non-null record counts as saved progress, even with Wave 0, whereas
             // InitDisplay also requires Wave above 0.
-            var get = user.GetRecordData(gameMode);
-            if (get != null)
+            var recordData = user.GetRecordData(gameMode);
+            if (recordData != null)
             {
                 buttons[0].gameObject.SetActive(false);
                 buttons[1].gameObject.SetActive(true);

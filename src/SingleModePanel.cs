@@ -26,8 +26,8 @@ public class SingleModePanel : MonoBehaviour
             return;
         var user = GlobalManager.getUserData();
         int wave = GameControl.wave;
-        var ct = rModeData.GameModeDataPar.RewardCollectionCategory;
-        if (RewardCollectionCategory.单次领取 == ct)
+        var collectionCategory = rModeData.GameModeDataPar.RewardCollectionCategory;
+        if (RewardCollectionCategory.单次领取 == collectionCategory)
         {
             if (user != null)
             {
@@ -45,22 +45,22 @@ public class SingleModePanel : MonoBehaviour
             var title = rModeData.GameModeDataPar.Title;
             if (gameModeData.ModelRewardS != null && gameModeData.ModelRewardS.Count > 0)
             {
-                foreach (var a in gameModeData.ModelRewardS)
+                foreach (var modelReward in gameModeData.ModelRewardS)
                 {
-                    if (wave <= a.wave)
+                    if (wave <= modelReward.wave)
                     {
-                        singleTask.text = string.Format("{0}[{1}/{2}]", title, GameControl.wave, a.wave);
+                        singleTask.text = string.Format("{0}[{1}/{2}]", title, GameControl.wave, modelReward.wave);
                         foreach (var image in modelRewardImages)
                         {
                             image.gameObject.SetActive(false);
                         }
-                        for (int i = 0; i < a.rewardTypes.Length; i++)
+                        for (int i = 0; i < modelReward.rewardTypes.Length; i++)
                         {
-                            modelRewardImages[(int)a.rewardTypes[i]].gameObject.SetActive(true);
-                            modelRewardTexts[(int)a.rewardTypes[i]].text = a.rewardNumbers[i].ToString();
+                            modelRewardImages[(int)modelReward.rewardTypes[i]].gameObject.SetActive(true);
+                            modelRewardTexts[(int)modelReward.rewardTypes[i]].text = modelReward.rewardNumbers[i].ToString();
 
                         }
-                        if (a.rewardTypes.Length != 0)
+                        if (modelReward.rewardTypes.Length != 0)
                         {
                             OpenImage(true);
                         }
