@@ -39,19 +39,19 @@ public class AdvertisementController : MonoBehaviour
     /// <summary>
     /// 缓存之后需要做的事件
     /// </summary>
-    public void LoadAdvertisementDisplay(AdvertisingCategory ac, Action cach)
+    public void LoadAdvertisementDisplay(AdvertisingCategory category, Action callback)
     {
         // Only the shop and battle categories store a callback, and each registration replaces the
         // previous one; the other categories are ignored.
-        switch (ac)
+        switch (category)
         {
             case AdvertisingCategory.主界面广告:
                 break;
             case AdvertisingCategory.商店广告:
-                cacheA = cach;
+                cacheA = callback;
                 break;
             case AdvertisingCategory.战斗广告:
-                cacheB = cach;
+                cacheB = callback;
                 break;
             case AdvertisingCategory.结算广告:
                 break;
@@ -101,7 +101,7 @@ public class AdvertisementController : MonoBehaviour
     public void Award()
     {
         //发放奖励
-        TipsUtils.DisplayTips(string.Format("发放广告奖励"), 1f);
+        TipsUtils.DisplayTips("发放广告奖励", 1f);
         // Runs the action stored by the last PlayerAdvertisement; until then it is null.
         action();
         //销毁广告

@@ -88,15 +88,15 @@ public class AdvertisingProducts : MonoBehaviour
         if (isCooling)
         {
             // Remaining seconds from wall-clock time. Example: coolingTime 300 with 75.4 s elapsed
-            // gives ti 224.6, minute 3 and second 44, shown as "03:44".
-            var ti = coolingTime - (float)(DateTime.Now - executionTime).TotalSeconds;
-            var minute = (int)ti / 60;
-            var second = (int)(ti - (minute * 60));
+            // gives remaining 224.6, minute 3 and second 44, shown as "03:44".
+            var remaining = coolingTime - (float)(DateTime.Now - executionTime).TotalSeconds;
+            var minute = (int)remaining / 60;
+            var second = (int)(remaining - (minute * 60));
             loginTime.text = $"{minute:D2}:{second:D2}";
 
             // Ending the cooldown restores the free label and hides the mask; clearing isCooling
             // stops further countdown work.
-            if (ti <= 0)
+            if (remaining <= 0)
             {
                 freeText.gameObject.SetActive(true);
                 Advertising();
@@ -118,15 +118,15 @@ public class AdvertisingProducts : MonoBehaviour
         {
             // A null record means this category was never claimed, which is handled by the
             // fall-through below.
-            var a = data.GetAdvertisingCooling(commodityCategory);
-            if (a != null)
+            var cooling = data.GetAdvertisingCooling(commodityCategory);
+            if (cooling != null)
             {
                 Advertising();
                 // Stored so that Update counts down from the saved claim time, not from when the
                 // panel opened.
-                executionTime = a.dateTime;
+                executionTime = cooling.dateTime;
                 //正在冷却
-                if ((DateTime.Now - a.dateTime).TotalSeconds < coolingTime)
+                if ((DateTime.Now - cooling.dateTime).TotalSeconds < coolingTime)
                 {
                     // Still within coolingTime seconds of the last claim: hide the free label,
                     // show the mask and let Update drive the countdown.
