@@ -35,10 +35,10 @@ public class ScrollPanel : MonoBehaviour
             Destroy(item.gameObject);
         }
         ssps.Clear();
-        UserData id = GlobalManager.getUserData();
-        if (id != null)
+        UserData user = GlobalManager.getUserData();
+        if (user != null)
         {
-            for (int i = 0; i < id.EquiScrollState.Length; i++)
+            for (int i = 0; i < user.EquiScrollState.Length; i++)
             {
                 SecretScrollPreset ssp = secretScrollPresets[i];
                 ssp.baseMask.sprite = lockScroll;
@@ -49,11 +49,11 @@ public class ScrollPanel : MonoBehaviour
                 ssp.removeBtn.gameObject.SetActive(false);
                 ssp.addBtn.gameObject.SetActive(false);
                 ssp.scrollID = 0;
-                //id.EquiScrollState 0 未解锁 1 解锁
-                if (id.EquiScrollState[i] == 1)
+                //user.EquiScrollState 0 未解锁 1 解锁
+                if (user.EquiScrollState[i] == 1)
                 {
                     ssp.baseMask.sprite = frameScroll;
-                    if (id.EquiScrollID[i] != 0)
+                    if (user.EquiScrollID[i] != 0)
                     {
                         ScrollUIData sd = GetScrollData(i);
                         if (sd != null)
@@ -80,7 +80,7 @@ public class ScrollPanel : MonoBehaviour
                 
 
             }
-            foreach (var item in id.scrollDatas)
+            foreach (var item in user.scrollDatas)
             {
                 SecretScrollPreset ssp = Instantiate(secretScrollPreset);
                 if (item.ScrollNumber != 0)
@@ -122,7 +122,7 @@ public class ScrollPanel : MonoBehaviour
             }
             foreach (var item in ssps)
             {
-                if (id.EquiScrollID.Contains(item.scrollID))
+                if (user.EquiScrollID.Contains(item.scrollID))
                 {
                     item.addBtn.gameObject.SetActive(false);
                 }
@@ -170,11 +170,11 @@ public class ScrollPanel : MonoBehaviour
             {
                 if (user.EquiScrollState[i] == 1 && user.EquiScrollID[i] == 0)
                 {
-                    int iD = FindScrolls();
+                    int scrollID = FindScrolls();
 
-                    if (iD != 0)
+                    if (scrollID != 0)
                     {
-                        user.EquiScrollID[i] = iD;
+                        user.EquiScrollID[i] = scrollID;
                         user.SynchronizeScrollData();
                         GlobalManager.saveUserData(user);
                         RefreshStatus();

@@ -57,11 +57,11 @@ public class ScrollPreset : MonoBehaviour
                 IconMap.gameObject.SetActive(true);
                 textNumber.gameObject.SetActive(true);
                 textName.gameObject.SetActive(true);
-                if (!(string.IsNullOrEmpty(scrollData.Icon)))
+                if (!string.IsNullOrEmpty(scrollData.Icon))
                 {
                     if (gameUIController.scrollAbilityIcons.Length > 0)
                     {
-                        IconMap.sprite = gameUIController.scrollAbilityIcons.First(a => a.name == (scrollData.Icon));
+                        IconMap.sprite = gameUIController.scrollAbilityIcons.First(a => a.name == scrollData.Icon);
                         textNumber.text = scrollNumber.ToString();
                         textName.text = scrollData.Title;
                     }
@@ -89,14 +89,14 @@ public class ScrollPreset : MonoBehaviour
                     useMask.gameObject.SetActive(true);
                     isUse = false;
                 }
-                scrollCD += 60;
+                scrollCD += Consts.INIT_SPORTS_SCROLLCOOLING;
                 break;
             case ScrollUsageCategory.元素召唤可用:
-                object cc = GlobalManager.GetReplicaModeData(ModeDataCategory.召唤类型);
-                if (cc != null)
+                object callType = GlobalManager.GetReplicaModeData(ModeDataCategory.召唤类型);
+                if (callType != null)
                 {
-                    CallCreateCategory ccc = (CallCreateCategory)cc;
-                    if (ccc == CallCreateCategory.精灵创建)
+                    CallCreateCategory callCategory = (CallCreateCategory)callType;
+                    if (callCategory == CallCreateCategory.精灵创建)
                     {
                         useMask.gameObject.SetActive(true);
                         isUse = false;
