@@ -99,21 +99,21 @@ public class ElementDetailsPanel : MonoBehaviour
             return;
         }
         speedProgressText.text = spiritBonus.Value + "/" + spriteUpgradeData.Card;
-        speedProgressImage.fillAmount = (float)spiritBonus.Value / (float)spriteUpgradeData.Card;
+        speedProgressImage.fillAmount = (float)spiritBonus.Value / spriteUpgradeData.Card;
         if (spiritBonus.Value == 0 && spiritBonus.Level == 1)
         {
             lockImage.gameObject.SetActive(true);
-            foreach (Button i in buttons)
+            foreach (Button button in buttons)
             {
-                i.gameObject.SetActive(false);
+                button.gameObject.SetActive(false);
             }
         }
         else
         {
             lockImage.gameObject.SetActive(false);
-            foreach (Button i in buttons)
+            foreach (Button button in buttons)
             {
-                i.gameObject.SetActive(true);
+                button.gameObject.SetActive(true);
             }
         }
         //加载数据
@@ -268,25 +268,25 @@ public class ElementDetailsPanel : MonoBehaviour
             {
                 return;
             }
-            foreach (SpiritBonus i in userData.SpiritBonusSet)
+            foreach (SpiritBonus spiritBonus in userData.SpiritBonusSet)
             {
-                if (i.ID == ID)
+                if (spiritBonus.ID == ID)
                 {
-                    if (i.Level < 11)
+                    if (spiritBonus.Level < Consts.SPRITE_UPPER_LEVEL_LIMIT)
                     {
-                        SpriteUpgradeData spriteUpgradeData = GameData.getSingleData<SpriteUpgradeData>(i.Level);
+                        SpriteUpgradeData spriteUpgradeData = GameData.getSingleData<SpriteUpgradeData>(spiritBonus.Level);
                         if (spriteUpgradeData != null)
                         {
-                            if (i.Value >= spriteUpgradeData.Card)
+                            if (spiritBonus.Value >= spriteUpgradeData.Card)
                             {
                                 if (userData.PlayerGold >= spriteUpgradeData.Gold)
                                 {
-                                    i.Value -= spriteUpgradeData.Card;
+                                    spiritBonus.Value -= spriteUpgradeData.Card;
                                     GlobalManager.ConsumeGoldCoinDisPlay(spriteUpgradeData.Gold, false);
-                                    i.Level += 1;
+                                    spiritBonus.Level += 1;
                                     RefreshStatus();
                                     homePageUIController.spritePanel.RefreshStatus();
-                                    DisplayGold(i.Level);
+                                    DisplayGold(spiritBonus.Level);
                                     AudioUIController.Instance.PlaySoundEffect(SoundEffectType.元素升级);
                                     GlobalManager.saveUserData(userData);
                                     homePageUIController.PlayerInformationDisplay();
@@ -339,13 +339,13 @@ public class ElementDetailsPanel : MonoBehaviour
             return;
         }
         speedProgressText.text = spiritBonus.Value + "/" + spriteUpgradeData.Card;
-        speedProgressImage.fillAmount = (float)spiritBonus.Value / (float)spriteUpgradeData.Card;
+        speedProgressImage.fillAmount = (float)spiritBonus.Value / spriteUpgradeData.Card;
         StarEffectDisplay(elementData);
     }
     public void UpgradePreview()
     {
         AudioUIController.Instance.PlaySoundEffect(SoundEffectType.button);
-        if (Level < 11)
+        if (Level < Consts.SPRITE_UPPER_LEVEL_LIMIT)
         {
             SpriteUpgradeData sud = GameData.getSingleData<SpriteUpgradeData>(Level + 1);
             AdditionEffectDisplay(sud);
@@ -402,27 +402,27 @@ public class ElementDetailsPanel : MonoBehaviour
         //暴击几率 暂无
         criticalHitProbability.text = "0" + " <color=#00FF00>+ " + (sud.CriticalHitRate * 100f).ToString("f2") + "%</color>";
         //暴击伤害 暂无
-        criticalDamage.text = 100 * 2.5f + "% <color=#00FF00>+ " + (sud.CriticalHitDamage * 100f).ToString("f2") + "%</color>";
+        criticalDamage.text = 100 * Consts.BASIC_CRITICAL_HIT + "% <color=#00FF00>+ " + (sud.CriticalHitDamage * 100f).ToString("f2") + "%</color>";
     }
     private string AbilityDescription(AbilityCategoryData acd, AbilityData ad)
     {
         if (ad.Params.Length > 0)
         {
-            object[] strings = new object[acd.ParameterType.Length];
+            object[] args = new object[acd.ParameterType.Length];
             for (int i = 0; i < ad.Params.Length; i++)
             {
                 //数值类型
                 if (acd.ParameterType[i] == 1)
                 {
                     //百分化
-                    strings[i] = ((Convert.ToSingle(ad.Params[i])) * 100).ToString("f0") + "%";
+                    args[i] = (Convert.ToSingle(ad.Params[i]) * 100).ToString("f0") + "%";
                 }
                 else
                 {
-                    strings[i] = Convert.ToSingle(ad.Params[i]);
+                    args[i] = Convert.ToSingle(ad.Params[i]);
                 }
             }
-            return String.Format(acd.Description, strings);
+            return String.Format(acd.Description, args);
         }
         else
         {

@@ -89,18 +89,18 @@ public class SpriteItemUI : MonoBehaviour
 
             // The upgrade row is looked up by the current level. With none found, the method
             // returns early and leaves the progress bar, markers and ProgressText as they were.
-            var UP = GameData.getSingleData<SpriteUpgradeData>(sb.Level);
-            if (UP == null)
+            var upgradeData = GameData.getSingleData<SpriteUpgradeData>(sb.Level);
+            if (upgradeData == null)
             {
                 return;
             }
 
             // Example: Value 6 with Card 10 gives 0.6.
-            Progress.fillAmount = (float)sb.Value / UP.Card;
+            Progress.fillAmount = (float)sb.Value / upgradeData.Card;
 
             // Shows when the bar is full and Level is below 11. Because fillAmount clamps to 1, a
             // Value above Card also counts as full.
-            if (Progress.fillAmount == 1 && sb.Level < 11)
+            if (Progress.fillAmount == 1 && sb.Level < Consts.SPRITE_UPPER_LEVEL_LIMIT)
             {
                 upgrade.gameObject.SetActive(true);
             }
@@ -119,7 +119,7 @@ public class SpriteItemUI : MonoBehaviour
             }
 
             // Example text: "6/10".
-            ProgressText.text = $"{sb.Value}/{(float)UP.Card}";
+            ProgressText.text = $"{sb.Value}/{(float)upgradeData.Card}";
             // The locked overlay shows only for a level 1 card with no Value.
             if (sb.Value == 0 && sb.Level == 1)
             {

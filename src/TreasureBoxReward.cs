@@ -7,7 +7,7 @@ using Random = UnityEngine.Random;
 
 public class TreasureBoxReward : MonoBehaviour
 {
-    private int maxLevel = 11;
+    private int maxLevel = Consts.SPRITE_UPPER_LEVEL_LIMIT;
     public HomePageUIController homePageUIController;
     public TreasureBoxPanel treasureBoxPanel;
     public ShopReward shopRewardItem;
