@@ -17,21 +17,21 @@ public class RankingListPanel : MonoBehaviour
     public Sprite three;
     public List<RankingPreset> rankingPresets = new List<RankingPreset>();
     public List<Image> rankBtnMasks = new List<Image>();
-    RankListResponse rlr;
+    RankListResponse rankResponse;
     public bool isDoneLoadData;
     public RankCategory currentRankCategory;
 
     public void getRankList(int UserId, string GameId, string RankColumn, int RankCycle)
     {
-        AsyncEventHandler nh = new AsyncEventHandler(updateData);
-        System.Threading.Tasks.Task.Run(() => nh(UserId, GameId, RankColumn, RankCycle));
+        AsyncEventHandler handler = new AsyncEventHandler(updateData);
+        System.Threading.Tasks.Task.Run(() => handler(UserId, GameId, RankColumn, RankCycle));
     }
     //声明并实现异步回调函数
     void updateData(int UserId, string GameId, string RankColumn, int RankCycle)
     {
         try
         {
-            rlr = ApiManager.List(UserId, GameId, RankColumn, RankCycle, 2, 100);
+            rankResponse = ApiManager.List(UserId, GameId, RankColumn, RankCycle, Consts.RANK_VERSION, 100);
             isDoneLoadData = true;
         }
         catch (Exception)
@@ -46,11 +46,11 @@ public class RankingListPanel : MonoBehaviour
         if (isDoneLoadData)
         {
             
-            if (rlr != null && rlr.List != null)
+            if (rankResponse != null && rankResponse.List != null)
             {
                 int i = 0;
 
-                foreach (var item in rlr.List)
+                foreach (var item in rankResponse.List)
                 {
                     RankingPreset rankingPreset = Instantiate(this.rankingPreset);
                     rankingPreset.transform.SetParent(content.transform, false);
@@ -92,13 +92,13 @@ public class RankingListPanel : MonoBehaviour
                     
                     this.rankingPresets.Add(rankingPreset);
                 }
-                if (rlr.CurrentRank != 0)
+                if (rankResponse.CurrentRank != 0)
                 {
-                    playerRankingPreset.combat.text = string.Format("超过{0}的玩家",rlr.RankRate);
-                    playerRankingPreset.rankingText.text = rlr.CurrentRank.ToString();
-                    playerRankingPreset.value.text = rlr.RankValue.ToString();
+                    playerRankingPreset.combat.text = string.Format("超过{0}的玩家",rankResponse.RankRate);
+                    playerRankingPreset.rankingText.text = rankResponse.CurrentRank.ToString();
+                    playerRankingPreset.value.text = rankResponse.RankValue.ToString();
                 }
-                content.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, rlr.List.Count * 165 + 18);
+                content.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0, rankResponse.List.Count * 165 + 18);
             }
             
             loading.ClosePanel();
@@ -142,13 +142,13 @@ public class RankingListPanel : MonoBehaviour
         playerRankingPreset.value.text = "";
         currentRankCategory = (RankCategory)id;
         loading.OpenPanel();
-        rlr = null;
+        rankResponse = null;
         string RankColumn = "";
         GameModeData gameModeData = null;
         switch (currentRankCategory)
         {
             case RankCategory.Rank战力:
-                RankColumn = "FightingCapacity";
+                RankColumn = Consts.FIGHTING_CAPACITY;
                 break;
             case RankCategory.协作:
                 gameModeData = GameData.getSingleData<GameModeData>(2);
@@ -221,11 +221,11 @@ public class RankingListPanel : MonoBehaviour
                 }
                 break;
             case RankCategory.副本战力:
-                RankColumn = "FightingStrength";
+                RankColumn = Consts.COPY_FIGHTING_CAPACITY;
                 break;
             default:
                 break;
         }
-        getRankList(GlobalManager.GetBriefUser().UserID, "elementelvestd", RankColumn, 0);
+        getRankList(GlobalManager.GetBriefUser().UserID, Consts.GAME_ID, RankColumn, 0);
     }
 }
