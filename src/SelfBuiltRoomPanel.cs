@@ -31,7 +31,7 @@ public class SelfBuiltRoomPanel : MonoBehaviour
             item.tirle.gameObject.SetActive(false);
             item.tirle.text = "";
             item.combat.gameObject.SetActive(false);
-            item.combat.text = string.Format("");
+            item.combat.text = "";
             item.ranking.gameObject.SetActive (true);
             item.ranking.text = (i + 1).ToString();
             item.wait.gameObject.SetActive(true);
@@ -184,12 +184,12 @@ public class SelfBuiltRoomPanel : MonoBehaviour
     /// </summary>
     public void RefreshRoom()
     {
-        int i = 0;
+        int playerCount = 0;
         foreach (var item in rooms)
         {
             if (!string.IsNullOrEmpty(item.userID))
             {
-                i++;
+                playerCount++;
                 item.kick.gameObject.SetActive(RangerNetwork.IsMasterClient);
                 if (item.userID == RangerNetwork.userID)
                 {
@@ -210,19 +210,19 @@ public class SelfBuiltRoomPanel : MonoBehaviour
         {
             
             case GameMode.竞技:
-                if (i == 2)
+                if (playerCount == 2)
                 {
                     button.gameObject.SetActive(true);
                 }
                 break;
             case GameMode.大乱斗:
-                if (i >= 2)
+                if (playerCount >= 2)
                 {
                     button.gameObject.SetActive(true);
                 }
                 break;
             case GameMode.协作:
-                if (i == 2)
+                if (playerCount == 2)
                 {
                     button.gameObject.SetActive(true);
                 }
