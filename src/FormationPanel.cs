@@ -84,7 +84,7 @@ public class FormationPanel : MonoBehaviour
         {
             UseRefresh((int)userData.CurrentGameFormation);
 
-            string txet = "";
+            string addText = "";
             if (userData != null)
             {
                 switch (gf)
@@ -96,15 +96,15 @@ public class FormationPanel : MonoBehaviour
                             int add = userData.SquareAdds[i];
                             FloorGridPreset fgpF = fgpsSquare[i];
 
-                            txet = "";
+                            addText = "";
                             if (add != 0)
                             {
-                                txet = (add * 0.1f).ToString("f1") + "%";
+                                addText = (add * 0.1f).ToString("f1") + "%";
                             }
 
                             fgpF.id = i;
                             fgpF.gf = gf;
-                            fgpF.text.text = txet;
+                            fgpF.text.text = addText;
                             fgpF.gold = (add + 1) * 200;
                             fgpF.image.color = GetColor(add);
 
@@ -120,15 +120,15 @@ public class FormationPanel : MonoBehaviour
                             int add = userData.HornAdds[i];
                             FloorGridPreset fgpF = fgpsHorn[i];
 
-                            txet = "";
+                            addText = "";
                             if (add != 0)
                             {
-                                txet = (add * 0.1f).ToString("f1") + "%";
+                                addText = (add * 0.1f).ToString("f1") + "%";
                             }
 
                             fgpF.id = i;
                             fgpF.gf = gf;
-                            fgpF.text.text = txet;
+                            fgpF.text.text = addText;
                             fgpF.gold = (add + 1) * 200;
                             fgpF.image.color = GetColor(add);
 
@@ -144,15 +144,15 @@ public class FormationPanel : MonoBehaviour
                             int add = userData.MountainAdds[i];
                             FloorGridPreset fgpF = fgpsMountain[i];
 
-                            txet = "";
+                            addText = "";
                             if (add != 0)
                             {
-                                txet = (add * 0.1f).ToString("f1") + "%";
+                                addText = (add * 0.1f).ToString("f1") + "%";
                             }
 
                             fgpF.id = i;
                             fgpF.gf = gf;
-                            fgpF.text.text = txet;
+                            fgpF.text.text = addText;
                             fgpF.gold = (add + 1) * 200;
                             fgpF.image.color = GetColor(add);
 
