@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// 第六步：单人战斗——开局、召唤、合并、选中元素、电脑对手、怪物波次、暂停与加速、结算；
+/// 单人战斗——开局、召唤、合并、选中元素、电脑对手、怪物波次、暂停与加速、结算；
 /// 然后是它们依靠的规则：索敌、合并、漏怪扣血、结束
 /// </summary>
 public class BattleTests

@@ -2,7 +2,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// 第四步：商城、宝箱、激励广告、精灵、卷轴、阵型
+/// 商城、宝箱、激励广告、精灵、卷轴、阵型
 /// </summary>
 public class HomeEconomyTests
 {

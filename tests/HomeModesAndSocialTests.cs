@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// 第五步：模式卡、奖励列表、每日任务、排行榜、邀请
+/// 模式卡、奖励列表、每日任务、排行榜、邀请
 /// </summary>
 public class HomeModesAndSocialTests
 {

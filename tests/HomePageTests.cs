@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// 第三步：主页——名字、每日签到、故事、新手教程、设置、登出、礼包码
+/// 主页——名字、每日签到、故事、新手教程、设置、登出、礼包码
 /// </summary>
 public class HomePageTests
 {

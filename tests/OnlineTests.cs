@@ -3,7 +3,7 @@ using RangerNet;
 using Xunit;
 
 /// <summary>
-/// 第八步：联网——连接、快速匹配、自建房间；另一位玩家是另一个进程里的启动程序
+/// 联网——连接、快速匹配、自建房间；另一位玩家是另一个进程里的启动程序
 /// </summary>
 public class OnlineTests
 {

@@ -3,7 +3,7 @@ using GameServer;
 using Xunit;
 
 /// <summary>
-/// 第二步：登录场景——版本检查、游客登录、手机登录、自动登录、载入画面
+/// 登录场景——版本检查、游客登录、手机登录、自动登录、载入画面
 /// </summary>
 public class SignSceneTests
 {
