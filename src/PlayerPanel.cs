@@ -296,7 +296,7 @@ public class PlayerPanel :MonoBehaviour
         abilityCollingTime = 0;
         abilityCollingTimeMax = 0;
 
-        summonCountImage.fillAmount = (float)((float)collingTime / (float)totalCoolingTime);
+        summonCountImage.fillAmount = collingTime / totalCoolingTime;
         ClearSelected();
         isFormula = true;
         formulaButtonRotate.sprite = openFormula;
@@ -410,7 +410,7 @@ private void TX()
         if (callForAscension && collingTime < 15)
         {
             collingTime += Time.deltaTime * ChargingSpeed;
-            summonCountImage.fillAmount = (float)((float)collingTime / (float)totalCoolingTime);
+            summonCountImage.fillAmount = collingTime / totalCoolingTime;
             if (!isCall && collingTime > 5)
             {
                 isCall = true;
