@@ -158,7 +158,7 @@ public class PlayerPanel :MonoBehaviour
     /// <returns>√：召唤状态 ×：即将满能</returns>
     public bool CallableType()
     {
-        if (collingTime > 5&&callForAscension)
+        if (collingTime > Consts.SUMMON_Time&&callForAscension)
         {
             callableBtn.sprite = Callable;
             return true;
@@ -358,13 +358,13 @@ private void TX()
             {
                 degradeCD = 0;
             }
-            degradeCDIcon.fillAmount = degradeCD / 20f;
+            degradeCDIcon.fillAmount = degradeCD / Consts.DEGRADE_CD;
         }
     }
 
     public void SummonElemental()
     {
-        if (callForAscension && collingTime > 5 && CallableType())
+        if (callForAscension && collingTime > Consts.SUMMON_Time && CallableType())
         {
             SkillShow(false);
             content.gameObject.SetActive(true);
@@ -411,7 +411,7 @@ private void TX()
         {
             collingTime += Time.deltaTime * ChargingSpeed;
             summonCountImage.fillAmount = collingTime / totalCoolingTime;
-            if (!isCall && collingTime > 5)
+            if (!isCall && collingTime > Consts.SUMMON_Time)
             {
                 isCall = true;
                 CallableType();
@@ -468,12 +468,12 @@ private void TX()
 
     public void RefreshStatus()
     {
-        collingTime -= 5;
+        collingTime -= Consts.SUMMON_Time;
         ClearSelected();
         playerController.JudgingElementState();
         CloseElected();
         CallTimes++;
-        if (CallTimes % 10 == 0 && GameControl.callLevel < 7)
+        if (CallTimes % Consts.UPGRADE_BASE_QUANTITY == 0 && GameControl.callLevel < Consts.CAL_LEVEL_MAX)
         {
             GameControl.callLevel++;
         }
@@ -560,7 +560,7 @@ private void TX()
                 }
             }
             ElementButtonHide();
-            degradeCD = 20;
+            degradeCD = Consts.DEGRADE_CD;
             degradeCDIcon.fillAmount = 1;
             if (playerController.freeDegrade)
             {
