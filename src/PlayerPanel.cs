@@ -224,7 +224,7 @@ public class PlayerPanel :MonoBehaviour
                 Destroy(item.gameObject);
             }
             formulaPrests.Clear();
-            List<FormulaData> dates = GameData.getAllData<FormulaData>();
+            List<FormulaData> formulas = GameData.getAllData<FormulaData>();
             List<int> elementIDS = new List<int>();
             foreach (var item in playerController.elementPresets)
             {
@@ -235,7 +235,7 @@ public class PlayerPanel :MonoBehaviour
                 
             }
             
-            foreach (var item in dates)
+            foreach (var item in formulas)
             {
                 bool isCreate = false;
                 foreach (var rec in item.CompositionFormulaID)
@@ -310,7 +310,7 @@ public class PlayerPanel :MonoBehaviour
           collaborativeFormula.gameObject.SetActive(false);
           }
     }
-private void TX()
+private void ConnectionStateDisplay()
     {
         if (NetWorkSend.Instance.FanHuiFPB().Connected)
         {
