@@ -85,14 +85,14 @@ public class ComputerPanel : MonoBehaviour
     /// <summary>
     /// 在准备界面显示对方拥有的卷轴信息
     /// </summary>
-    public void ScrollStateDisplay(int[] state, int[] ids, int[] nus)
+    public void ScrollStateDisplay(int[] state, int[] ids, int[] numbers)
     {
         computerController.scrollUnit.ScrollAbilitysSetData(ids);
         for (int i = 0; i < state.Length; i++)
         {
             playerScrollPresets[i].scrollState = state[i];
             playerScrollPresets[i].scrollID = ids[i];
-            playerScrollPresets[i].scrollNumber = nus[i];
+            playerScrollPresets[i].scrollNumber = numbers[i];
             playerScrollPresets[i].gameUIController = gameUIController;
             playerScrollPresets[i].unit = computerController.scrollUnit;
             playerScrollPresets[i].InitData();

@@ -119,14 +119,14 @@ public class PlayerPanel :MonoBehaviour
         disapper = true;
         disappearanceTime = 0;
     }
-    public void ScrollStateDisplay(int [] state,int [] ids,int [] nus)
+    public void ScrollStateDisplay(int [] state,int [] ids,int [] numbers)
     {
         playerController.scrollUnit.ScrollAbilitysSetData(ids);
         for (int i = 0; i < state.Length; i++)
         {
             playerScrollPresets[i].scrollState = state[i];
             playerScrollPresets[i].scrollID = ids[i];
-            playerScrollPresets[i].scrollNumber = nus[i];
+            playerScrollPresets[i].scrollNumber = numbers[i];
             playerScrollPresets[i].gameUIController = gameUIController;
             playerScrollPresets[i].unit = playerController.scrollUnit;
             playerScrollPresets[i].InitData();
