@@ -64,7 +64,7 @@ public class AbilityReminder : MonoBehaviour
         // The sound plays only when the stored IsSound flag is 1.
         if (GlobalManager.getUserData().IsSound == 1)
         {
-            AudioClip Clip = AudioUIController.Instance.soundEffects[6];
+            AudioClip Clip = AudioUIController.Instance.soundEffects[(int)SoundEffectType.超能元素];
             if (Clip != null && audioSource != null)
             {
                 audioSource.clip = Clip;
