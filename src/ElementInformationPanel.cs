@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 public class ElementInformationPanel : MonoBehaviour
 {
-    string abilityAvailable = "<color=#F6F2E5FF>";
-    string abilityUnavailable = "<color=#FF3231><size=30><b>";
+    string abilityDescriptionStyle = "<color=#F6F2E5FF>";
+    string abilityTitleStyle = "<color=#FF3231><size=30><b>";
     public Text elementName;
     public Text currentLevel;
     public Text attackStrategy;
@@ -34,13 +34,13 @@ public class ElementInformationPanel : MonoBehaviour
         }
         else if (elementPreset.Abilitys.Count == 1)
         {
-            ability1.text = abilityUnavailable + elementPreset.Abilitys[0].AbilityCategory.Title + "</b></size></color>:\n " + abilityAvailable + elementPreset.Abilitys[0].Description + "</color>";
+            ability1.text = abilityTitleStyle + elementPreset.Abilitys[0].AbilityCategory.Title + "</b></size></color>:\n " + abilityDescriptionStyle + elementPreset.Abilitys[0].Description + "</color>";
             ability2.text = "";
         }
         else
         {
-            ability1.text = abilityUnavailable + elementPreset.Abilitys[0].AbilityCategory.Title + "</b></size></color>: \n" + abilityAvailable + elementPreset.Abilitys[0].Description + "</color>";
-            ability2.text = abilityUnavailable + elementPreset.Abilitys[1].AbilityCategory.Title + "</b></size></color>: \n" + abilityAvailable + elementPreset.Abilitys[1].Description + "</color>";
+            ability1.text = abilityTitleStyle + elementPreset.Abilitys[0].AbilityCategory.Title + "</b></size></color>: \n" + abilityDescriptionStyle + elementPreset.Abilitys[0].Description + "</color>";
+            ability2.text = abilityTitleStyle + elementPreset.Abilitys[1].AbilityCategory.Title + "</b></size></color>: \n" + abilityDescriptionStyle + elementPreset.Abilitys[1].Description + "</color>";
         }
         formula.text = FormulaDisplay(elementPreset);
     }
