@@ -46,25 +46,25 @@ public class ElementInformationPanel : MonoBehaviour
     }
     string FormulaDisplay(ElementPreset elementPreset)
     {
-        string temp = "";
+        string formulaText = "";
         if (elementPreset.ElfID != 0)
         {
-            temp += "<color=#00FF00FF><b>配方：</b></color>";
+            formulaText += "<color=#00FF00FF><b>配方：</b></color>";
             ElvesData elfData = GameData.getSingleData<ElvesData>(elementPreset.ElfID);
-            foreach (FormulaData i in GameData.getAllData<FormulaData>())
+            foreach (FormulaData formulaData in GameData.getAllData<FormulaData>())
             {
-                foreach (int j in i.SyntheticMagicTowerID)
+                foreach (int towerID in formulaData.SyntheticMagicTowerID)
                 {
-                    if (j == elfData.ElementIDs[0])
+                    if (towerID == elfData.ElementIDs[0])
                     {
-                        for (int k = 0; k < i.CompositionFormulaID.Length; k++)
+                        for (int k = 0; k < formulaData.CompositionFormulaID.Length; k++)
                         {
-                            temp += i.CompositionFormulaName[k] + " ";
+                            formulaText += formulaData.CompositionFormulaName[k] + " ";
                         }
                     }
                 }
             }
         }
-        return temp;
+        return formulaText;
     }
 }
