@@ -13,14 +13,14 @@ public class MandatoryStopPanel : MonoBehaviour
 
     public UnityEngine.UI.Text text;
 
-    private bool isTrue = false;
+    private bool isCountingDown = false;
 
     //打开暂停面板
     public void OpenPanel()
     {
         Time.timeScale = 0;
         gameObject.SetActive(true);
-        isTrue = true;
+        isCountingDown = true;
         startTime = Time.realtimeSinceStartup;
         text.text = 10 + "s";
     }
@@ -30,12 +30,12 @@ public class MandatoryStopPanel : MonoBehaviour
     {
         Time.timeScale = 1;
         gameObject.SetActive(false);
-        isTrue = false;
+        isCountingDown = false;
     }
 
     private void Update()
     {
-        if (isTrue)
+        if (isCountingDown)
         {
             endTime = Time.realtimeSinceStartup - startTime;
             text.text = (10 - endTime).ToString("f0") + "s";
@@ -49,7 +49,7 @@ public class MandatoryStopPanel : MonoBehaviour
                 {
                     gameControl.GameFailure(true);
                 }
-                isTrue = false;
+                isCountingDown = false;
             }
         }
     }
