@@ -77,7 +77,7 @@ public class GameEndPanel : MonoBehaviour
     private int[] attacks = new int[] { 100, 80, 60, 40, 20, 0, 0, 0, 0, 0, -20, -40, -60, -80, -100 };//大乱斗攻击数组
 
     //结算游戏结束面板
-    public void Display(int time, bool iv)
+    public void Display(int time, bool victory)
     {
         adsBtn.gameObject.SetActive(AdvertisementController.ADC.cacheSuccess);
         TurnElementSound();
@@ -95,7 +95,7 @@ public class GameEndPanel : MonoBehaviour
         {
             gameObject.SetActive(true);
             GlobalManager.networkingStatus = NetworkingStatus.未联网;
-            IsVictory = iv;
+            IsVictory = victory;
             vs.gameObject.SetActive(false);
             enemyNameImag.gameObject.SetActive(false);
             if (GlobalManager.gameMode == GameMode.竞技)
@@ -197,7 +197,7 @@ public class GameEndPanel : MonoBehaviour
     /// <summary>
     /// 元素伤害排名
     /// </summary>
-    private void SecondDamageRanking(BasicsUnitController buc, List<SecondDamagePreset> sdps, bool isvs)
+    private void SecondDamageRanking(BasicsUnitController buc, List<SecondDamagePreset> sdps, bool ownSide)
     {
         foreach (var item in buc.elementPresets)
         {
@@ -227,7 +227,7 @@ public class GameEndPanel : MonoBehaviour
                     {
                         sdf.icon.sprite = gameUIController.spriteElement.First(a => a.name == item.icon);
                         sdf.text.text = item.secondWound.ToString();
-                        if (isvs)
+                        if (ownSide)
                         {
                             if (IsVictory)
                             {
