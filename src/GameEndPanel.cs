@@ -144,7 +144,7 @@ public class GameEndPanel : MonoBehaviour
         if (GameControl.wave > 55)
         {
             GlobalManager.SaveUserPawer(ComputationalPower());
-            ApiManager.Update(ASBtEnumeration.FightingStrength.ToString(), GlobalManager.GetBriefUser().UserPawer, 2, true);
+            ApiManager.Update(ASBtEnumeration.FightingStrength.ToString(), GlobalManager.GetBriefUser().UserPawer, Consts.RANK_VERSION, true);
         }
         yield return null;
     }
@@ -162,7 +162,7 @@ public class GameEndPanel : MonoBehaviour
             object data = GlobalManager.GetReplicaModeData(ModeDataCategory.排行标签);
             if (data != null && (string)data != "")
             {
-                ApiManager.Update((string)data, GameControl.wave, 2, true);
+                ApiManager.Update((string)data, GameControl.wave, Consts.RANK_VERSION, true);
             }
         }
         yield return null;
@@ -445,7 +445,7 @@ public class GameEndPanel : MonoBehaviour
     private void InitRewardDatas()
     {
         rewardDatas.Clear();
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < (int)RewardType.End; i++)
         {
             RewardData rd = new RewardData
             {
