@@ -405,7 +405,7 @@ public class GameEndPanel : MonoBehaviour
                     }
                 }
                 object gameModeObj = GlobalManager.GetReplicaModeData(ModeDataCategory.模式数据);
-                if (gameModeObj != null && (GameModeData)gameModeObj != null)
+                if (gameModeObj != null)
                 {
                     List<ModelReward> modelRewards = null;
                     if (IsVictory)
