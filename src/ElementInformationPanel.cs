@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 public class ElementInformationPanel : MonoBehaviour
 {
-    string abilityAvailable = "<color=#F6F2E5FF>";
-    string abilityUnavailable = "<color=#FF3231><size=30><b>";
+    string abilityDescriptionStyle = "<color=#F6F2E5FF>";
+    string abilityTitleStyle = "<color=#FF3231><size=30><b>";
     public Text elementName;
     public Text currentLevel;
     public Text attackStrategy;
@@ -34,37 +34,37 @@ public class ElementInformationPanel : MonoBehaviour
         }
         else if (elementPreset.Abilitys.Count == 1)
         {
-            ability1.text = abilityUnavailable + elementPreset.Abilitys[0].AbilityCategory.Title + "</b></size></color>:\n " + abilityAvailable + elementPreset.Abilitys[0].Description + "</color>";
+            ability1.text = abilityTitleStyle + elementPreset.Abilitys[0].AbilityCategory.Title + "</b></size></color>:\n " + abilityDescriptionStyle + elementPreset.Abilitys[0].Description + "</color>";
             ability2.text = "";
         }
         else
         {
-            ability1.text = abilityUnavailable + elementPreset.Abilitys[0].AbilityCategory.Title + "</b></size></color>: \n" + abilityAvailable + elementPreset.Abilitys[0].Description + "</color>";
-            ability2.text = abilityUnavailable + elementPreset.Abilitys[1].AbilityCategory.Title + "</b></size></color>: \n" + abilityAvailable + elementPreset.Abilitys[1].Description + "</color>";
+            ability1.text = abilityTitleStyle + elementPreset.Abilitys[0].AbilityCategory.Title + "</b></size></color>: \n" + abilityDescriptionStyle + elementPreset.Abilitys[0].Description + "</color>";
+            ability2.text = abilityTitleStyle + elementPreset.Abilitys[1].AbilityCategory.Title + "</b></size></color>: \n" + abilityDescriptionStyle + elementPreset.Abilitys[1].Description + "</color>";
         }
         formula.text = FormulaDisplay(elementPreset);
     }
     string FormulaDisplay(ElementPreset elementPreset)
     {
-        string temp = "";
+        string formulaText = "";
         if (elementPreset.ElfID != 0)
         {
-            temp += "<color=#00FF00FF><b>配方：</b></color>";
+            formulaText += "<color=#00FF00FF><b>配方：</b></color>";
             ElvesData elfData = GameData.getSingleData<ElvesData>(elementPreset.ElfID);
-            foreach (FormulaData i in GameData.getAllData<FormulaData>())
+            foreach (FormulaData formulaData in GameData.getAllData<FormulaData>())
             {
-                foreach (int j in i.SyntheticMagicTowerID)
+                foreach (int towerID in formulaData.SyntheticMagicTowerID)
                 {
-                    if (j == elfData.ElementIDs[0])
+                    if (towerID == elfData.ElementIDs[0])
                     {
-                        for (int k = 0; k < i.CompositionFormulaID.Length; k++)
+                        for (int k = 0; k < formulaData.CompositionFormulaID.Length; k++)
                         {
-                            temp += i.CompositionFormulaName[k] + " ";
+                            formulaText += formulaData.CompositionFormulaName[k] + " ";
                         }
                     }
                 }
             }
         }
-        return temp;
+        return formulaText;
     }
 }

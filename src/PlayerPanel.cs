@@ -119,14 +119,14 @@ public class PlayerPanel :MonoBehaviour
         disapper = true;
         disappearanceTime = 0;
     }
-    public void ScrollStateDisplay(int [] state,int [] ids,int [] nus)
+    public void ScrollStateDisplay(int [] state,int [] ids,int [] numbers)
     {
         playerController.scrollUnit.ScrollAbilitysSetData(ids);
         for (int i = 0; i < state.Length; i++)
         {
             playerScrollPresets[i].scrollState = state[i];
             playerScrollPresets[i].scrollID = ids[i];
-            playerScrollPresets[i].scrollNumber = nus[i];
+            playerScrollPresets[i].scrollNumber = numbers[i];
             playerScrollPresets[i].gameUIController = gameUIController;
             playerScrollPresets[i].unit = playerController.scrollUnit;
             playerScrollPresets[i].InitData();
@@ -158,7 +158,7 @@ public class PlayerPanel :MonoBehaviour
     /// <returns>√：召唤状态 ×：即将满能</returns>
     public bool CallableType()
     {
-        if (collingTime > 5&&callForAscension)
+        if (collingTime > Consts.SUMMON_Time&&callForAscension)
         {
             callableBtn.sprite = Callable;
             return true;
@@ -224,7 +224,7 @@ public class PlayerPanel :MonoBehaviour
                 Destroy(item.gameObject);
             }
             formulaPrests.Clear();
-            List<FormulaData> dates = GameData.getAllData<FormulaData>();
+            List<FormulaData> formulas = GameData.getAllData<FormulaData>();
             List<int> elementIDS = new List<int>();
             foreach (var item in playerController.elementPresets)
             {
@@ -235,7 +235,7 @@ public class PlayerPanel :MonoBehaviour
                 
             }
             
-            foreach (var item in dates)
+            foreach (var item in formulas)
             {
                 bool isCreate = false;
                 foreach (var rec in item.CompositionFormulaID)
@@ -296,7 +296,7 @@ public class PlayerPanel :MonoBehaviour
         abilityCollingTime = 0;
         abilityCollingTimeMax = 0;
 
-        summonCountImage.fillAmount = (float)((float)collingTime / (float)totalCoolingTime);
+        summonCountImage.fillAmount = collingTime / totalCoolingTime;
         ClearSelected();
         isFormula = true;
         formulaButtonRotate.sprite = openFormula;
@@ -310,7 +310,7 @@ public class PlayerPanel :MonoBehaviour
           collaborativeFormula.gameObject.SetActive(false);
           }
     }
-private void TX()
+private void ConnectionStateDisplay()
     {
         if (NetWorkSend.Instance.FanHuiFPB().Connected)
         {
@@ -358,13 +358,13 @@ private void TX()
             {
                 degradeCD = 0;
             }
-            degradeCDIcon.fillAmount = degradeCD / 20f;
+            degradeCDIcon.fillAmount = degradeCD / Consts.DEGRADE_CD;
         }
     }
 
     public void SummonElemental()
     {
-        if (callForAscension && collingTime > 5 && CallableType())
+        if (callForAscension && collingTime > Consts.SUMMON_Time && CallableType())
         {
             SkillShow(false);
             content.gameObject.SetActive(true);
@@ -410,8 +410,8 @@ private void TX()
         if (callForAscension && collingTime < 15)
         {
             collingTime += Time.deltaTime * ChargingSpeed;
-            summonCountImage.fillAmount = (float)((float)collingTime / (float)totalCoolingTime);
-            if (!isCall && collingTime > 5)
+            summonCountImage.fillAmount = collingTime / totalCoolingTime;
+            if (!isCall && collingTime > Consts.SUMMON_Time)
             {
                 isCall = true;
                 CallableType();
@@ -468,12 +468,12 @@ private void TX()
 
     public void RefreshStatus()
     {
-        collingTime -= 5;
+        collingTime -= Consts.SUMMON_Time;
         ClearSelected();
         playerController.JudgingElementState();
         CloseElected();
         CallTimes++;
-        if (CallTimes % 10 == 0 && GameControl.callLevel < 7)
+        if (CallTimes % Consts.UPGRADE_BASE_QUANTITY == 0 && GameControl.callLevel < Consts.CAL_LEVEL_MAX)
         {
             GameControl.callLevel++;
         }
@@ -560,7 +560,7 @@ private void TX()
                 }
             }
             ElementButtonHide();
-            degradeCD = 20;
+            degradeCD = Consts.DEGRADE_CD;
             degradeCDIcon.fillAmount = 1;
             if (playerController.freeDegrade)
             {
